@@ -1,0 +1,102 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Pool of AudioSource copies for one prefab. Its objectName is the key RM_SoundManager uses to
+/// look the pool up.
+/// </summary>
+public class RM_SoundPool : MonoBehaviour {
+	
+	Transform root;
+	
+	public AudioSource prefab;
+	public string objectName { get { return prefab.name; } }
+	public int poolAmount;
+	public bool willGrow;
+	[SerializeField] List<RM_Sound> pooledSources;
+	Queue<RM_Sound> playingSources;
+	
+	void Awake () {
+		GameObject go = new GameObject();
+		go.name = objectName;
+		go.transform.parent = transform;
+		root = go.transform;
+		
+		pooledSources = new List<RM_Sound>();
+		for(int i=0; i < poolAmount; i++) { 
+			RM_Sound newItem = Create();
+			pooledSources.Add(newItem);
+		}
+		
+		playingSources = new Queue<RM_Sound>();
+	}
+	
+	RM_Sound Create() {
+		AudioSource go = Instantiate(prefab) as AudioSource;
+		GameObject goGO = go.gameObject;
+		goGO.SetActive(false);
+		goGO.name = prefab.name;
+		goGO.transform.parent = root;
+		return goGO.GetComponent<RM_Sound>();
+	}
+	
+	/// <summary>
+	/// Removes the head of the playing queue rather than this sound. This assumes sounds end in the
+	/// order they started.
+	/// </summary>
+	void onPlayEnd(RM_Sound sound) {
+		sound.onEndNotify -= onPlayEnd;
+		playingSources.Dequeue();
+		pooledSources.Add(sound);
+	}
+	
+	/// <summary>
+	/// Takes a free source first, then grows the pool if allowed, and otherwise reuses the oldest
+	/// playing source.
+	/// </summary>
+	public RM_Sound Play(float volume, bool loop=false) {
+		RM_Sound sound;
+
+		if (pooledSources.Count > 0) {
+			sound = pooledSources[0];
+			pooledSources.RemoveAt(0);
+
+		} else if (willGrow == true) {
+			sound = Create();
+
+		} else  {
+			sound = playingSources.Peek();
+			if (!sound) {
+				return null;
+			}
+			sound.Stop();
+			pooledSources.RemoveAt(0);
+		}
+
+        sound.onEndNotify += onPlayEnd;
+        sound.Play(volume, loop);
+        playingSources.Enqueue(sound);
+
+        return sound;
+	}
+	
+	public void Stop() {
+		RM_Sound[] soundPlaying = playingSources.ToArray();
+		for(int i=0; i < soundPlaying.Length; i++) {
+			soundPlaying[i].Stop();
+		}
+	}
+
+	public void Mute(bool mute) {
+		foreach (RM_Sound s in playingSources) {
+			s.Mute(mute);
+		}
+	}
+	
+	public void Volume(float volume) {
+		foreach (RM_Sound s in playingSources) {
+			s.Volume(volume);
+		}
+	}
+}
