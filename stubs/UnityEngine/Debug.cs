@@ -1,18 +1,32 @@
 // Stand-in for Unity's engine (UnityEngine.Debug): writes to the console.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Debug
 	{
+		/// <summary>Not Unity's: the exceptions logged since the last Reset, for a check after a run.</summary>
+		public static readonly List<Exception> exceptions = new List<Exception>();
+
+		/// <summary>Not Unity's: when false, Log and LogWarning print nothing.</summary>
+		public static bool verbose = true;
+
 		public static void Log(object message)
 		{
-			Console.WriteLine(message);
+			if (verbose)
+				Console.WriteLine(message);
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Log(message);
 		}
 
 		public static void LogWarning(object message)
 		{
-			Console.WriteLine("Warning: " + message);
+			if (verbose)
+				Console.WriteLine("Warning: " + message);
 		}
 
 		public static void LogError(object message)
@@ -22,7 +36,16 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
+			exceptions.Add(exception);
 			Console.Error.WriteLine(exception);
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
+		{
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f)
+		{
 		}
 	}
 }
