@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using RM_Common;
+using static RM_Common;
 
 /// <summary>
 /// Shows yesterday's competition result for the local player, plays fireworks and claims the reward

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ThreeDISevenZip;
-using LitJson;
 using ChannelSDK;
 
 public class CreatAchieve : MonoBehaviour

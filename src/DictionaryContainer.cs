@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RM_Common;
 
 /// <summary>
 /// Builds the equipment grid with ids 100 and above first, then ids below 100, each group in config

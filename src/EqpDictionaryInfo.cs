@@ -1,6 +1,4 @@
 using UnityEngine;
-using RM_Common;
-using DataTable;
 
 /// <summary>
 /// Detail pane of the equipment dictionary. Clicking an object tagged "Item" shows its icon, stars,

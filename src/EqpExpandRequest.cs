@@ -1,5 +1,5 @@
 using UnityEngine;
-using RM_Common;
+using static RM_Common;
 
 /// <summary>
 /// Buys five more equipment bag slots for diamonds, up to a cap of 50.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Proto;
 
 /// <summary>
 /// Recycled ranking rows: each row's index into competions comes from its y position, since rows

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LitJson;
-using Config;
 
 public class RM_GoodsProperty : MonoBehaviour
 {

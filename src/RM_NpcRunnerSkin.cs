@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using SmoothMoves;
 using System;
-using RM_Common;
+using static RM_Common;
 
 public class RM_NpcRunnerSkin : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Proto;
-using CloudObject;
 
 public class RankListComponent : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Ionic.Zlib;
 using LitJson;
 /// <summary>
 /// Drives tutorial stages: selects the steps of the current stage, shows them through the dialog

@@ -1,5 +1,5 @@
 using UnityEngine;
-using RM_Common;
+using static RM_Common;
 /// <summary>
 /// Pet-assign button inside a pet lottery/list popup; the server must confirm before local
 /// ownership data changes.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using RM_Common;
+using static RM_Common;
 /// <summary>
 /// Pet list cell; clicking it assigns this pet to the active character, or clears it when the
 /// character already owns it.

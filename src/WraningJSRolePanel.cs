@@ -1,6 +1,4 @@
 using UnityEngine;
-using Config;
-using Proto;
 
 public class WraningJSRolePanel : MonoBehaviour {
 

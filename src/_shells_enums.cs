@@ -1,0 +1,7 @@
+// TEMPORARY shells (enums and constant holders)
+public enum TutorialTextEnum {}
+public enum StringEnum {}
+public enum StoreGoodsType {}
+public enum SdkType {}
+public enum SMSType {}
+public enum DetialSdkType {}
