@@ -609,11 +609,11 @@ public class RM_GameManager : MonoBehaviour
         if (instance.GameMode == RM_GlobalData.GameModeEnum.CLASSICMODE && !RM_GlobalData.isGQmodel)
 		{
 			// Opening items apply only in classic mode outside GQ mode.
-			List<RM_ItemProperty.Item> focusItemList = RM_ItemProperty.GetItemByType((byte)RM_Common.ItemProperty.ItemType.MIDDLE_FOCUS);
+			List<RM_ItemProperty.Item> focusItemList = RM_ItemProperty.GetItemByType((byte)RM_ItemProperty.ItemType.MIDDLE_FOCUS);
 			
-            List<RM_ItemProperty.Item> rushItemList = RM_ItemProperty.GetItemByType((byte)RM_Common.ItemProperty.ItemType.MIDDLE_RUSH);
+            List<RM_ItemProperty.Item> rushItemList = RM_ItemProperty.GetItemByType((byte)RM_ItemProperty.ItemType.MIDDLE_RUSH);
 			
-			List<RM_ItemProperty.Item> manualItemList = RM_ItemProperty.GetItemByType((byte)RM_Common.ItemProperty.ItemType.MANUAL);
+			List<RM_ItemProperty.Item> manualItemList = RM_ItemProperty.GetItemByType((byte)RM_ItemProperty.ItemType.MANUAL);
 
             if (focusItemList.Count > 0)
             {
@@ -666,7 +666,7 @@ public class RM_GameManager : MonoBehaviour
 
 	private void stateEndAutoItem()
 	{
-		List<RM_ItemProperty.Item> endingAutoItemList = RM_ItemProperty.GetItemByType((byte)RM_Common.ItemProperty.ItemType.AUTO);
+		List<RM_ItemProperty.Item> endingAutoItemList = RM_ItemProperty.GetItemByType((byte)RM_ItemProperty.ItemType.AUTO);
 		
 		// The ending auto items apply at most once per run, and never in GQ mode.
 		if (endingAutoItemList.Count > 0 && !RM_Common.UserProperty.IsEndAutoItemUsed && !RM_GlobalData.isGQmodel)
@@ -722,7 +722,7 @@ public class RM_GameManager : MonoBehaviour
 	private void statePreEndManualItem()
 	{
 		byte nextRoleId = RM_Common.UserProperty.nextRole;
-		RM_ItemProperty.Item tempItem = RM_ItemProperty.GetItem((byte)RM_Common.ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
+		RM_ItemProperty.Item tempItem = RM_ItemProperty.GetItem((byte)RM_ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
 		// A role id of 0 means no relay is offered. A relay needs a relay item in stock and no
 		// earlier relay in this run.
 		if (tempItem == null || tempItem.itemCount == 0 || RM_Common.UserProperty.relayTimes != 0)
@@ -732,7 +732,7 @@ public class RM_GameManager : MonoBehaviour
 
 		bool itemUsed = RM_Common.UserProperty.IsEndAutoItemUsed || RM_Common.UserProperty.IsEndManualItemUsed;
 
-        List<RM_ItemProperty.Item> endingManualItemList = RM_ItemProperty.GetItemByType((byte)RM_Common.ItemProperty.ItemType.END_TOYS);
+        List<RM_ItemProperty.Item> endingManualItemList = RM_ItemProperty.GetItemByType((byte)RM_ItemProperty.ItemType.END_TOYS);
         byte manualItem1Id = 0, manualItem2Id = 0;
         // Once any ending item has been used, both item slots are 0 and the dialog offers no
         // items.
@@ -803,7 +803,7 @@ public class RM_GameManager : MonoBehaviour
 	private void statePreEndRelay()
 	{
 		byte nextRoleId = RM_Common.UserProperty.nextRole;
-		RM_ItemProperty.Item tempItem = RM_ItemProperty.GetItem((byte)RM_Common.ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
+		RM_ItemProperty.Item tempItem = RM_ItemProperty.GetItem((byte)RM_ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
 		if (tempItem == null || tempItem.itemCount == 0)
 		{
 			nextRoleId = 0;
@@ -1019,10 +1019,10 @@ public class RM_GameManager : MonoBehaviour
 
 	public void Relay()
 	{
-		RM_Common.ItemProperty.addUsedItem((byte)RM_Common.ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
+		RM_Common.ItemProperty.addUsedItem((byte)RM_ItemProperty.AutoItemId.AUTO_RELAYRUNNER);
 		// The relay item is recorded as used and its count is lowered before the next runner is
 		// looked up.
-		RM_ItemProperty.GetItem((byte)RM_Common.ItemProperty.AutoItemId.AUTO_RELAYRUNNER).itemCount -= 1;
+		RM_ItemProperty.GetItem((byte)RM_ItemProperty.AutoItemId.AUTO_RELAYRUNNER).itemCount -= 1;
 
 		RM_Common.UserProperty.relayTimes += 1;
 
@@ -1143,17 +1143,17 @@ public class RM_GameManager : MonoBehaviour
 	{
 		switch (itemId)
 		{
-		case (byte)RM_Common.ItemProperty.AutoItemId.AUTO_SHIELD:
+		case (byte)RM_ItemProperty.AutoItemId.AUTO_SHIELD:
 			runner.GetItemShield(0);
 			runner.autoSheild = true;
 			break;
-		case (byte)RM_Common.ItemProperty.AutoItemId.AUTO_LITTLE_RUSH:
-		case (byte)RM_Common.ItemProperty.AutoItemId.AUTO_MIDDLE_RUSH:
-		case (byte)RM_Common.ItemProperty.AutoItemId.AUTO_GOOD_RUSH:
-		case (byte)RM_Common.ItemProperty.AutoItemId.AUTO_SUPER_RUSH:
+		case (byte)RM_ItemProperty.AutoItemId.AUTO_LITTLE_RUSH:
+		case (byte)RM_ItemProperty.AutoItemId.AUTO_MIDDLE_RUSH:
+		case (byte)RM_ItemProperty.AutoItemId.AUTO_GOOD_RUSH:
+		case (byte)RM_ItemProperty.AutoItemId.AUTO_SUPER_RUSH:
 			processRushItem(itemId);
 			break;
-		case (byte)RM_Common.ItemProperty.AutoItemId.MANUAL_CANDY:
+		case (byte)RM_ItemProperty.AutoItemId.MANUAL_CANDY:
 			RM_Common.GameProperty.energyPlus = RM_Config.energyPlusPotions[0].energyPlusPotion;
 			// The candy refills health to the maximum and sets the energy bonus from the first
 			// potion entry.
@@ -1188,7 +1188,7 @@ public class RM_GameManager : MonoBehaviour
                     // paramType 1 turns a distance into a rush duration: distance times a factor,
                     // divided by the boosted speed. For example, 100 * 1.57 / (10 * 2) = 7.85
                     // seconds. The factor is 1.38 only for the middle rush.
-                    rushTime = (itemId == (byte)RM_Common.ItemProperty.AutoItemId.AUTO_MIDDLE_RUSH) ?
+                    rushTime = (itemId == (byte)RM_ItemProperty.AutoItemId.AUTO_MIDDLE_RUSH) ?
                             tempItem.paramValue * 1.38f / (tempSpeed * boostRatio) : 
                             tempItem.paramValue * 1.57f / (tempSpeed * boostRatio);
 				}

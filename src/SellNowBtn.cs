@@ -24,7 +24,7 @@ public class SellNowBtn : MonoBehaviour
 				RM_ByteBuffer sellNowBtn = new RM_ByteBuffer (256);
 				// The request body is just the 16-byte Guid.
 				sellNowBtn.writeBytes (eqpGuid.ToByteArray (), 0, uint.MaxValue);
-				RM_Common.NetworkManager.SendPacket ((int)RM_Common.NetworkManager.PacketType.SaleImmediatelyEqip, sellNowBtn.data, sellCallback);
+				RM_Common.NetworkManager.SendPacket ((int)RM_NetworkManager.PacketType.SaleImmediatelyEqip, sellNowBtn.data, sellCallback);
 		}
 
 		private void sellCallback (int state, byte[] content)

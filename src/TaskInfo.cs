@@ -31,7 +31,7 @@ public class TaskInfo : MonoBehaviour {
 		Waiting.instance.StartWaiting ();
 		RM_ByteBuffer eventAchievement = new RM_ByteBuffer(256);
 		// The request carries no fields, only an empty 256-byte buffer.
-		RM_Common.NetworkManager.SendPacket((int)RM_Common.NetworkManager.PacketType.GetEventAchievement, eventAchievement.data, courseCallback);
+		RM_Common.NetworkManager.SendPacket((int)RM_NetworkManager.PacketType.GetEventAchievement, eventAchievement.data, courseCallback);
 	}
 
 	void courseCallback (int state, byte[] content)

@@ -5,3 +5,4 @@ public enum StoreGoodsType {}
 public enum SdkType {}
 public enum SMSType {}
 public enum DetialSdkType {}
+namespace ChannelSDK { public enum SdkCallbackErrCode { CallbackSuccess, CallbackError_Cancel, CallbackError_Other } }

@@ -53,7 +53,7 @@ namespace UnityEngine
 					Answer("{\"tag\":\"onTrade\",\"error_code\":\"" + tradeErrorCode + "\"}");
 					break;
 				case "doGetLocation":
-					Answer("{\"tag\":\"onGetLocation\",\"errno\":\"-1\"}");
+					Answer("{\"tag\":\"onGetLocation\",\"errcode\":\"167\"}");
 					break;
 			}
 		}

@@ -46,6 +46,7 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
 		public int particleCount { get { return 0; } }
+		public bool IsAlive(bool withChildren = true) { return isPlaying; }
 
 		public void Play(bool withChildren = true) { isPlaying = true; }
 		public void Stop(bool withChildren = true) { isPlaying = false; }

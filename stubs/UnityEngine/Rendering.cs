@@ -18,6 +18,9 @@ namespace UnityEngine
 		public float farClipPlane = 1000f;
 		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0, 0, 1, 1);
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
 
 		public Camera()
 		{
@@ -51,6 +54,7 @@ namespace UnityEngine
 		public Material[] sharedMaterials = new Material[0];
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
+		public int sortingLayerID;
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds;
 	}

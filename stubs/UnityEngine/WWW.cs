@@ -62,6 +62,11 @@ namespace UnityEngine
 			}
 		}
 
+		public int bytesDownloaded
+		{
+			get { return isDone ? result.Length : 0; }
+		}
+
 		public bool isDone
 		{
 			get { return task.IsCompleted; }
