@@ -15,6 +15,8 @@ namespace UnityEngine
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
+			if (original is Material material)
+				return new Material(material) { name = material.name + "(Clone)" };
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null)
 				return original;

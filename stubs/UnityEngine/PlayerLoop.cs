@@ -221,7 +221,7 @@ namespace UnityEngine
 				return;
 			foreach (Transform t in go.transform.SelfAndDescendants().ToList())
 			{
-				if (t != go.transform && !t.gameObject.activeSelf)
+				if (!ActiveBelow(t, go.transform))
 					continue;
 				foreach (Component c in t.gameObject.components.ToArray())
 				{
@@ -237,6 +237,15 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		/// <summary>Whether t and its parents up to (not including) top are active themselves.</summary>
+		static bool ActiveBelow(Transform t, Transform top)
+		{
+			for (; t != top; t = t.parent)
+				if (!t.gameObject.activeSelf)
+					return false;
+			return true;
 		}
 
 		internal static void EnabledChanged(Behaviour b, bool enabled)
