@@ -1342,11 +1342,11 @@ public class RM_DataManager {
 			}
 			
 			for(int i=0; i<RM_Config.clothupdates.Length; i++) {
-				RM_Config.ClothUpdate config = RM_Config.clothupdates[i];
-				if(config.roleId == roleId && clothDic.ContainsKey(config.clothId) && config.level<=clothDic[config.clothId]) {
-					AddDic(ref skills, config.specAttr, new double[]{config.param1, config.param2});
-				} else if(config.roleId == roleId && config.clothId == 0 && config.level<=roleData.clothLevel) {
-					AddDic(ref skills, config.specAttr, new double[]{config.param1, config.param2});
+				RM_Config.ClothUpdate clothConfig = RM_Config.clothupdates[i];
+				if(clothConfig.roleId == roleId && clothDic.ContainsKey(clothConfig.clothId) && clothConfig.level<=clothDic[clothConfig.clothId]) {
+					AddDic(ref skills, clothConfig.specAttr, new double[]{clothConfig.param1, clothConfig.param2});
+				} else if(clothConfig.roleId == roleId && clothConfig.clothId == 0 && clothConfig.level<=roleData.clothLevel) {
+					AddDic(ref skills, clothConfig.specAttr, new double[]{clothConfig.param1, clothConfig.param2});
 				}
 			}
 		}

@@ -67,9 +67,9 @@ public class RM_StageParameterNormal:RM_StageParameter
         for (int j = 0; j < RM_Config.stageDifficultys.Length; j++) {
 		    RM_Config.StageDifficulty stageDifficulty = RM_Config.stageDifficultys[j];
 		    if (distance >= stageDifficulty.startPos) {
-			    param.speed = stageDifficulty.speed;
+			    param.speed = (float)stageDifficulty.speed;
 			    param.difficulty = stageDifficulty.difficulty;
-			    param.realSpeed = stageDifficulty.realSpeed;
+			    param.realSpeed = (float)stageDifficulty.realSpeed;
 		    } else {
 			    break;
 		    }
@@ -131,9 +131,9 @@ public class RM_StageParameterFever:RM_StageParameter
             RM_Config.FeverStageDifficulty stageDifficulty = RM_Config.feverStageDifficultys[j];
             if (distance >= stageDifficulty.startPos)
             {
-                param.speed = stageDifficulty.speed;
+                param.speed = (float)stageDifficulty.speed;
                 param.difficulty = stageDifficulty.difficulty;
-                param.realSpeed = stageDifficulty.realSpeed;
+                param.realSpeed = (float)stageDifficulty.realSpeed;
             }
             else
             {
