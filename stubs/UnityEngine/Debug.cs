@@ -54,3 +54,13 @@ namespace UnityEngine
 		}
 	}
 }
+
+namespace UnityEngine
+{
+	/// <summary>Stand-in for Unity's engine exception type.</summary>
+	public class UnityException : System.Exception
+	{
+		public UnityException() { }
+		public UnityException(string message) : base(message) { }
+	}
+}
