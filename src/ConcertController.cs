@@ -375,7 +375,7 @@ public class ConcertController : MonoBehaviour {
         RM_ConcertProperty.provinceList = null;
         RM_ConcertProperty.regionList = null;
         RM_ConcertProperty.countryList = null;
-        TaskTool.updateTaskCourse(TaskTool.taskType.Concerts);
+        TaskTool.updateTaskCourse(TaskTool.taskType.Concerts, 1);
         setDisplayProgress();
 
     }

@@ -53,7 +53,7 @@ public class EqpExpandRequest : MonoBehaviour
 
         RM_Common.UserProperty.diamond -= diamonCost;
         // Each purchase adds five slots, so 40 becomes 45.
-        RM_GlobalData.equipLimit = (ushort)(RM_GlobalData.equipLimit + 5);
+        RM_GlobalData.equipLimit = (byte)(RM_GlobalData.equipLimit + 5);
         // 更新裝備背包位置的數量
         if (GameObject.FindGameObjectWithTag("accessory") != null)
         {

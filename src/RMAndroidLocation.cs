@@ -37,7 +37,7 @@ public class RMAndroidLocation : MonoBehaviour {
 
     public void locationCallback(ChannelSDK.SdkCallbackErrCode _errcode, string _errmsg, string _extraData) {
         Debug.Log(_errmsg);
-        if (_errcode == ChannelSDK.SdkCallbackErrCode.Success) {
+        if (_errcode == ChannelSDK.SdkCallbackErrCode.CallbackSuccess) {
             singleLocation.located = true;
             // On success the parsed result replaces element 0 and the countdown stops.
             androidResult[0] = JsonMapper.ToObject<LocationResult>(_extraData);

@@ -199,7 +199,7 @@ public class RMClothController : MonoBehaviour
         foreach (var item in isUsed)
         {
             mClothUp m = item.Value;
-            atrGrid.transform.GetChild(j).GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(m.specAttr, m.param1) + AccessoryMethod.showSpecialData((sbyte)1, m.specAttr, m.param1, 0, m.param2, 0);
+            atrGrid.transform.GetChild(j).GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(m.specAttr, m.param1) + AccessoryMethod.showSpecialData((byte)1, m.specAttr, m.param1, 0, m.param2, 0);
             atrGrid.transform.GetChild(j).gameObject.SetActive(true);
             j++;
         }

@@ -244,7 +244,7 @@ public class RMClothItemController : MonoBehaviour
 		} else {
 			// If the cloth has no entry in clothesULock, ClothLV keeps its previous value and
 			// nothing is refreshed.
-			RM_GlobalData.Clothunlock[] clothes = RM_GlobalData.clothesULock;
+			RM_GlobalData.ClothULock[] clothes = RM_GlobalData.clothesULock;
 			for (int i=0; i<clothes.Length; i++) {
 				if (clothes [i].clothId == clothId) {
 					ClothLV = clothes [i].clothLevel;
@@ -444,7 +444,7 @@ public class RMClothItemController : MonoBehaviour
 				RM_ItemProperty.GetItem ((byte)(200 + roleId)).itemCount =0 ;
 			}
 		} else {
-			RM_GlobalData.Clothunlock[] Nomalclothes = RM_GlobalData.clothesULock;
+			RM_GlobalData.ClothULock[] Nomalclothes = RM_GlobalData.clothesULock;
 			for (int i=0; i<Nomalclothes.Length; i++) {
 				if (clothId == Nomalclothes [i].clothId) {
 					
@@ -517,7 +517,7 @@ public class RMClothItemController : MonoBehaviour
         }
         else
         {
-            RM_GlobalData.Clothunlock[] Nomalclothes = RM_GlobalData.clothesULock;
+            RM_GlobalData.ClothULock[] Nomalclothes = RM_GlobalData.clothesULock;
             for (int i = 0; i < Nomalclothes.Length; i++)
             {
                 if (Nomalclothes[i].clothId == clothId)
@@ -798,7 +798,7 @@ public class RMClothItemController : MonoBehaviour
                 RM_Common.NetworkManager.SendPacket(12, buffer.data, this.unlockClothCallback);
             }
             else {
-                GameObject unlockobj=RM_MessageBoxManager.showOnlyOKMessageBox(toActivity, RM_Config.charStrings[119].characterString,0);
+                GameObject unlockobj=RM_MessageBoxManager.showOnlyOKMessageBox(() => toActivity(), RM_Config.charStrings[119].characterString,0);
                 unlockobj.transform.FindChild("Btn").FindChild("Label").GetComponent<UILabel>().text = RM_Config.charStrings[128].characterString;
             }
 
@@ -862,7 +862,7 @@ public class RMClothItemController : MonoBehaviour
         TaskTool.checkMainAchivement(TaskTool.mainTaskType.UnlockRoleCloth, 1, clothId);
         this.clothUnselected();
 
-        RM_GlobalData.Clothunlock[] Nomalclothes = RM_GlobalData.clothesULock;
+        RM_GlobalData.ClothULock[] Nomalclothes = RM_GlobalData.clothesULock;
         for (int i = 0; i < Nomalclothes.Length; i++)
         {
             if (Nomalclothes[i].clothId == clothId)

@@ -465,7 +465,7 @@ public class RMRoleInfoFristController : MonoBehaviour
         {
             if (RM_GlobalData.brotherGift.details[i].title.Substring(0, RM_GlobalData.brotherGift.details[i].title.Length - 2).Equals(name))
             {
-                return RM_GlobalData.brotherGift.details[i].param2 - 1;
+                return (int)RM_GlobalData.brotherGift.details[i].param2 - 1;
             }
         }
         return 0;

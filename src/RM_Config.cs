@@ -52,6 +52,18 @@ public static class RM_Config
 		public byte iconId ;
 	}
 	public static Award[] awards;
+	// Award.type
+	public enum RewardStyle : byte
+	{
+		REWARD_TASK = 7,	// random task reward, param = task id
+	}
+	// Award.rewardType1..3 (the same numbers as RM_DataManager.GetSingleAward)
+	public enum ItemType1 : byte
+	{
+		ITEM_COIN = 1,
+		ITEM_DIAMOND = 2,
+		ITEM_BIG_SKILL = 7,
+	}
 
 	public class BagUnlockPrice
 	{
@@ -777,6 +789,18 @@ public static class RM_Config
 		public short rewardId ;
 	}
 	public static RandomMission[] randomMissions;
+	// RandomMission.questType: the condition numbers of AccessoryMethod.conditionInfo, which are
+	// TaskTool.taskType (RunDistance 4 ... Transcend 10 = tearTimes, KillEnemy 22)
+	public enum QuestType : byte
+	{
+		TYPE_DISTANCE_ONCE = 4,
+		TYPE_SCORE_ONCE = 5,
+		TYPDE_COIN_ONCE = 6,
+		TYPE_JUMP_ONCE = 7,
+		TYPE_ITEM_ONCE = 9,
+		TYPE_PETROL_ONCE = 10,
+		TYPE_MONSTER_ONCE = 22,
+	}
 
 	public class RandomMissionMultiplier
 	{

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 public class RM_ConfigCloth {
     public enum State {
         Available = 0,
-        Lock
+        Lock,
+        Unlocked = Available
     }
 
     /// <summary>

@@ -9,6 +9,14 @@ public class RM_GlobalData : MonoBehaviour
 		NORMAL			 = 0,
 		BATTLEMODEx4     = 1,
 		BATTLEMODEx2     = 2,
+		BATTLEMODEx1     = 3,
+		// the normal (endless) run: classic mode, with nameplate battles on the way, on stage blocks
+		CLASSICMODE      = NORMAL,
+		BATTLEMODE       = NORMAL,
+		mine             = NORMAL,
+		// the card battle modes RM_GameRequest sends as mode 1 and 2
+		GAMEMODE_NamecardBattle_Normal = BATTLEMODEx2,
+		GAMEMODE_NamecardBattle_Hard   = BATTLEMODEx4,
 	};
 	
 	public enum RoleName : int{
@@ -18,6 +26,16 @@ public class RM_GlobalData : MonoBehaviour
 		JZG = 4,
 		LC  = 5,
 		CH  = 6,
+	};
+	
+	// the same role ids under the role pages' names (gift sprites deng, baby, zheng, Lichen, ChenheGift)
+	public enum RoleID : int{
+		Nezha   = (int)RoleName.DC,
+		Daji    = (int)RoleName.WBQ,
+		Santi   = (int)RoleName.AB,
+		Donghai = (int)RoleName.JZG,
+		Liying  = (int)RoleName.LC,
+		Chenhe  = (int)RoleName.CH,
 	};
 	#endregion
 	
@@ -477,6 +495,7 @@ public class RM_GlobalData : MonoBehaviour
 	public static byte buyStaminaNum = 0;
 	public static ushort weekCardResidue = 0;
 	public static byte weekCardGot = 0;
+	public static bool buyWeekCard = false;
 	
 	public class GoodsPrice{
 		public string GoodsName;

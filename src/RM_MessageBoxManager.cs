@@ -29,6 +29,11 @@ public class RM_MessageBoxManager : MonoBehaviour {
 	
 	public delegate void Callback();
 	
+	// costType of showConfirmAndCancelMessageBox: a plain box, no purchase
+	public static class Style {
+		public const int OK = 0;
+	}
+	
 	/// <summary>
 	/// 文本提示对话框
 	/// </summary>

@@ -101,7 +101,7 @@ public class RM_NameCards : MonoBehaviour
         }
         if (id == 0)
         {
-            cardCount = rp.tearTimes - total;
+            cardCount = (int)rp.tearTimes - total;
         }
         return cardCount;
     }

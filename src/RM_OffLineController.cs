@@ -1293,6 +1293,8 @@ public class RM_OffLineController : MonoBehaviour {
 
             buffer.writeUInt8(RM_DataManager.userData.RoleList[i].petId);
             buffer.writeUInt8(RM_DataManager.userData.RoleList[i].petLevel);
+            buffer.writeUInt8(RM_DataManager.userData.RoleList[i].carId);
+            buffer.writeUInt8(RM_DataManager.userData.RoleList[i].carLevel);
 
             //Equipment 装备
             buffer.writeUInt16((ushort)RM_DataManager.userData.RoleList[i].equipments.Length);

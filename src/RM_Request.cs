@@ -110,7 +110,7 @@ public class RM_Request : MonoBehaviour
                         try
                         {
                             //技术大神、引导ID
-                            buffer.writeUInt32((RM_DataManager.userData.MapId - 1) * 10 + (RM_DataManager.userData.LevelId - 1));
+                            buffer.writeUInt32((uint)((RM_DataManager.userData.MapId - 1) * 10 + (RM_DataManager.userData.LevelId - 1)));
                             buffer.writeUInt32((RM_DataManager.userData.ChunGeBiCost));
                             buffer.writeUInt16((ushort)(RM_DataManager.userData.RoleList.Length));
                         }

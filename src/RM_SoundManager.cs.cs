@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public class RM_SoundManager : MonoBehaviour {
 	
 	public static RM_SoundManager instance;
+	public const string ClipButtonClick = SoundEnum.ClipButtonClick;
 
 	Hashtable _soundPools;
 	List<RM_Sound> _playingSounds;

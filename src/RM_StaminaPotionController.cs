@@ -29,8 +29,8 @@ public class RM_StaminaPotionController : MonoBehaviour {
 
 		// The target is measured from the last potion, e.g. last at 400 with altDistance 250 gives
 		// 650.
-		float desiredX = value.altDistance + nextDistance;
-		float regeneration = value.regeneration;
+		float desiredX = (float)value.altDistance + nextDistance;
+		float regeneration = (float)value.regeneration;
 
 		float startX = stage.position.x;
 		float endX = stage.FindChild("Ruler").localScale.x + startX;
@@ -144,7 +144,7 @@ public class RM_StaminaPotionController : MonoBehaviour {
 		if(position.x >= potionEnd) {
 			potionStart = potionEnd;
 
-			potionEnd = RM_Config.staminaPotions[nextPotionIndex].altDistance + nextDistance;
+			potionEnd = (float)RM_Config.staminaPotions[nextPotionIndex].altDistance + nextDistance;
 		}
 	}
 

@@ -124,14 +124,14 @@ public class RM_VIPWeekAward : MonoBehaviour
 	private void addDiamond()
 	{
 		RM_SoundManager.PlaySound("ClipButtonClick", false);
-		Waiting.StartWaiting(true);
+		Waiting._startWaiting(true);
 		RM_ByteBuffer buffer = new RM_ByteBuffer(256);
 		RM_Common.NetworkManager.SendPacket(54, buffer.data, new RM_NetworkManager.ReceivePacket(this.addDiamondCallBack));
 	}
 
 	private void addDiamondCallBack(int state, byte[] content)
 	{
-		Waiting.StopWaiting(true);
+		Waiting._StopWaiting(true);
 		bool failed = !RM_NetworkManager.CheckState(state, content);
 		if (!failed)
 		{
@@ -150,7 +150,7 @@ public class RM_VIPWeekAward : MonoBehaviour
 				RM_GlobalData.goodsPrices[i] = new RM_GlobalData.GoodsPrice();
 				RM_GlobalData.goodsPrices[i].GoodsName = buffer.readString();
 				RM_GlobalData.goodsPrices[i].GoodsInfo = buffer.readString();
-				RM_GlobalData.goodsPrices[i].GoodsPriceRMB = (int)buffer.readUInt16();
+				RM_GlobalData.goodsPrices[i].GoodsPriceRMB = buffer.readUInt16();
 				RM_GlobalData.goodsPrices[i].ProductPayPoint = new System.Collections.Generic.Dictionary<string, string>();
 				string key = string.Empty;
 				string value = string.Empty;

@@ -1,0 +1,87 @@
+/// <summary>
+/// Ids of the charString rows (RM_StringEnum.text looks a row up by id). Each row's id is also
+/// its position in the file, as some code reads charStrings[i] directly.
+/// </summary>
+public enum StringEnum : ushort
+{
+	NewbieGroup = 0,	// 新手组
+	BronzeGroup = 1,	// 青铜组
+	SilverGroup = 2,	// 白银组
+	GoldGroup = 3,	// 黄金组
+	PlatinumGroup = 4,	// 白金组
+	DiamondGroup = 5,	// 钻石组
+	Accumulate = 6,	// 累计
+	Hours = 7,	// 时
+	Minutes = 8,	// 分
+	AccumulateLogin = 9,	// 累计登录
+	Unlock = 10,	// 解锁
+	AlreadyClaimed = 12,	// 已领取
+	AlreadyFinished = 15,	// 已完成
+	AlreadyFriend = 16,	// 已经是好友
+	AlreadySent = 17,	// 已发送
+	Award = 18,	// 奖励
+	BuyGiftPlease = 19,	// 请购买礼包
+	BuyHammer = 20,	// 购买锤子
+	CannotConnectToServer = 21,	// 无法连接服务器
+	CheckNet = 22,	// 请检查网络
+	Chips = 23,	// 碎片
+	InventoryIsFull = 24,	// 背包已满
+	CoinLotteryEquipment = 25,	// 金币抽装备
+	CoinLotteryPet = 26,	// 金币抽宠物
+	Coins = 27,	// 金币
+	Cost = 28,	// 花费
+	Day = 29,	// 日
+	DeleteFriend = 30,	// 删除好友
+	DeleteSuccessfully = 31,	// 删除成功
+	DiamondLotteryEquipment = 32,	// 钻石抽装备
+	DiamondLotteryPet = 33,	// 钻石抽宠物
+	Diamonds = 34,	// 钻石
+	EndGame = 35,	// 确定退出游戏吗？
+	Energy = 36,	// 体力
+	EnsureToAccessory = 37,	// 是否前往装备界面？
+	EquipmentUpgradeCoin = 38,	// 金币强化装备
+	EquipmentUpgradeDiamond = 39,	// 钻石强化装备
+	ExpandSuccessful = 40,	// 扩展成功
+	Experience = 41,	// 经验
+	Free = 42,	// 免费
+	Ge = 43,	// 个
+	InputName = 44,	// 请输入名字
+	JI = 45,	// 级
+	Level = 46,	// 等级
+	Loadingfinished = 47,	// 加载完成
+	MissionClear = 48,	// 任务完成
+	Month = 49,	// 月
+	MoreRecharge = 50,	// 更多充值
+	MyAccessories = 51,	// 我的装备
+	NeedRelayCharacter = 52,	// 需要接力角色
+	NoCampaign = 53,	// 暂无活动
+	NoRelayCharacter = 54,	// 没有接力角色
+	NotEnough = 55,	// 不足
+	NoThisTypeGift = 56,	// 没有此类礼包
+	OneDay = 57,	// 单日
+	Petsystem = 58,	// 宠物系统
+	Popularity = 59,	// 人气
+	Present = 60,	// 当前
+	PurchaseFailed = 61,	// 购买失败
+	PurchaseSuccessful = 62,	// 购买成功
+	Rank = 63,	// 第名
+	ReachExpandCap = 65,	// 数量已达扩展上限
+	RMB = 66,	// 人民币
+	SendToMail = 68,	// 发送至邮箱
+	RunOut = 72,	// 今日次数已用完
+	SelectAnEquipment = 73,	// 请选择一件装备
+	SentSuccessfully = 74,	// 发送成功
+	SingleRun = 75,	// 单局
+	Skill = 76,	// 技能：
+	Stamina = 77,	// 体力值
+	Succeeded = 78,	// 成功
+	TakeOffAnEquipment = 79,	// 请卸下该装备
+	UnlockMoreRoles = 80,	// 解锁更多角色
+	YesOrNoBuy = 81,	// 去购买
+	YouGot = 82,	// 获得
+	Yuan = 83,	// 元
+	UserLevelRequire = 93,	// 需要玩家等级
+	xunyan = 105,	// 巡演
+	Gift = 115,	// 礼包
+	Purchase = 132,	// 购买
+}
