@@ -43,8 +43,9 @@ public enum PriceType
 }
 
 /// <summary>
-/// Role ids (RM_Config.Role.id, the ids of RM_GlobalData.RoleName). Nothing in the code ties
-/// these names to particular roles; the ids are matched by initials where they allow it.
+/// Role ids (RM_Config.Role.id, the ids of RM_GlobalData.RoleName). The code does not pin which
+/// role each name is: Angela, Leblanc and Chen follow the initials of RoleName (AB, LC, CH), Azhu
+/// and Hansel take two of the other ids, leaving out the starting role 2.
 /// </summary>
 public enum RMRoleEnum : byte
 {

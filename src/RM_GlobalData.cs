@@ -28,7 +28,8 @@ public class RM_GlobalData : MonoBehaviour
 		CH  = 6,
 	};
 	
-	// the same role ids under the role pages' names (gift sprites deng, baby, zheng, Lichen, ChenheGift)
+	// the same role ids under the role pages' names (gift sprites deng, baby, zheng, Lichen,
+	// ChenheGift; Daji has no gift: the starting role)
 	public enum RoleID : int{
 		Nezha   = (int)RoleName.DC,
 		Daji    = (int)RoleName.WBQ,

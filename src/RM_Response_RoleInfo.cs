@@ -12,10 +12,6 @@ public partial class RM_Response : MonoBehaviour
 	public static void ReadRoleInfoBuffer(RM_ByteBuffer byteBuffer)
 	{
 		short num = (short)byteBuffer.readUInt16();
-		if(RM_GlobalData.roleInfos == null)
-		{
-			RM_GlobalData.roleInfos = new RM_GlobalData.RoleInfo[0];
-		}
 		if(!RM_Common.NetworkManager.OFFLINMODE)
 		{
 			RM_DataManager.userData.RoleList = new RM_DataManager.RoleData[num];

@@ -149,7 +149,7 @@ public class ResurrectionContoller : MonoBehaviour
 			{
 				// The fraction of the random task done since it started: the progress over param1
 				// times conditionMultiplier.
-				taskPanel.transform.FindChild("Slider").GetComponent<UISlider>().value = (task._currentParam - task._startParam) / (task._randomTask.param1 * task._randomTaskMultiplier.conditionMultiplier);
+				taskPanel.transform.FindChild("Slider").GetComponent<UISlider>().value = (task._currentParam - task._startParam) / (float)(task._randomTask.param1 * task._randomTaskMultiplier.conditionMultiplier);
 				iTween.MoveTo(taskPanel, iTween.Hash ("position", new Vector3(0, 0.59f, 0), "time", 2));
 			}
 		}

@@ -541,7 +541,7 @@ public class TaskTool : MonoBehaviour
 									if (eqp != null && eqp.templageId != 0){
 											// Each piece adds pop plus popPerLevel for every level
 											// above 1: level 4, popPerLevel 3 and pop 10 give 19.
-											additionPopularity += (RM_GlobalData.myequipments [eqp.equipId].equipLevel - 1) * RM_EqpProperty.GetConfigEqp (eqp.templageId).popPerLevel + RM_EqpProperty.GetConfigEqp (eqp.templageId).pop;
+											additionPopularity += (uint)((RM_GlobalData.myequipments [eqp.equipId].equipLevel - 1) * RM_EqpProperty.GetConfigEqp (eqp.templageId).popPerLevel + RM_EqpProperty.GetConfigEqp (eqp.templageId).pop);
 									}
 							}
 						// A role's pet is added only when the role's equipment array is present.
