@@ -34,6 +34,13 @@ public static class Start
 					output.WriteLine("no active object " + argument);
 					return true;
 				}
+				// A disabled button's collider takes no touch.
+				Collider collider = target.GetComponent<Collider>();
+				if (collider != null && !collider.enabled)
+				{
+					output.WriteLine(argument + " is not enabled");
+					return true;
+				}
 				UICamera.Notify(target, "OnClick", null);
 				PlayerLoop.RunFrames(FramesAfterInput);
 				return true;

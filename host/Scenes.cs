@@ -1,0 +1,71 @@
+// The start's scenes: the first scene, and a builder for each scene the code loads by name. Each
+// builds the scene's root objects with the project's real components, the named children their code
+// looks up and the inspector references it reads. Nothing is drawn; art is blank.
+using System;
+using UnityEngine;
+using static SceneKit;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		PlayerLoop.RegisterScene("LoadingScene", LoadingScene);
+		PlayerLoop.RegisterScene("MainScene", MainScene);
+	}
+
+	/// <summary>The persistent root object with the components the code expects on it, the SDK's callback object, and Jump.</summary>
+	public static void BuildFirstScene()
+	{
+		GameObject common = Root("RM_Common", typeof(RM_Common), typeof(RM_UserProperty), typeof(ChannelSDK.RM_SdkInvoker),
+			typeof(RM_SoundManager), typeof(Share), typeof(TalkingDataGameAnalytics));
+		// The Android side calls the SDK back by this object's name.
+		GameObject sdkCallback = Root("RM_SdkCallback", typeof(ChannelSDK.RM_SdkCallback));
+		GameObject jump = Root("Jump", typeof(Jump));
+		Activate(common, sdkCallback, jump);
+	}
+
+	/// <summary>The UI root every scene has (tag UIroot): its first child's first child is the black mask Waiting shows.</summary>
+	static GameObject UIRoot()
+	{
+		GameObject root = Root("UI Root", typeof(UIRoot));
+		root.tag = "UIroot";
+		Child(root, "Camera", typeof(Camera), typeof(UICamera));
+		Child(root, "Camera/Black/Sprite", typeof(UISprite));
+		Child(root, "Camera/Black").SetActive(false);
+		Child(root, "MessageBox", typeof(RM_MessageBoxManager));
+		RM_MessageBoxManager boxes = root.GetComponentInChildren<RM_MessageBoxManager>(true);
+		boxes.preTextMB = Prefab("TextMessageBox", typeof(UIPanel), typeof(WraningPanel));
+		boxes.preOnlyOkMB = Prefab("OnlyOkMessageBox", typeof(UIPanel), typeof(WraningOnlyOk));
+		boxes.preConfirmAndCancelMB = Prefab("ConfirmAndCancelMessageBox", typeof(UIPanel), typeof(ConfirmAndCancelDialogController));
+		boxes.preTimeMB = Prefab("TimeMessageBox", typeof(UIPanel), typeof(WraningTimeMB));
+		boxes.preEnsure = Prefab("EnsurePanel", typeof(UIPanel), typeof(EnsurePanel));
+		Child(boxes.preEnsure, "BoughtSprite", typeof(UISprite));
+		Child(boxes.preEnsure, "DesLabel", typeof(UILabel));
+		boxes.preCoinAnimation = Prefab("CoinAnimation");
+		foreach (GameObject prefab in new[] { boxes.preTextMB, boxes.preOnlyOkMB, boxes.preConfirmAndCancelMB, boxes.preTimeMB })
+			Wire(prefab);
+		return root;
+	}
+
+	/// <summary>The login screen.</summary>
+	static void LoadingScene()
+	{
+		GameObject ui = UIRoot();
+		GameObject controller = Child(ui, "LoadingController", typeof(LoadingController));
+		Child(controller, "IosLoginBtn/SwitchUserBtn/Info/Panel/Panel/Label_360", typeof(UILabel));
+		Child(controller, "IosLoginBtn/SwitchUserBtn/Info/Panel/Panel/Label_kunlun", typeof(UILabel));
+		Child(controller, "IosLoginBtn", typeof(BoxCollider), typeof(UIButton));
+		Child(controller, "IosLoginBtn/SwitchUserBtn", typeof(BoxCollider), typeof(UIButton));
+		Activate(ui);
+	}
+
+	/// <summary>The main menu.</summary>
+	static void MainScene()
+	{
+		GameObject ui = UIRoot();
+		GameObject controller = Child(ui, "Controller", typeof(MainSceneController));
+		MainSceneController main = controller.GetComponent<MainSceneController>();
+		main.UIRoot = ui.transform;
+		Activate(ui);
+	}
+}
