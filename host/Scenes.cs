@@ -66,6 +66,19 @@ public static class Scenes
 		GameObject controller = Child(ui, "Controller", typeof(MainSceneController));
 		MainSceneController main = controller.GetComponent<MainSceneController>();
 		main.UIRoot = ui.transform;
+		main.preMainTopMenu = Prefab("_MainScene_TopMenu", typeof(TopMenuComponent));
+		Child(main.preMainTopMenu, "levelComponent", typeof(MS_LevelProgressController));
+		main.preMainRankList = Prefab("_MainScene_RankList", typeof(RankListComponent));
+		foreach (string list in new[] { "rankScroll", "friendScroll", "wangzheScroll" })
+			Child(main.preMainRankList, list + "/Grid", typeof(UIGrid));
+		main.preMainRightMenu = Prefab("_MainScene_RightMenu", typeof(MainRightMenuComponent));
+		Child(main.preMainRightMenu, "ChangeModel/Hand Animation");
+		foreach (string button in new[] { "assecoryButton", "petButton", "concertButton" })
+			Child(main.preMainRightMenu, button + "/Lock");
+		Child(main.preMainRightMenu, "brotherGiftButton/RedPoint");
+		Child(main.preMainRightMenu, "runningButton/Hand Animation");
+		foreach (GameObject prefab in new[] { main.preMainTopMenu, main.preMainRankList, main.preMainRightMenu })
+			Wire(prefab);
 		Activate(ui);
 	}
 }

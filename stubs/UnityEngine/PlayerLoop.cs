@@ -80,6 +80,8 @@ namespace UnityEngine
 
 		public static void RunFrame()
 		{
+			if (WWW.inFlight > 0)
+				System.Threading.Thread.Sleep(10);
 			Time.Advance();
 			Action[] actions;
 			lock (posted)

@@ -14,6 +14,9 @@ namespace UnityEngine
 		readonly Task task;
 		byte[] result = new byte[0];
 
+		/// <summary>Not Unity's: requests still under way; a frame waits a little for them, as a real frame takes time.</summary>
+		internal static int inFlight;
+
 		public string url { get; private set; }
 		public string error { get; private set; }
 
@@ -32,6 +35,7 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			System.Threading.Interlocked.Increment(ref inFlight);
 			task = Task.Run(() => Fetch(postData, headers));
 		}
 
@@ -59,6 +63,10 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				error = (e.InnerException ?? e).Message;
+			}
+			finally
+			{
+				System.Threading.Interlocked.Decrement(ref inFlight);
 			}
 		}
 
