@@ -1,0 +1,71 @@
+// Test helper: drives the program as the start does, in this process (Boot, typed commands), or as a
+// separate process reading typed commands.
+using System;
+
+using System.IO;
+using UnityEngine;
+
+static class Play
+{
+	public static string DataDir;
+
+	/// <summary>A fresh start with an empty data folder: the program reaches the login screen.</summary>
+	public static void Boot()
+	{
+		DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+		Debug.verbose = false;
+		Debug.exceptions.Clear();
+		RM_Common.NetworkManager.OFFLINMODE = false;
+		Start.Boot();
+	}
+
+	/// <summary>A fresh start, then the guest button: offline play on the main menu.</summary>
+	public static void GuestOnMainMenu()
+	{
+		Boot();
+		Do("click IosLoginBtn/SwitchUserBtn");
+		Do("frames 5");
+	}
+
+	/// <summary>Runs typed commands; returns what they printed.</summary>
+	public static string Do(params string[] commands)
+	{
+		var output = new StringWriter();
+		foreach (string command in commands)
+			Start.Execute(command, output);
+		return output.ToString();
+	}
+
+	public static string Show()
+	{
+		return Do("show");
+	}
+
+	public static GameObject Find(string path)
+	{
+		return GameObject.Find(path);
+	}
+
+	/// <summary>The start as its own process, fed the commands; returns what it printed.</summary>
+	public static string Process(string dataDir, params string[] commands)
+	{
+		var info = new System.Diagnostics.ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+		};
+		info.Environment["GAME_DATA_DIR"] = dataDir;
+		using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
+		{
+			foreach (string command in commands)
+				process.StandardInput.WriteLine(command);
+			process.StandardInput.Close();
+			var error = process.StandardError.ReadToEndAsync();
+			string output = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			return output + error.Result;
+		}
+	}
+}
