@@ -5,12 +5,21 @@ using System;
 using UnityEngine;
 using static SceneKit;
 
-public static class Scenes
+public static partial class Scenes
 {
+	// The screens of each part of the game, built in their own files.
+	static partial void RegisterRunScenes();
+	static partial void RoleScreens(MainSceneController main);
+	static partial void ItemScreens(MainSceneController main);
+	static partial void TaskScreens(MainSceneController main);
+	static partial void SocialScreens(MainSceneController main);
+	static partial void RunScreens(MainSceneController main);
+
 	public static void Register()
 	{
 		PlayerLoop.RegisterScene("LoadingScene", LoadingScene);
 		PlayerLoop.RegisterScene("MainScene", MainScene);
+		RegisterRunScenes();
 	}
 
 	/// <summary>The persistent root object with the components the code expects on it, the SDK's callback object, and Jump.</summary>
@@ -25,7 +34,7 @@ public static class Scenes
 	}
 
 	/// <summary>The UI root every scene has (tag UIroot): its first child's first child is the black mask Waiting shows.</summary>
-	static GameObject UIRoot()
+	public static GameObject UIRoot()
 	{
 		GameObject root = Root("UI Root", typeof(UIRoot));
 		root.tag = "UIroot";
@@ -79,6 +88,11 @@ public static class Scenes
 		Child(main.preMainRightMenu, "runningButton/Hand Animation");
 		foreach (GameObject prefab in new[] { main.preMainTopMenu, main.preMainRankList, main.preMainRightMenu })
 			Wire(prefab);
+		RoleScreens(main);
+		ItemScreens(main);
+		TaskScreens(main);
+		SocialScreens(main);
+		RunScreens(main);
 		Activate(ui);
 	}
 }
