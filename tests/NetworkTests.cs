@@ -25,19 +25,28 @@ public class NetworkTests
 	public void OnlineTheLoginReachesTheGameServerAndIsRefused()
 	{
 		Play.Boot();
-		using (var server = new GameServer())
+		using (GameServer server = Play.Online())
 		{
-			RM_Common.NetworkManager.serverURL = server.Url;
 			LoadingController.instance.startGame(string.Empty);
-			for (int i = 0; i < 300 && server.opcodes.Count == 0 || i < 3; i++)
-				Play.Do("frames 1");
-			Play.Do("frames 10");
+			Play.UntilReceived(server);
 
-			Assert.Equal(new short[] { 2 }, server.opcodes.ToArray());
+			Assert.Equal(2, server.packets.Single().opcode);
 			Assert.Contains("(" + GameServer.RefusedState + ")", Play.Show());
 			// the refusal puts the login button back
 			Assert.True(Play.Find("IosLoginBtn").activeSelf);
 		}
+	}
+
+	[Fact]
+	public void OfflineARequestOnlyTheServerGrantsIsRefused()
+	{
+		Play.GuestOnMainMenu();
+		int gotState = -1;
+
+		// opcode 3 binds the guest account: only the game server can
+		RM_Common.NetworkManager.SendPacket(3, new byte[0], (state, content) => gotState = state);
+
+		Assert.Equal(1000, gotState);
 	}
 
 	[Fact]

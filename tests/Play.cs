@@ -37,6 +37,26 @@ static class Play
 		return output.ToString();
 	}
 
+	/// <summary>
+	/// Runs frames until the stand-in game server has answered every packet sent so far (at most a few
+	/// seconds), then a few more so the reply is handled. Requests go online from here on.
+	/// </summary>
+	public static void UntilReceived(GameServer server, int packets = 1)
+	{
+		for (int i = 0; i < 500 && server.packets.Count < packets; i++)
+			Do("frames 1");
+		Do("frames 10");
+	}
+
+	/// <summary>Sends the requests made from here on to the stand-in game server.</summary>
+	public static GameServer Online()
+	{
+		var server = new GameServer();
+		RM_Common.NetworkManager.OFFLINMODE = false;
+		RM_Common.NetworkManager.serverURL = server.Url;
+		return server;
+	}
+
 	public static string Show()
 	{
 		return Do("show");

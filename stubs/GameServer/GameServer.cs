@@ -15,8 +15,8 @@ public class GameServer : IDisposable
 
 	readonly HttpListener listener = new HttpListener();
 
-	/// <summary>The opcode of each packet received, in order.</summary>
-	public readonly System.Collections.Generic.List<short> opcodes = new System.Collections.Generic.List<short>();
+	/// <summary>Each packet received, in order: its opcode and its content (the bytes after the header).</summary>
+	public readonly System.Collections.Generic.List<(short opcode, byte[] content)> packets = new System.Collections.Generic.List<(short opcode, byte[] content)>();
 
 	public string Url { get; private set; }
 
@@ -53,8 +53,9 @@ public class GameServer : IDisposable
 			context.Request.InputStream.CopyTo(body);
 			byte[] request = body.ToArray();
 			short opcode = request.Length >= HeaderSize ? BitConverter.ToInt16(request, 10) : (short)0;
-			lock (opcodes)
-				opcodes.Add(opcode);
+			byte[] content = request.Length >= HeaderSize ? request[HeaderSize..] : new byte[0];
+			lock (packets)
+				packets.Add((opcode, content));
 
 			byte[] reply = new byte[HeaderSize];
 			if (request.Length >= HeaderSize)
