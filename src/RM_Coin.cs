@@ -7,6 +7,15 @@ public class RM_Coin : MonoBehaviour {
 	protected float add;
 
 	/// <summary>
+	/// The runner touching the coin (or item) collects it.
+	/// </summary>
+	void OnTriggerEnter(Collider other) {
+		if(other.CompareTag("Player") && other.GetComponent<RM_Runner>() != null) {
+			OnCollect(new RM_CollectMeta(gameObject, other.gameObject));
+		}
+	}
+
+	/// <summary>
 	/// 	1. Effect
 	/// 	2. Update CoinGroup
 	/// 	3. Free Object

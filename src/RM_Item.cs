@@ -7,10 +7,4 @@ using UnityEngine;
 /// </summary>
 public class RM_Item : RM_Coin {
 	public float effectTime;
-
-	void OnTriggerEnter(Collider other) {
-		if(other.CompareTag("Player") && other.GetComponent<RM_Runner>() != null) {
-			OnCollect(new RM_CollectMeta(gameObject, other.gameObject));
-		}
-	}
 }

@@ -73,6 +73,8 @@ public class RM_Runner_Physics : MonoBehaviour
     {
         if (gameManager.IsGaming && gameObject.activeInHierarchy && !gameManager.IsPause)
         {
+            // The runner stands on ground when solid ground is right below its body.
+            runner.IsOnGround = Physics.Raycast(collideBody.bounds.center, Vector3.down, collideBody.bounds.extents.y + 0.05f);
             // Order matters: normal jump, then slide, then bounce and kill jumps, which override
             // the jump force set earlier in the same step.
             processJumping();

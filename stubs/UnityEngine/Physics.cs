@@ -1,26 +1,48 @@
-// Stand-in for Unity's engine (colliders, Rigidbody, Physics): plain objects that keep what is set
-// on them; no simulation. A collision is delivered by calling the script's OnTriggerEnter /
-// OnCollisionEnter, as the engine would on contact.
+// Stand-in for Unity's engine (colliders, Rigidbody, Physics): the plainest contact model, not
+// Unity's solver. Each frame after FixedUpdate (Physics.Simulate): a non-kinematic Rigidbody falls
+// with Physics.gravity and moves by its velocity, and comes to rest on top of a solid (non-trigger)
+// collider it falls onto; overlaps of a trigger with another collider, one of them under a
+// Rigidbody, call OnTriggerEnter / OnTriggerStay / OnTriggerExit on both objects' scripts. Colliders
+// are boxes around their bounds (a sphere or capsule too); rotation is ignored. Raycast hits the
+// nearest solid collider's bounds (not one the ray starts in). Layers are not modelled: a layer
+// mask matches every collider.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Bounds bounds;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
+
+		/// <summary>The world-space box the collider takes.</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		/// <summary>The Rigidbody on the object or the nearest parent, as in Unity.</summary>
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+
+		protected Bounds Box(Vector3 center, Vector3 size)
+		{
+			Vector3 s = Vector3.Scale(transform.lossyScale, size);
+			return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds { get { return Box(center, size); } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public Vector3 center;
 		public float radius = 0.5f;
+
+		public override Bounds bounds { get { return Box(center, Vector3.one * radius * 2); } }
 	}
 
 	public class CapsuleCollider : Collider
@@ -28,6 +50,8 @@ namespace UnityEngine
 		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
+
+		public override Bounds bounds { get { return Box(center, new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2)); } }
 	}
 
 	public class Rigidbody : Component
@@ -60,6 +84,41 @@ namespace UnityEngine
 		public Vector3 extents { get { return size * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
+
+		public bool Intersects(Bounds other)
+		{
+			return min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y
+				&& min.z <= other.max.z && max.z >= other.min.z;
+		}
+
+		public bool Contains(Vector3 point)
+		{
+			return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
+		}
+
+		/// <summary>The distance along the ray to the box, if the ray meets it.</summary>
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float o = ray.origin[axis], d = ray.direction[axis], lo = min[axis], hi = max[axis];
+				if (Mathf.Abs(d) < 1e-6f)
+				{
+					if (o < lo || o > hi)
+					{
+						distance = 0;
+						return false;
+					}
+					continue;
+				}
+				float t1 = (lo - o) / d, t2 = (hi - o) / d;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			distance = Mathf.Max(near, 0);
+			return near <= far && far >= 0;
+		}
 	}
 
 	public struct Ray
@@ -91,22 +150,115 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		/// <summary>No colliders are simulated, so a ray hits nothing.</summary>
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			var ray = new Ray(origin, direction);
+			bool hit = false;
+			foreach (Collider c in Colliders())
+			{
+				if (c.isTrigger)
+					continue;
+				Bounds b = c.bounds;
+				if (b.Contains(origin) || !b.IntersectRay(ray, out float distance) || distance > maxDistance)
+					continue;
+				if (!hit || distance < hitInfo.distance)
+				{
+					hitInfo = new RaycastHit { collider = c, distance = distance, point = origin + ray.direction * distance };
+					hit = true;
+				}
+			}
+			return hit;
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
-			return false;
+			return Raycast(origin, direction, out RaycastHit hitInfo, maxDistance, layerMask);
+		}
+
+		static List<Collider> Colliders()
+		{
+			var found = new List<Collider>();
+			foreach (GameObject go in Scene.AllObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is Collider collider && collider.enabled && !c.destroyed)
+							found.Add(collider);
+			return found;
+		}
+
+		/// <summary>Not Unity's: one physics step, run by the frame loop after FixedUpdate.</summary>
+		internal static void Simulate(float dt)
+		{
+			List<Collider> colliders = Colliders();
+			foreach (Rigidbody body in Scene.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody>()).ToList())
+				if (!body.isKinematic)
+					Move(body, dt, colliders);
+			// Trigger contacts: a trigger and another collider overlapping, one of them under a Rigidbody.
+			var now = new HashSet<(Collider, Collider)>();
+			foreach (Collider a in colliders)
+			{
+				Rigidbody body = a.attachedRigidbody;
+				if (body == null)
+					continue;
+				foreach (Collider b in colliders)
+					if (b != a && (a.isTrigger || b.isTrigger) && b.attachedRigidbody != body && a.bounds.Intersects(b.bounds)
+						&& !now.Contains((b, a)))
+						now.Add((a, b));
+			}
+			foreach ((Collider a, Collider b) in now.ToList())
+			{
+				bool entered = !touching.Contains((a, b)) && !touching.Contains((b, a));
+				Send(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay");
+			}
+			foreach ((Collider a, Collider b) in touching)
+				if (!now.Contains((a, b)) && !now.Contains((b, a)) && !a.destroyed && !b.destroyed
+					&& a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+					Send(a, b, "OnTriggerExit");
+			touching = now;
+		}
+
+		/// <summary>Gravity and velocity; a body falling onto a solid collider rests on its top.</summary>
+		static void Move(Rigidbody body, float dt, List<Collider> colliders)
+		{
+			if (body.useGravity)
+				body.velocity += gravity * dt;
+			Collider own = body.GetComponents<Collider>().FirstOrDefault(c => c.enabled && !c.isTrigger);
+			float bottom = own == null ? 0 : own.bounds.min.y;
+			body.transform.position += body.velocity * dt;
+			if (own == null || body.velocity.y > 0)
+				return;
+			foreach (Collider ground in colliders)
+			{
+				if (ground.isTrigger || ground.attachedRigidbody == body)
+					continue;
+				Bounds b = own.bounds, g = ground.bounds;
+				if (b.Intersects(g) && bottom >= g.max.y - 0.01f)
+				{
+					body.transform.position += new Vector3(0, g.max.y - b.min.y, 0);
+					body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+				}
+			}
+		}
+
+		static void Send(Collider a, Collider b, string message)
+		{
+			if (!a.destroyed && !b.destroyed)
+				a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
+			if (!a.destroyed && !b.destroyed)
+				b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
+		}
+
+		internal static void Reset()
+		{
+			touching.Clear();
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine: the scene's live objects and the frame loop that the start drives.
-// Each frame: Start for new scripts, FixedUpdate, Update, due Invokes, coroutines, LateUpdate, then
-// the destroys and the scene load asked for during the frame.
+// Each frame: Start for new scripts, FixedUpdate, the physics step, Update, due Invokes, coroutines,
+// LateUpdate, then the destroys and the scene load asked for during the frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,6 +63,7 @@ namespace UnityEngine
 			Application.quitRequested = false;
 			Time.Reset();
 			Input.Reset();
+			Physics.Reset();
 		}
 
 		public static void RunFrames(int count)
@@ -101,6 +102,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb))
 					Messages.Send(mb, "FixedUpdate");
+			Physics.Simulate(Time.deltaTime);
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb) && mb.started)
 					Messages.Send(mb, "Update");

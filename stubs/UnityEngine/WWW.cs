@@ -140,6 +140,8 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public Object mainAsset;
+		/// <summary>Not Unity's: the bundle's assets by name (the asset-bundle stand-in fills it).</summary>
+		internal Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
 		public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
 		{
@@ -148,12 +150,13 @@ namespace UnityEngine
 
 		public Object Load(string name)
 		{
-			return null;
+			return assets.TryGetValue(name, out Object asset) ? asset : null;
 		}
 
 		public Object Load(string name, Type type)
 		{
-			return null;
+			Object asset = Load(name);
+			return type.IsInstanceOfType(asset) ? asset : null;
 		}
 
 		public void Unload(bool unloadAllLoadedObjects)
