@@ -41,6 +41,10 @@ public static partial class Scenes
 		main.preModelselctScene = Prefab("ModelSelect", typeof(UIPanel));
 		Child(main.preModelselctScene, "Levels", typeof(GridContainer));
 
+		// The running button is told apart from the level button by its name.
+		main.preMainRightMenu.GetComponent<MainRightMenuComponent>().runningButton.name = "RunningButton";
+		// The stamina icon of the top menu flies into the start button of an endless run.
+		Child(main.preMainTopMenu, "EnergySprite", typeof(UISprite));
 		main.preReadyGameScene = ReadyScreen();
 		main.preBattlePanel = BattlePanel();
 	}
@@ -152,6 +156,10 @@ public static partial class Scenes
 		GameObject runner = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(SmoothMoves.BoneAnimation),
 			typeof(RM_Runner_Property), typeof(RM_Runner_Animation), typeof(RM_Runner_Physics), typeof(RM_Runner));
 		runner.tag = "Player";
+		// The feet keep the runner on the ground while the body (the sphere) is off in a slide.
+		BoxCollider feet = runner.AddComponent<BoxCollider>();
+		feet.center = new Vector3(0, -0.25f, 0);
+		feet.size = new Vector3(0.6f, 0.5f, 0.6f);
 		foreach (string child in new[] { "Root", "TopBlockCheck", "NPCDestroyerBig", "NPCDestroyerRush" })
 			Child(runner, child);
 		foreach (string effect in new[] { "EffectLifeUp", "EffectRunningSmoke", "EffectChan", "EffectBust", "EffectFalling", "EffectShadow",

@@ -219,8 +219,7 @@ namespace UnityEngine
 				Send(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay");
 			}
 			foreach ((Collider a, Collider b) in touching)
-				if (!now.Contains((a, b)) && !now.Contains((b, a)) && !a.destroyed && !b.destroyed
-					&& a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+				if (!now.Contains((a, b)) && !now.Contains((b, a)))
 					Send(a, b, "OnTriggerExit");
 			touching = now;
 		}
@@ -230,30 +229,40 @@ namespace UnityEngine
 		{
 			if (body.useGravity)
 				body.velocity += gravity * dt;
-			Collider own = body.GetComponents<Collider>().FirstOrDefault(c => c.enabled && !c.isTrigger);
-			float bottom = own == null ? 0 : own.bounds.min.y;
+			List<Collider> own = body.GetComponents<Collider>().Where(c => c.enabled && !c.isTrigger).ToList();
+			float bottom = own.Count == 0 ? 0 : own.Min(c => c.bounds.min.y);
 			body.transform.position += body.velocity * dt;
-			if (own == null || body.velocity.y > 0)
+			if (own.Count == 0 || body.velocity.y > 0)
 				return;
 			foreach (Collider ground in colliders)
 			{
 				if (ground.isTrigger || ground.attachedRigidbody == body)
 					continue;
-				Bounds b = own.bounds, g = ground.bounds;
-				if (b.Intersects(g) && bottom >= g.max.y - 0.01f)
+				Bounds g = ground.bounds;
+				foreach (Collider part in own)
 				{
-					body.transform.position += new Vector3(0, g.max.y - b.min.y, 0);
-					body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+					Bounds b = part.bounds;
+					if (b.Intersects(g) && bottom >= g.max.y - 0.01f)
+					{
+						body.transform.position += new Vector3(0, g.max.y - b.min.y, 0);
+						body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+					}
 				}
 			}
 		}
 
+		/// <summary>Both objects get the message, while both are still there.</summary>
 		static void Send(Collider a, Collider b, string message)
 		{
-			if (!a.destroyed && !b.destroyed)
+			if (Live(a) && Live(b))
 				a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
-			if (!a.destroyed && !b.destroyed)
+			if (Live(a) && Live(b))
 				b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
+		}
+
+		static bool Live(Collider c)
+		{
+			return !c.destroyed && c.enabled && c.gameObject.activeInHierarchy;
 		}
 
 		internal static void Reset()
