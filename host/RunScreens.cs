@@ -148,6 +148,30 @@ public static partial class Scenes
 		ResourceManager.Register("stage_block", "StageA", StageBlock("StageA", false));
 		ResourceManager.Register("stage_block", "StageB", StageBlock("StageB", true));
 		ResourceManager.Register("stage_block", "BattleZone", StageBlock("BattleZone", false));
+		// The tutorial course: its lessons are triggers the runner passes.
+		ResourceManager.Register("stage_block", "Tutorial1", TutorialBlock("Tutorial1", typeof(Trigger0), typeof(Triger1)));
+		ResourceManager.Register("stage_block", "Tutorial2", TutorialBlock("Tutorial2", typeof(Triger2), typeof(Triger3)));
+		ResourceManager.Register("stage_block", "Tutorial3", TutorialBlock("Tutorial3", typeof(Triger00), typeof(Triger6), typeof(Triger4)));
+		ResourceManager.Register("stage_block", "Tutorial4", TutorialBlock("Tutorial4", typeof(TriggerBox), typeof(Trigger5), typeof(TirggerChangeButton),
+			typeof(CloseSliderJump), typeof(Trigger7), typeof(TriggerPause)));
+	}
+
+	/// <summary>A tutorial block: a plain block with the lesson triggers spread along it, each as tall as the screen.</summary>
+	static GameObject TutorialBlock(string name, params Type[] triggers)
+	{
+		GameObject block = StageBlock(name, false);
+		GameObject effect = Prefab("LevelupEffect", typeof(ParticleSystem));
+		for (int i = 0; i < triggers.Length; i++)
+		{
+			GameObject trigger = Child(block, "Triggers/" + triggers[i].Name, typeof(BoxCollider), triggers[i]);
+			trigger.transform.localPosition = new Vector3(6 + 12f * i / triggers.Length, 3, 0);
+			trigger.GetComponent<BoxCollider>().isTrigger = true;
+			trigger.GetComponent<BoxCollider>().size = new Vector3(0.5f, 10, 1);
+			FieldInfo levelUp = triggers[i].GetField("LevelupEffect");
+			if (levelUp != null)
+				levelUp.SetValue(trigger.GetComponent(triggers[i]), effect);
+		}
+		return block;
 	}
 
 	/// <summary>The runner: its scripts, a body that stands on the ground and the effect children.</summary>
@@ -184,13 +208,14 @@ public static partial class Scenes
 
 	/// <summary>
 	/// A stage block 20 long: its ruler, the ground to run on (top at y 0), the gap and gap-filler
-	/// groups, a row of gold coin spawners and, with obstacle, a stab that hurts on contact.
+	/// groups, a row of gold coin spawners and, with obstacle, a stab that hurts on contact. What
+	/// the run touches sits in groups, as the stage loader copies a block group by group.
 	/// </summary>
 	static GameObject StageBlock(string name, bool obstacle)
 	{
 		GameObject block = Prefab(name);
 		Child(block, "Ruler").transform.localScale = new Vector3(20, 1, 1);
-		GameObject terrain = Child(block, "terrain", typeof(SpriteRenderer), typeof(BoxCollider));
+		GameObject terrain = Child(block, "Ground/terrain", typeof(SpriteRenderer), typeof(BoxCollider));
 		terrain.transform.localPosition = new Vector3(10, -0.5f, 0);
 		terrain.GetComponent<BoxCollider>().size = new Vector3(20, 1, 1);
 		Child(block, "Grounds");
@@ -237,6 +262,7 @@ public static partial class Scenes
 	{
 		RegisterRunArt();
 		GameObject ui = UIRoot();
+		TutoGuaid guide = tutorial ? TutorialUI(ui) : null;
 		GameObject hud = Child(ui, "HUD");
 		Child(hud, "Distance/uiDistance", typeof(UILabel));
 		Child(hud, "Score/uiScore", typeof(UILabel));
@@ -272,7 +298,7 @@ public static partial class Scenes
 		// The controls: pause, and the slip and jump halves (a touch on each half of the screen).
 		GameObject pause = Child(ui, "Pause Button", typeof(BoxCollider), typeof(UISprite));
 		UIEventListener.Get(pause).onClick = delegate { RM_GameManager.instance.PauseScreenButton(); };
-		GameObject controls = Child(ui, "Controls", typeof(RM_ControllerButtons));
+		GameObject controls = Child(ui, "Controller Buttons", typeof(RM_ControllerButtons));
 		Button(controls, "leftPart/Slip Button");
 		Button(controls, "leftPart/CarSlip Button").SetActive(false);
 		Button(controls, "rightPart/Jump Button");
@@ -342,7 +368,8 @@ public static partial class Scenes
 			Pool(pools, Prefab(effect));
 
 		// The game manager: its stage manager first (the camera looks it up as child 0).
-		GameObject manager = Root("Game Manager", typeof(RM_GameManager_Property), typeof(RM_GameManager_Player), typeof(RM_GameManager_UI),
+		GameObject manager = Root("Game Manager", typeof(RM_GameManager_Property),
+			tutorial ? typeof(RM_Tutorial_GameManager_Player) : typeof(RM_GameManager_Player), typeof(RM_GameManager_UI),
 			typeof(RM_FeverTimeController), typeof(RM_GameManager));
 		manager.tag = "GameController";
 		GameObject stage = Child(manager, "Stage Manager", typeof(RM_NameplateBattleManager), typeof(RM_StageManager));
@@ -400,7 +427,59 @@ public static partial class Scenes
 		fever.feverLabel = hud.transform.Find("Fever/feverLabel").GetComponent<UILabel>();
 		stageManager.stageSceneNormal.GetComponent<RM_StaminaPotionController>().uiPotionMeter = hud.transform.Find("Potion/uiPotionMeter").GetComponent<UISlider>();
 
-		Activate(ui, cameraRoot, pools, manager);
+		ui.transform.Find("MessageBox").SetAsLastSibling();
+		var roots = new System.Collections.Generic.List<GameObject> { ui, cameraRoot, pools, manager };
+		if (tutorial)
+		{
+			guide.camera = cameraRoot;
+			GameObject runManager = Root("Tutorial Run Manager", typeof(RM_Tutorial_RunManager));
+			runManager.tag = "TutorailRM";
+			roots.Add(runManager);
+		}
+		Activate(roots.ToArray());
+	}
+
+	/// <summary>
+	/// The tutorial run's overlay, in the order its code counts the UI root's children (child 1 the
+	/// button hint, 14 the dialog, 15 the move buttons): the guide (TutorialCon), the lesson
+	/// buttons, boards and hints.
+	/// </summary>
+	static TutoGuaid TutorialUI(GameObject ui)
+	{
+		Child(ui, "ButtonHint", typeof(UISprite));
+		Child(ui, "ButtonHint2", typeof(UISprite));
+		GameObject guideObject = Child(ui, "TutorialCon", typeof(BoxCollider), typeof(TutoGuaid));
+		TutoGuaid guide = guideObject.GetComponent<TutoGuaid>();
+		Child(ui, "Jump Button", typeof(BoxCollider), typeof(UISprite));
+		Child(ui, "Slip Button", typeof(BoxCollider), typeof(UISprite));
+		for (int i = 0; i < 9; i++)
+			Child(ui, "Normal Mode/Hints/Hint" + i, typeof(UISprite)).SetActive(false);
+		Child(ui, "TaskBoard/Pages/Page1", typeof(UISprite));
+		Child(ui, "TaskBoard/Pages/Page2", typeof(UISprite));
+		Button(ui, "TaskBoard/Ok", typeof(GuaidTask));
+		Child(ui, "TaskBoard").SetActive(false);
+		Button(ui, "FRelay", typeof(Frelay)).SetActive(false);
+		Button(ui, "EndBoard/EndTask", typeof(EndTask));
+		Child(ui, "EndBoard").SetActive(false);
+		Child(ui, "TwoButton/Jump", typeof(UISprite));
+		Child(ui, "TwoButton/Slide", typeof(UISprite));
+		Button(ui, "TwoButton/Ok", typeof(GuaidTask));
+		Child(ui, "TwoButton").SetActive(false);
+		guide.leftJT = Child(ui, "LeftHint", typeof(TweenPosition));
+		guide.rightJT = Child(ui, "RightHint", typeof(TweenPosition));
+		guide.leftJT.SetActive(false);
+		guide.rightJT.SetActive(false);
+		Child(ui, "FeverHint", typeof(UISprite)).SetActive(false);
+		Child(ui, "Dialog/Bg/Label", typeof(UILabel));
+		Button(ui, "MoveButtons/JumpBtn", typeof(JumpBtn));
+		Button(ui, "MoveButtons/SliderBtn", typeof(SliderBtn));
+		Button(ui, "MoveButtons/DoubleJumpBtn", typeof(DoubleJumpBtn));
+		Child(ui, "MoveButtons").SetActive(false);
+		ui.transform.Find("MessageBox").SetAsLastSibling();
+		if (ui.transform.GetChild(14).name != "Dialog" || ui.transform.GetChild(15).name != "MoveButtons")
+			throw new InvalidOperationException("the tutorial overlay is out of order");
+		guide.npcCollider = Prefab("NpcCollider", typeof(BoxCollider));
+		return guide;
 	}
 
 	/// <summary>A pooled pickup: a trigger the runner touches, tagged Coin or Item.</summary>
