@@ -380,8 +380,18 @@ public static partial class Scenes
 		battle.controllerButtons = controls.GetComponent<RM_ControllerButtons>();
 		battle.nameplateBattlePanel = battlePanel;
 		battle.nameplateBattleStarPanel = starPanel;
-		battle.NameBattleModeEnd = Prefab("NameBattleModeEnd", typeof(BattleMode_EndController));
+		battle.NameBattleModeEnd = BattleEndScreen();
 		battle.FinalFlag = Prefab("FinalFlag");
+		foreach (string sign in new[] { "signBattleStart", "signBattleSuccessful", "signBattleFailed", "signBattleStarStart",
+			"signBattleStarSuccessful", "signBattleStarFailed" })
+			typeof(RM_NameplateBattleManager).GetField(sign).SetValue(battle, Child(battleUI, sign, typeof(UISprite)));
+		foreach (string name in new[] { "si/Name", "faxian/Name" })
+			Child(battle.signBattleStarStart, name, typeof(UISprite));
+		foreach (Transform sign in battleUI.transform)
+			if (sign.name.StartsWith("sign"))
+				sign.gameObject.SetActive(false);
+		battle.nameCard = NameCards(battleUI, "NameCard");
+		battle.nameStarCard = NameCards(battleUI, "NameStarCard");
 
 		GameObject levelControl = Child(manager, "GQcontroller", typeof(GQcontroller));
 		GQcontroller gq = levelControl.GetComponent<GQcontroller>();
@@ -514,6 +524,38 @@ public static partial class Scenes
 		scene.GetComponent<RM_ThemeManager>().themeData = new[] { new ThemeData { id = 1 } };
 		scene.GetComponent<RM_StageBlockBase>().stageBlockEmptySpace = StageBlock("EmptySpace", false);
 		return scene.GetComponent<RM_StageScene>();
+	}
+
+	/// <summary>The card counter a won battle flies its card into (RM_NameCards).</summary>
+	static RM_NameCards NameCards(GameObject parent, string name)
+	{
+		GameObject cards = Child(parent, name, typeof(RM_NameCards));
+		foreach (string point in new[] { "in", "out", "path/p1", "path/p2", "path/p3", "path/p4" })
+			Child(cards, point);
+		RM_NameCards control = cards.GetComponent<RM_NameCards>();
+		control.nameCards = Child(cards, "Counter/nameCards", typeof(UISprite));
+		Child(control.nameCards, "Label", typeof(UILabel));
+		control.nameCard = Child(cards, "nameCard", typeof(UISprite));
+		foreach (string particle in new[] { "particle1", "particle2", "particle3", "particle4", "bao1", "bao2" })
+			typeof(RM_NameCards).GetField(particle).SetValue(control, Child(cards, particle, typeof(ParticleSystem)).GetComponent<ParticleSystem>());
+		return control;
+	}
+
+	/// <summary>The end screen of a battle mode run (BattleMode_EndController): sends the result, shows the cards.</summary>
+	static GameObject BattleEndScreen()
+	{
+		GameObject end = Prefab("NameBattleModeEnd", typeof(UIPanel), typeof(BattleMode_EndController));
+		BattleMode_EndController control = end.GetComponent<BattleMode_EndController>();
+		for (int i = 0; i < 4; i++)
+		{
+			Child(end, "starCards/Card" + i + "/Label", typeof(UILabel));
+			Child(end, "starCards/Card" + i, typeof(UISprite)).SetActive(false);
+		}
+		Child(end, "Panel/Title", typeof(UILabel));
+		Child(end, "okBtn", typeof(BoxCollider), typeof(UISprite)).SetActive(false);
+		Child(end, "colorPaper").SetActive(false);
+		Wire(end);
+		return end;
 	}
 
 	/// <summary>A note game panel of the nameplate battle: notes to match and a timer.</summary>

@@ -268,4 +268,148 @@ public class RunTests
 		Play.Do("click UI Root/EndBoard/EndTask", "frames 5");
 		Assert.Equal("MainScene", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void AnOpeningItemIsUsedAtTheStartAndTheRelayRunnerTakesOverAfterDeath()
+	{
+		RunPlay.GuestWithSave(data =>
+		{
+			RM_DataManager.GetItem(18).amount = 1;
+			RM_DataManager.GetItem(12).amount = 1;
+			data.RoleList = data.RoleList.Concat(new[] { new RM_DataManager.RoleData { id = 1, level = 1, maxLevel = 10, clothLevel = 1,
+				equipments = new RM_DataManager.EquipmentData[0] } }).ToArray();
+			data.RelayRoleId = 1;
+		});
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/GQselectButton", "click UI Root/ModelSelect(Clone)/Levels/1",
+			"click UI Root/PrepareFight(Clone)/RunningButton");
+		// the run goes on as an endless run would once the server has started it
+		RM_GlobalData.isGQmodel = false;
+
+		// the candy is offered at the start; taking it refills health to the potion's new maximum
+		Assert.True(RunPlay.Until(() => Play.Find("UI Root/OpeningItem/RelayProp(Clone)") != null));
+		Play.Do("click UI Root/OpeningItem/RelayProp(Clone)");
+		Assert.Equal(RM_Config.energyPlusPotions[0].energyPlusPotion, RM_Common.GameProperty.energyPlus);
+		Assert.Equal(RunPlay.Runner.MaxHealth, (uint)RunPlay.Runner.runnerProperty.health);
+		Assert.Equal(18, RM_Common.ItemProperty.usedItemToList().Single().itemId);
+
+		// at death the relay is offered (first) beside the end item; the relay runner runs on
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_Runner main = RunPlay.Runner;
+		main.runnerProperty.health = 0;
+		Assert.True(RunPlay.Until(() => Play.Find("UI Root/EndingItem/RelayProp(Clone)") != null));
+		Play.Do("click UI Root/EndingItem/RelayProp(Clone)");
+		Assert.NotSame(main, RunPlay.Runner);
+		Assert.Equal(1, RunPlay.Runner.roleID);
+		Assert.Equal(0, RM_ItemProperty.GetItem(12).itemCount);
+		Assert.Equal(1, RM_Common.UserProperty.relayTimes);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+	}
+
+	[Fact]
+	public void TheBattlePanelChecksTriesAndStaminaBeforeSendingItsMode()
+	{
+		RunPlay.Guest();
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/battleModeButton");
+		using (GameServer server = Play.Online())
+		{
+			RM_GlobalData.battleModeTimes = 0;
+			Play.Do("click UI Root/BattlePanel(Clone)/starNormal");
+			Assert.Contains(RM_StringEnum.text(StringEnum.RunOut), Play.Show());
+
+			RM_GlobalData.battleModeHardTimes = 1;
+			RM_Common.UserProperty.energy = (byte)(RM_Config.nameCardBattles[1].cost - 1);
+			Play.Do("click UI Root/BattlePanel(Clone)/starHard");
+			Assert.Contains(RM_StringEnum.text(StringEnum.Stamina).Substring(0, 2) + RM_StringEnum.text(StringEnum.NotEnough), Play.Show());
+			Play.Do("frames 10");
+			Assert.Empty(server.packets);
+
+			RM_Common.UserProperty.energy = RM_Config.nameCardBattles[1].cost;
+			Play.Do("click UI Root/BattlePanel(Clone)/starHard");
+			Play.UntilReceived(server);
+			Assert.Equal(6, server.packets.Single().opcode);
+			Assert.Equal(new byte[] { 2 }, server.packets.Single().content);
+		}
+	}
+
+	[Fact]
+	public void ABattleIsWonByMatchingItsNotesAndTheLastBattleReportsTheResult()
+	{
+		RunPlay.Guest();
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/GQselectButton", "click UI Root/ModelSelect(Clone)/Levels/1");
+		// the scene a battle start builds: the start is accepted (as level mode offline), the mode is the battle's
+		UICamera.Notify(Play.Find("UI Root/PrepareFight(Clone)/RunningButton"), "OnClick", null);
+		RM_GlobalData.GAMEMODE = RM_GlobalData.GameModeEnum.BATTLEMODEx2;
+		RM_GlobalData.isGQmodel = false;
+		// the runner reaches the first rival: its panel (a star rival's or a plain one's) opens
+		RM_NameplateBattlePanel panel = null;
+		Assert.True(RunPlay.Until(() => (panel = Object.FindObjectsOfType<RM_NameplateBattlePanel>().FirstOrDefault(p => p.IsGaming)) != null, 900));
+		RM_NameplateBattleManager battle = RM_NameplateBattleManager.instance;
+		Assert.Equal(RM_Config.nameCardBattles[0].tearLimit - 1, battle.battleTimes);
+
+		// a note facing left is answered with slip, one facing right with jump
+		foreach (RM_NameplateBattleNote note in panel.GetComponentsInChildren<RM_NameplateBattleNote>())
+			Play.Do(note.transform.localScale.x > 0 ? "key LeftArrow" : "key RightArrow");
+		Assert.Equal(1u, RunPlay.Runner.runnerProperty.tearTimes);
+
+		// the next battle is the last: leaving its zone ends the mode and reports it
+		battle.battleTimes = 1;
+		using (GameServer server = Play.Online())
+		{
+			Assert.True(RunPlay.Until(() => server.packets.Count > 0, 3000));
+			Play.UntilReceived(server);
+			Assert.Equal(65, server.packets.Single().opcode);
+			Assert.Equal(1, server.packets.Single().content.Last());
+		}
+	}
+
+	[Fact]
+	public void SkillUpgradesAndRunItemsCheckTheCoinsBeforeTheirRequests()
+	{
+		RunPlay.Guest();
+		// what an online login gives: the three common skills at level 1; level 2 allows level 2
+		RM_GlobalData.skills = new[] { 1, 2, 3 }.Select(id => new RM_GlobalData.Skill { skilId = (byte)id, skillLevel = 1 }).ToArray();
+		RM_Common.UserProperty.level = 2;
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton");
+		using (GameServer server = Play.Online())
+		{
+			Play.Do("click UI Root/PrepareFight(Clone)/skill2", "click UI Root/PrepareFight(Clone)/skillBtn");
+			Assert.True(Play.Show().Contains(RM_StringEnum.text(StringEnum.Coins) + RM_StringEnum.text(StringEnum.NotEnough)), Play.Show() + string.Join("\n", Debug.exceptions));
+			Play.Do("click Item13");
+			Play.Do("click Item12");
+			Assert.Contains(RM_StringEnum.text(StringEnum.NoRelayCharacter), Play.Show());
+			Play.Do("frames 10");
+			Assert.Empty(server.packets);
+
+			RM_Common.UserProperty.coin = 1000;
+			Play.Do("click UI Root/PrepareFight(Clone)/skillBtn");
+			Play.UntilReceived(server);
+			Play.Do("click Item13");
+			Play.UntilReceived(server, 2);
+			Assert.Equal(new[] { 19, 31 }, server.packets.Select(p => (int)p.opcode));
+			Assert.Equal(new byte[] { 2 }, server.packets[0].content);
+			Assert.Equal(new byte[] { 13 }, server.packets[1].content);
+		}
+		// both refused: nothing is paid
+		Assert.Equal(1000u, RM_Common.UserProperty.coin);
+		Assert.Equal(1, RM_GlobalData.skills[1].skillLevel);
+	}
+
+	[Fact]
+	public void TheReadyScreenOpensTheBag()
+	{
+		RunPlay.GuestWithSave(data =>
+		{
+			RM_DataManager.GetItem(13).amount = 2;
+			data.Pets = new[] { new RM_DataManager.PetData { id = 1, level = 3, ownerId = 0 } };
+			data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1, ownerId = 0 } };
+			data.Equipments = new[] { new RM_DataManager.EquipmentData { tampleId = 1, level = 1, guid = System.Guid.NewGuid() } };
+		});
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton");
+
+		Assert.Equal(2, RM_ItemProperty.GetItem(13).itemCount);
+		Assert.Equal("2", Play.Find("Item13").transform.parent.Find("Count").GetComponent<UILabel>().text);
+		Assert.Equal(3, RM_GlobalData.mypet[1].petLevel);
+		Assert.Equal(1, RM_GlobalData.myCars.Single().carId);
+		Assert.Equal(1, RM_GlobalData.myequipments.Values.Single().templageId);
+	}
 }
