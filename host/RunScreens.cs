@@ -502,6 +502,9 @@ public static partial class Scenes
 		pickup.GetComponent<RM_CoinSkin>().skins = new Sprite[0];
 		pickup.GetComponent<RM_Floating>().ratio = 0;
 		pickup.GetComponent<RM_Floating>().forwardMultiply = 0;
+		// an item's effect lasts 5 s (a life item restores 1)
+		if (pickup.GetComponent<RM_Item>() != null)
+			pickup.GetComponent<RM_Item>().effectTime = name == "ItemLife" ? 1 : 5;
 		return pickup;
 	}
 

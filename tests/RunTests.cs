@@ -144,6 +144,21 @@ public class RunTests
 	}
 
 	[Fact]
+	public void RevivalCardsBoughtOnTheReadyScreenAreOrderedAndNotGranted()
+	{
+		RunPlay.Guest();
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton", "click UI Root/PrepareFight(Clone)/BeizhanList/Grid/ReviveItem/TaskBtn");
+		using (GameServer server = Play.Online())
+		{
+			Play.Do("click UI Root/PrepareFight(Clone)/FuhuoPanel/Panel/buy");
+			Play.UntilReceived(server);
+			Assert.Equal(56, server.packets.Single().opcode);
+		}
+		Assert.Equal(0, RM_ItemProperty.GetItem(100).itemCount);
+		Assert.Equal("0", Label("UI Root/PrepareFight(Clone)/BeizhanList/Grid/ReviveItem/Count"));
+	}
+
+	[Fact]
 	public void PastTheRevivalLimitADeathEndsTheLevelAtOnce()
 	{
 		RunPlay.Guest();
@@ -411,5 +426,135 @@ public class RunTests
 		Assert.Equal(3, RM_GlobalData.mypet[1].petLevel);
 		Assert.Equal(1, RM_GlobalData.myCars.Single().carId);
 		Assert.Equal(1, RM_GlobalData.myequipments.Values.Single().templageId);
+	}
+
+	// ---- the rules the run rests on ----
+
+	/// <summary>Puts a stage object the runner will touch just ahead of it.</summary>
+	static GameObject Ahead(GameObject thing)
+	{
+		thing.transform.position = RunPlay.Runner.transform.position + new Vector3(2, 0, 0);
+		thing.SetActive(true);
+		return thing;
+	}
+
+	static GameObject Stab()
+	{
+		GameObject stab = new GameObject("Stab", typeof(BoxCollider), typeof(RM_Attack));
+		stab.GetComponent<BoxCollider>().isTrigger = true;
+		stab.GetComponent<RM_Attack>().damagePoint = 1;
+		return stab;
+	}
+
+	[Fact]
+	public void ACoinScoresAndPaysByItsConfigAndTheScoreAddsThreePerUnitRun()
+	{
+		RunPlay.Guest();
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_Runner_Property run = RunPlay.Runner.runnerProperty;
+		Assert.True(RunPlay.Until(() => run.coinGold == 3));
+
+		RM_Config.CoinConfig gold = RM_Config.coinConfigs.Single(c => c.name == "CoinGold");
+		Assert.Equal(3 * gold.score, run.score);
+		Assert.Equal(3 * (float)gold.coin, run.coin);
+		Play.Do("click UI Root/Pause Button");
+		Assert.Equal(Mathf.FloorToInt(run.score + run.distance * 3).ToString(), Label("UI Root/HUD/Score/uiScore"));
+		Assert.Equal(Mathf.CeilToInt(run.distance * Mathf.PI) + " M", Label("UI Root/HUD/Distance/uiDistance"));
+	}
+
+	[Fact]
+	public void AnObstacleHurtsOnceWhileTheRunnerRecoversAndAShieldTakesTheHitInstead()
+	{
+		RunPlay.Guest();
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_Runner runner = RunPlay.Runner;
+		float health = runner.runnerProperty.health;
+
+		Ahead(Stab());
+		Assert.True(RunPlay.Until(() => runner.runnerAnimation.IsHurtRecovery, 30));
+		Assert.Equal(health - 1, runner.runnerProperty.health, 1);
+		health = runner.runnerProperty.health;
+		Ahead(Stab());
+		Play.Do("frames 15");
+		Assert.Equal(health, runner.runnerProperty.health, 1);
+
+		Assert.True(RunPlay.Until(() => !runner.runnerAnimation.IsHurtRecovery, 60));
+		Ahead(RM_Spawner.Create("ItemShield", Vector3.zero));
+		Assert.True(RunPlay.Until(() => runner.IsShieldActive, 30));
+		Assert.Equal(1u, runner.runnerProperty.itemShield);
+		health = runner.runnerProperty.health;
+		Ahead(Stab());
+		Assert.True(RunPlay.Until(() => !runner.IsShieldActive, 30));
+		Assert.Equal(health, runner.runnerProperty.health, 1);
+	}
+
+	[Fact]
+	public void HealthDrainsAndAtZeroTheRunnerDies()
+	{
+		RunPlay.Guest();
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_Runner runner = RunPlay.Runner;
+		float health = runner.runnerProperty.health;
+		Play.Do("frames 30");
+		// 0.1 a second (the game manager's drain), one second
+		Assert.Equal(health - 0.1f, runner.runnerProperty.health, 2);
+
+		runner.runnerProperty.health = 0.01f;
+		Assert.True(RunPlay.Until(() => runner.IsDie, 30));
+		Assert.Equal(0f, RM_GameManager.instance.ForwardSpeed);
+	}
+
+	[Fact]
+	public void AMagnetPullsTheCoinsAhead()
+	{
+		RunPlay.Guest();
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_Runner runner = RunPlay.Runner;
+		Ahead(RM_Spawner.Create("ItemMagnet", Vector3.zero));
+		Assert.True(RunPlay.Until(() => runner.IsMagnetActive, 30));
+		Assert.Equal(1u, runner.runnerProperty.itemMagnet);
+
+		// a coin above the runner's path is pulled in
+		uint gold = runner.runnerProperty.coinGold;
+		GameObject coin = RM_Spawner.Create("CoinGold", runner.transform.position + new Vector3(3, 3, 0));
+		coin.SetActive(true);
+		Assert.True(RunPlay.Until(() => runner.runnerProperty.coinGold > gold, 90));
+	}
+
+	[Fact]
+	public void FullFeverMeterRunsAFeverStageAndReturnsToTheNormalStage()
+	{
+		RunPlay.Guest();
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		RM_GameManager game = RM_GameManager.instance;
+		// what collected coins add to the meter, up to the pool
+		RM_GameManager.AddFeverScore(RM_Config.feverTimePools[0].feverTimePool);
+		Assert.True(game.feverController.IsFeverMode);
+
+		Assert.True(RunPlay.Until(() => game.stageManager.IsFeverMode, 60));
+		Assert.Equal(1u, RunPlay.Runner.runnerProperty.feverTimes);
+		Assert.True(RunPlay.Until(() => !game.feverController.IsFeverMode, 300));
+		Assert.False(game.stageManager.IsFeverMode);
+		Assert.Equal(1u, RunPlay.Runner.runnerProperty.feverTimeFinish);
+	}
+
+	[Fact]
+	public void ACoinGoalEndsItsLevelAndTheLastLevelOfAMapLeadsToTheNextMap()
+	{
+		RunPlay.GuestWithSave(data => data.LevelId = 2);
+		RunPlay.StartLevel(2);
+		Assert.True(RunPlay.Until(() => Play.Find("UI Root/GQEndScreen(Clone)/Succeed") != null, 900));
+
+		// map 1 level 2: collect 10 coins; award 2 pays 200 coins and a revival card
+		Assert.Contains("10/10", Label("UI Root/GQEndScreen(Clone)/Taskdescribe"));
+		Assert.True(RunPlay.Runner.runnerProperty.coin >= 10);
+		Assert.Equal(2, RM_DataManager.userData.MapId);
+		Assert.Equal(1, RM_DataManager.userData.LevelId);
+		Assert.Equal(1, RM_ItemProperty.GetItem(100).itemCount);
 	}
 }
