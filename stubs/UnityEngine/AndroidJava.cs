@@ -1,7 +1,8 @@
 // Stand-in for Unity's engine (AndroidJavaClass / AndroidJavaObject): the Android side of the channel
-// SDK (sign-in and billing) is not rebuilt. A login answers with a failed login and a payment with
-// an unpaid one, through the UnitySendMessage route the code sets with setCallbackModule (the
-// callback object's name; its method OnSdkCallback). Other calls keep properties or return defaults.
+// SDK (sign-in and billing) is not rebuilt. A login answers with a failed login, a payment with an
+// unpaid one, a location request with no fix and the exit dialog with "exit" (which 2), through the
+// UnitySendMessage route the code sets with setCallbackModule (the callback object's name; its method
+// OnSdkCallback). Other calls keep properties or return defaults.
 using System;
 using System.Collections.Generic;
 
@@ -54,6 +55,9 @@ namespace UnityEngine
 					break;
 				case "doGetLocation":
 					Answer("{\"tag\":\"onGetLocation\",\"errcode\":\"167\"}");
+					break;
+				case "doExit":
+					Answer("{\"tag\":\"onExit\",\"which\":\"2\"}");
 					break;
 			}
 		}
