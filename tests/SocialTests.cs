@@ -69,8 +69,9 @@ public class SocialTests
 		Play.GuestOnMainMenu();
 		using (GameServer server = Play.Online())
 		{
-			Play.Do("click " + RankList + "/friendsListButton", "click " + RankList + "/friendsListButton",
-				"click " + RankList + "/wangzheButton", "click " + RankList + "/wangzheButton");
+			Play.Do("click " + RankList + "/friendsListButton", "click " + RankList + "/friendsListButton");
+			Play.UntilReceived(server);
+			Play.Do("click " + RankList + "/wangzheButton", "click " + RankList + "/wangzheButton");
 			Play.UntilReceived(server, 2);
 
 			Assert.Equal(new short[] { 23, 71 }, Opcodes(server));
@@ -198,6 +199,7 @@ public class SocialTests
 		{
 			Play.Do("click UI Root/ConcertScene(Clone)/rankButton");
 			Assert.Contains("ConcertRankPanel(Clone)/provinceName: 北京", Play.Show());
+			Play.UntilReceived(server);
 			Play.Do("click UI Root/ConcertRankPanel(Clone)/countryListButton");
 			Play.UntilReceived(server, 2);
 
