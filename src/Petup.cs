@@ -143,7 +143,7 @@ public class Petup : MonoBehaviour
 			// price is the one checked.
 			bool _petcost = petcostdiamonds == 0 ? true : false;
 
-			if (AccessoryMethod.check (1, _petcost? petcost : petcostdiamonds)) {
+			if (AccessoryMethod.check ((byte)(_petcost? 1 : 2), _petcost? petcost : petcostdiamonds)) {
 				// The waiting overlay blocks further clicks until the callback stops it.
 				Waiting.instance.StartWaiting ();
 				RM_ByteBuffer bb = new RM_ByteBuffer (256);
