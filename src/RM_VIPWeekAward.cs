@@ -9,6 +9,11 @@ public class RM_VIPWeekAward : MonoBehaviour
 
 	private GameObject weekCardPanel;
 
+	private void Start()
+	{
+		this.checkWeekAward();
+	}
+
 	public void checkWeekAward()
 	{
 		// The button shows only while days remain and today's reward is unclaimed.
