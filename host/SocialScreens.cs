@@ -24,9 +24,7 @@ public static partial class Scenes
 		SystemSettingDialogController settings = main.preSystemSettingDialog.GetComponent<SystemSettingDialogController>();
 		settings.preAnim = Prefab("IntroAnimation");
 		settings.preNotice = main.notice;
-		settings.preAwardKeyPanel = Prefab("AwardKeyPanel", typeof(UIPanel), typeof(RM_AwardKeyController));
-		Child(settings.preAwardKeyPanel, "text", typeof(UIInput));
-		Wire(settings.preAwardKeyPanel);
+		settings.preAwardKeyPanel = AwardKeyPanel();
 
 		// Mail: the list dialog and its letter.
 		main.preEnergyAndEmailDialog = Prefab("EnergyAndEmailDialog", typeof(UIPanel));

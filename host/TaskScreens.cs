@@ -35,16 +35,6 @@ public static partial class Scenes
 		GameObject invest = Child(main.preMainRightMenu, "investButton", typeof(BoxCollider), typeof(RM_Invest));
 		Child(invest, "RedPoint").SetActive(false);
 		InvestScreens(invest.GetComponent<RM_Invest>());
-
-		// The gift-code panel of the settings dialog, when no other part builds that dialog.
-		if (main.preSystemSettingDialog == null)
-		{
-			main.preSystemSettingDialog = Prefab("SystemSettingDialog", typeof(UIPanel), typeof(SystemSettingDialogController));
-			Wire(main.preSystemSettingDialog);
-		}
-		SystemSettingDialogController settings = main.preSystemSettingDialog.GetComponent<SystemSettingDialogController>();
-		settings.preAwardKeyPanel = AwardKeyPanel();
-		settings.preNotice = main.notice;
 	}
 
 	static UILabel LabelAt(GameObject parent, string path)

@@ -15,6 +15,8 @@ static class Play
 		DataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
 		Debug.verbose = false;
+		// the last test's objects go first, so what they log is not counted here
+		PlayerLoop.Reset();
 		Debug.exceptions.Clear();
 		RM_Common.NetworkManager.OFFLINMODE = false;
 		Start.Boot();
