@@ -342,7 +342,7 @@ public class CarListController : MonoBehaviour {
 		if (carLevelUp.itemCostId == 1)
 		{
 			// Coin costs are checked locally before the request.
-			if(AccessoryMethod.check (2, (uint)carLevelUp.itemCostNum)){
+			if(AccessoryMethod.check (1, (uint)carLevelUp.itemCostNum)){
 				RM_Request.carLevelUp(carId,
 				             new RM_NetworkManager.ReceivePacket(carLevelUpCallback));
 			}else{

@@ -1227,6 +1227,8 @@ public class RM_OffLineController : MonoBehaviour {
 		RM_DataManager.userData.CurrentRoleEquipment = newCurrentRole.equipments;
 		RM_DataManager.userData.CurrentRoleExtraPop = newCurrentRole.extraPop;
 		RM_DataManager.userData.CurrentRoleMaxLevel = RM_ConfigRole.GetConfigRole(currentRoleId).levelCap;
+		RM_DataManager.userData.CurrentCarId = newCurrentRole.carId;
+		RM_DataManager.userData.CurrentCarLevel = newCurrentRole.carLevel;
 
 		RM_DataManager.Serialize(RM_DataManager.userData);
 
@@ -2560,11 +2562,15 @@ public class RM_OffLineController : MonoBehaviour {
         RM_DataManager.GetRole(roleId).carId = carId;
         RM_DataManager.GetRole(roleId).carLevel = carData == null ? (byte)0 : carData.level;
 
-        RM_DataManager.userData.CurrentCarId = carId;
+        // The client also hands another role the car it leaves; only the current role's car is current.
+        if (roleId == RM_DataManager.userData.CurrentRoleId)
+        {
+            RM_DataManager.userData.CurrentCarId = carId;
+            RM_DataManager.userData.CurrentCarLevel = RM_DataManager.GetRole(roleId).carLevel;
+        }
         if (carData != null)
         {
             RM_DataManager.GetCar(carId).ownerId = roleId;
-            RM_DataManager.userData.CurrentCarLevel = carData.level;
         }
         RM_DataManager.Serialize(RM_DataManager.userData);
         if (RM_Common.NetworkManager.OFFLINMODE)

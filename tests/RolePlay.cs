@@ -1,0 +1,57 @@
+// Test helper for the role, outfit and car screens: a save that owns more roles and cars, made
+// through RM_DataManager before the guest login reads it.
+using System;
+using UnityEngine;
+
+static class RolePlay
+{
+	public const string RoleScene = "UI Root/_RoleScene_Main(Clone)";
+
+	/// <summary>A fresh start whose save is changed first, then the guest login.</summary>
+	public static void Guest(Action<RM_DataManager.UserData> change)
+	{
+		Play.Boot();
+		RM_DataManager.CheckData();
+		change(RM_DataManager.userData);
+		RM_DataManager.Serialize(RM_DataManager.userData);
+		Play.Do("click IosLoginBtn/SwitchUserBtn", "frames 5");
+	}
+
+	/// <summary>A fresh start whose save also owns the given roles (level 1), then the guest login.</summary>
+	public static void GuestOwning(params byte[] roles)
+	{
+		Guest(data => Own(data, roles));
+	}
+
+	public static void Own(RM_DataManager.UserData data, params byte[] roles)
+	{
+		foreach (byte id in roles)
+		{
+			Array.Resize(ref data.RoleList, data.RoleList.Length + 1);
+			data.RoleList[data.RoleList.Length - 1] = new RM_DataManager.RoleData
+			{
+				id = id, level = 1, maxLevel = 50, clothLevel = 1, equipments = new RM_DataManager.EquipmentData[0]
+			};
+			Array.Find(data.OpenRoles, r => r.id == id).lockState = 1;
+		}
+	}
+
+	/// <summary>A tap on an object that has no path of its own (cards cloned under one name).</summary>
+	public static void Tap(GameObject target)
+	{
+		UICamera.Notify(target, "OnClick", null);
+		Play.Do("frames " + Start.FramesAfterInput);
+	}
+
+	/// <summary>The outfit screen's card at the position (0: the base outfit).</summary>
+	public static GameObject ClothCard(int position)
+	{
+		return Play.Find("UI Root/_ClothScene(Clone)/ClothList/Grid").transform.GetChild(position).gameObject;
+	}
+
+	/// <summary>Opens the role screen from the main menu's role button.</summary>
+	public static void OpenRoleScene()
+	{
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/roleButton", "frames 10");
+	}
+}
