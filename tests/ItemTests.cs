@@ -292,7 +292,7 @@ public class ItemTests
 		Play.Do("click " + Accessory + "dictionaryBtn");
 
 		Transform grid = Play.Find("UI Root/AccessoryDictionary(Clone)/ItemSprite/ScrollView/Grid").transform;
-		Assert.Equal(2, grid.childCount);
+		Assert.Equal(RM_Config.equipments.Length, grid.childCount);
 		GameObject first = grid.GetChild(0).Find("1").gameObject, second = grid.GetChild(1).Find("2").gameObject;
 		Assert.Equal(0.2f, first.GetComponent<UISprite>().color.a);
 		Assert.Equal(1f, second.GetComponent<UISprite>().color.a);
