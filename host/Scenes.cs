@@ -68,6 +68,30 @@ public static partial class Scenes
 		Activate(ui);
 	}
 
+	/// <summary>The screens that open another part's screen: the gift shop and the accessory screen.</summary>
+	static void LinkScreens(MainSceneController main)
+	{
+		GameObject giftShop = main.preMainRightMenu.GetComponent<MainRightMenuComponent>().preBrotherGiftWindow;
+		GameObject clothItem = main.preChangeCloth.GetComponentInChildren<RMClothController>(true).ClothItem;
+		foreach (GameObject screen in new[] { main.preRoleScene, main.preChangeCloth, clothItem, main.preCarScene })
+		{
+			foreach (RMRoleController role in screen.GetComponentsInChildren<RMRoleController>(true))
+			{
+				role.preBrotherGiftWindow = giftShop;
+				role.preActivity = giftShop;
+			}
+			foreach (RMClothItemController cloth in screen.GetComponentsInChildren<RMClothItemController>(true))
+			{
+				cloth.preActivity = giftShop;
+				cloth.preAssecoryScene = main.preAssecoryScene;
+			}
+			foreach (RMRoleInfoFristController info in screen.GetComponentsInChildren<RMRoleInfoFristController>(true))
+				info.preAssecoryScene = main.preAssecoryScene;
+			foreach (CarListController car in screen.GetComponentsInChildren<CarListController>(true))
+				car.preBrotherGiftPanel = giftShop;
+		}
+	}
+
 	/// <summary>The main menu.</summary>
 	static void MainScene()
 	{
@@ -93,6 +117,7 @@ public static partial class Scenes
 		TaskScreens(main);
 		SocialScreens(main);
 		RunScreens(main);
+		LinkScreens(main);
 		Activate(ui);
 	}
 }
