@@ -133,6 +133,9 @@ public static partial class Scenes
 
 	// ---- the run's art: runners, NPCs and stage blocks (blank placeholders) ----
 
+	/// <summary>The layer of the ground the runner stands on.</summary>
+	const int GroundLayer = 8;
+
 	/// <summary>
 	/// The runner prefabs Runner/Main/&lt;role art&gt; and Runner/Npc/&lt;role art&gt; of every role, and the
 	/// stage blocks of the stage_block bundle named in the StageScene files and the battle tables.
@@ -180,6 +183,8 @@ public static partial class Scenes
 		GameObject runner = Prefab(name, typeof(Rigidbody), typeof(SphereCollider), typeof(SmoothMoves.BoneAnimation),
 			typeof(RM_Runner_Property), typeof(RM_Runner_Animation), typeof(RM_Runner_Physics), typeof(RM_Runner));
 		runner.tag = "Player";
+		// What its ground check and shadow look for below it.
+		Set(runner.GetComponent<RM_Runner_Physics>(), "layerMask", (LayerMask)(1 << GroundLayer));
 		// The feet keep the runner on the ground while the body (the sphere) is off in a slide.
 		BoxCollider feet = runner.AddComponent<BoxCollider>();
 		feet.center = new Vector3(0, -0.25f, 0);
@@ -218,6 +223,7 @@ public static partial class Scenes
 		GameObject terrain = Child(block, "Ground/terrain", typeof(SpriteRenderer), typeof(BoxCollider));
 		terrain.transform.localPosition = new Vector3(10, -0.5f, 0);
 		terrain.GetComponent<BoxCollider>().size = new Vector3(20, 1, 1);
+		terrain.layer = GroundLayer;
 		Child(block, "Grounds");
 		Child(block, "Gaps");
 		for (int x = 4; x <= 12; x += 2)

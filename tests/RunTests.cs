@@ -57,7 +57,6 @@ public class RunTests
 		Assert.True(height > 0.5f);
 		Assert.True(runner.runnerProperty.distance > 0);
 		Assert.True(runner.runnerProperty.coinGold > 0);
-		Assert.Equal(3 * runner.runnerProperty.coinGold, runner.runnerProperty.coin);
 		Assert.Empty(Debug.exceptions);
 	}
 
@@ -455,9 +454,12 @@ public class RunTests
 		RM_Runner_Property run = RunPlay.Runner.runnerProperty;
 		Assert.True(RunPlay.Until(() => run.coinGold == 3));
 
+		// a gold coin's score, raised by the role's score bonuses, plus its gold bonus; its coins by the coin bonus
 		RM_Config.CoinConfig gold = RM_Config.coinConfigs.Single(c => c.name == "CoinGold");
-		Assert.Equal(3 * gold.score, run.score);
-		Assert.Equal(3 * (float)gold.coin, run.coin);
+		RM_GameProperty bonus = RM_Common.GameProperty;
+		float score = gold.score * (1 + bonus.scoreAdd + bonus.roleScoreAdd) + (bonus.goldAdd + bonus.scoreAdd + bonus.roleScoreAdd) * gold.score;
+		Assert.Equal(3 * score, run.score, 3);
+		Assert.Equal(3 * (float)gold.coin * (1 + bonus.coinAdd), run.coin, 3);
 		Play.Do("click UI Root/Pause Button");
 		Assert.Equal(Mathf.FloorToInt(run.score + run.distance * 3).ToString(), Label("UI Root/HUD/Score/uiScore"));
 		Assert.Equal(Mathf.CeilToInt(run.distance * Mathf.PI) + " M", Label("UI Root/HUD/Distance/uiDistance"));

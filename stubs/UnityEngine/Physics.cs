@@ -2,10 +2,9 @@
 // Unity's solver. Each frame after FixedUpdate (Physics.Simulate): a non-kinematic Rigidbody falls
 // with Physics.gravity and moves by its velocity, and comes to rest on top of a solid (non-trigger)
 // collider it falls onto; overlaps of a trigger with another collider, one of them under a
-// Rigidbody, call OnTriggerEnter / OnTriggerStay / OnTriggerExit on both objects' scripts. Colliders
-// are boxes around their bounds (a sphere or capsule too); rotation is ignored. Raycast hits the
-// nearest solid collider's bounds (not one the ray starts in). Layers are not modelled: a layer
-// mask matches every collider.
+// Rigidbody, call OnTriggerEnter / OnTriggerStay / OnTriggerExit on both objects' scripts. For
+// contacts, colliders are boxes around their bounds (a sphere or capsule too); rotation is ignored.
+// A ray cast is a query answered from the box colliders' places.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -90,35 +89,6 @@ namespace UnityEngine
 			return min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y
 				&& min.z <= other.max.z && max.z >= other.min.z;
 		}
-
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
-		}
-
-		/// <summary>The distance along the ray to the box, if the ray meets it.</summary>
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			for (int axis = 0; axis < 3; axis++)
-			{
-				float o = ray.origin[axis], d = ray.direction[axis], lo = min[axis], hi = max[axis];
-				if (Mathf.Abs(d) < 1e-6f)
-				{
-					if (o < lo || o > hi)
-					{
-						distance = 0;
-						return false;
-					}
-					continue;
-				}
-				float t1 = (lo - o) / d, t2 = (hi - o) / d;
-				near = Mathf.Max(near, Mathf.Min(t1, t2));
-				far = Mathf.Min(far, Mathf.Max(t1, t2));
-			}
-			distance = Mathf.Max(near, 0);
-			return near <= far && far >= 0;
-		}
 	}
 
 	public struct Ray
@@ -152,35 +122,55 @@ namespace UnityEngine
 
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
-		{
-			hitInfo = new RaycastHit();
-			var ray = new Ray(origin, direction);
-			bool hit = false;
-			foreach (Collider c in Colliders())
-			{
-				if (c.isTrigger)
-					continue;
-				Bounds b = c.bounds;
-				if (b.Contains(origin) || !b.IntersectRay(ray, out float distance) || distance > maxDistance)
-					continue;
-				if (!hit || distance < hitInfo.distance)
-				{
-					hitInfo = new RaycastHit { collider = c, distance = distance, point = origin + ray.direction * distance };
-					hit = true;
-				}
-			}
-			return hit;
-		}
-
+		/// <summary>
+		/// A query, not a simulation: the ray hits the enabled box colliders of active objects (on a
+		/// layer of the mask) that it passes through or starts in, each box aligned with the axes
+		/// (center and size scaled by the object's lossyScale, around its position); the nearest hit
+		/// within maxDistance is returned. Other collider shapes are not hit.
+		/// </summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+			hitInfo = new RaycastHit();
+			bool found = false;
+			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+			{
+				if (!box.enabled || (layerMask & 1 << box.gameObject.layer) == 0)
+					continue;
+				Vector3 scale = box.transform.lossyScale;
+				Vector3 center = box.transform.position + Vector3.Scale(box.center, scale);
+				Vector3 size = Vector3.Scale(box.size, scale);
+				float near = 0f, far = maxDistance;
+				for (int axis = 0; axis < 3 && near <= far; axis++)
+				{
+					float min = center[axis] - Mathf.Abs(size[axis]) * 0.5f, max = center[axis] + Mathf.Abs(size[axis]) * 0.5f;
+					float origin = ray.origin[axis], direction = ray.direction[axis];
+					if (Mathf.Abs(direction) < 1e-6f)
+					{
+						if (origin < min || origin > max)
+							far = -1f;
+						continue;
+					}
+					float t1 = (min - origin) / direction, t2 = (max - origin) / direction;
+					near = Mathf.Max(near, Mathf.Min(t1, t2));
+					far = Mathf.Min(far, Mathf.Max(t1, t2));
+				}
+				if (near > far || found && near >= hitInfo.distance)
+					continue;
+				found = true;
+				hitInfo = new RaycastHit { collider = box, distance = near, point = ray.origin + ray.direction * near };
+			}
+			return found;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -1)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
-			return Raycast(origin, direction, out RaycastHit hitInfo, maxDistance, layerMask);
+			RaycastHit hitInfo;
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 		}
 
 		static List<Collider> Colliders()
