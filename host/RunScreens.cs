@@ -628,8 +628,8 @@ public static partial class Scenes
 		Child(revive, "Goal").SetActive(false);
 		Child(revive, "taskPanel/Slider", typeof(UISlider));
 		control.gameEndDialog = gameEnd;
-		control.Resurgence = null;
 		Wire(revive);
+		// The paid-revival panel (its script is not in the tree) is left out: back goes to the end screen.
 		control.Resurgence = null;
 		revive.SetActive(false);
 		return revive;
