@@ -63,9 +63,17 @@ public class GameServer : IDisposable
 			BitConverter.GetBytes(HeaderSize).CopyTo(reply, 4);
 			BitConverter.GetBytes(RefusedState).CopyTo(reply, 22);
 			BitConverter.GetBytes((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).CopyTo(reply, 31);
-			context.Response.ContentLength64 = reply.Length;
-			context.Response.OutputStream.Write(reply, 0, reply.Length);
-			context.Response.Close();
+			try
+			{
+				context.Response.ContentLength64 = reply.Length;
+				context.Response.OutputStream.Write(reply, 0, reply.Length);
+				context.Response.Close();
+			}
+			catch (Exception)
+			{
+				// the listener was closed while answering
+				return;
+			}
 		}
 	}
 
