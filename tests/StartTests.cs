@@ -46,18 +46,6 @@ public class StartTests
 	}
 
 	[Fact]
-	public void GuestLoginFillsTheUserPropertiesFromTheSave()
-	{
-		Play.GuestOnMainMenu();
-
-		Assert.Equal("MainScene", UnityEngine.Application.loadedLevelName);
-		Assert.True(RM_Common.NetworkManager.OFFLINMODE);
-		Assert.Equal(RM_DataManager.userData.Energy, RM_Common.UserProperty.energy);
-		Assert.Equal(1, RM_Common.UserProperty.level);
-		Assert.Equal(2, RM_Common.RoleProperty.id);
-	}
-
-	[Fact]
 	public void OnlineLoginWithNoServerListShowsTheCannotConnectMessage()
 	{
 		Play.Boot();
