@@ -30,12 +30,6 @@ public class UIButton : MonoBehaviour
 			mNormalSprite = sprite.spriteName;
 	}
 
-	public Color defaultColor
-	{
-		get { if (!mInitDone) OnInit(); return mDefaultColor; }
-		set { if (!mInitDone) OnInit(); mDefaultColor = value; }
-	}
-
 	public string normalSprite
 	{
 		get { if (!mInitDone) OnInit(); return mNormalSprite; }

@@ -39,13 +39,6 @@ public class UIPanel : UIRect
 		set { mClipping = value; }
 	}
 
-	/// <summary>Center (x, y) and size (z, w) of the clipped area, before the clip offset.</summary>
-	public Vector4 baseClipRegion
-	{
-		get { return mClipRange; }
-		set { mClipRange = value; }
-	}
-
 	public Vector2 clipOffset
 	{
 		get { return mClipOffset; }

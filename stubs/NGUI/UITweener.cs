@@ -118,9 +118,6 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
-
 	/// <summary>Puts the value back to where the tween begins (from, or to when reversed).</summary>
 	public void ResetToBeginning()
 	{

@@ -19,8 +19,6 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool runInBackground;
-		public static int targetFrameRate = -1;
 
 		/// <summary>Not Unity's: set by Quit, read by the start to end its loop.</summary>
 		public static bool quitRequested;
@@ -43,11 +41,6 @@ namespace UnityEngine
 		public static string dataPath
 		{
 			get { return AppContext.BaseDirectory.TrimEnd('/'); }
-		}
-
-		public static string streamingAssetsPath
-		{
-			get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
 		}
 
 		public static void LoadLevel(string name)
@@ -77,7 +70,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; private set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 
 		internal void Done()
 		{

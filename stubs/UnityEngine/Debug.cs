@@ -45,13 +45,6 @@ namespace UnityEngine
 			Console.Error.WriteLine(exception);
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f)
-		{
-		}
 	}
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (Screen, SystemInfo, SleepTimeout, Handheld, Caching): a fixed
+// Stand-in for Unity's engine (Screen, SystemInfo, SleepTimeout, Caching): a fixed
 // 1280x720 Android device with a machine-stable device id.
 using System;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static int sleepTimeout;
-		public static float dpi = 320f;
 
 		public static void SetResolution(int w, int h, bool fullscreen)
 		{
@@ -21,7 +20,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
@@ -38,15 +36,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string deviceModel { get { return "Android device"; } }
-		public static string operatingSystem { get { return "Android OS"; } }
-	}
-
-	public static class Handheld
-	{
-		public static void Vibrate()
-		{
-		}
 	}
 
 	public static class Caching

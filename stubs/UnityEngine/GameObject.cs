@@ -89,12 +89,6 @@ namespace UnityEngine
 				PlayerLoop.ActiveChanged(this, activeInHierarchy);
 		}
 
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform.SelfAndDescendants().ToList())
-				t.gameObject.SetActive(value);
-		}
-
 		public bool CompareTag(string value)
 		{
 			return tag == value;

@@ -28,11 +28,7 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
-		public static bool GetMouseButton(int button) { return mouseDown.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Touch GetTouch(int index) { return touches[index]; }
 
 		internal static void EndFrame()
 		{
@@ -60,9 +56,7 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public enum KeyCode

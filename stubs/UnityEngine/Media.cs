@@ -14,17 +14,14 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = clip != null; }
 		public void Play(ulong delay) { Play(); }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 	}
 
 	public class AudioListener : Behaviour
@@ -38,14 +35,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public bool loop;
 		public float duration = 5f;
-		public float startSpeed;
-		public float startSize = 1f;
-		public float startLifetime = 5f;
-		public Color startColor = Color.white;
-		public float playbackSpeed = 1f;
-		public bool enableEmission = true;
-		public float emissionRate = 10f;
-		public int particleCount { get { return 0; } }
 		public bool IsAlive(bool withChildren = true) { return isPlaying; }
 
 		public void Play(bool withChildren = true) { isPlaying = true; }
@@ -58,13 +47,7 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
-		public float minSize;
-		public float maxSize;
-		public float minEnergy;
-		public float maxEnergy;
 
-		public void ClearParticles() { }
 		public void Emit() { }
 	}
 
@@ -99,7 +82,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 		public string playing;
 
 		public AnimationState this[string name]
@@ -117,12 +99,9 @@ namespace UnityEngine
 		public bool Play() { playing = clip == null ? "" : clip.name; return true; }
 		public bool Play(string animation) { playing = animation; return true; }
 		public void CrossFade(string animation, float fadeLength = 0.3f) { playing = animation; }
-		public AnimationState PlayQueued(string animation) { playing = animation; return this[animation]; }
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
 		public void Sample() { }
-		public void AddClip(AnimationClip clip, string newName) { this[newName].length = clip == null ? 0 : clip.length; }
-		public AnimationClip GetClip(string name) { return states.ContainsKey(name) ? new AnimationClip { name = name } : null; }
 		public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
 	}
 
@@ -133,14 +112,9 @@ namespace UnityEngine
 		public float speed = 1f;
 		public string state;
 
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { state = stateName; }
 		public void CrossFade(string stateName, float transitionDuration, int layer = -1) { state = stateName; }
 	}

@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<PlayerLoop.Invocation> invocations = new List<PlayerLoop.Invocation>();
 
-		public bool useGUILayout = true;
-
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -69,11 +67,6 @@ namespace UnityEngine
 				return co;
 			}
 			return null;
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
 		}
 
 		public void StopCoroutine(string methodName)

@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -86,12 +81,6 @@ namespace UnityEngine
 			if (!IsAlive(obj))
 				return;
 			PlayerLoop.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsAlive(obj))
-				PlayerLoop.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

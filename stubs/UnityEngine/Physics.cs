@@ -66,13 +66,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-	}
-
 	public struct Bounds
 	{
 		public Vector3 center;
@@ -111,7 +104,6 @@ namespace UnityEngine
 	{
 		public int value;
 
-		public static int NameToLayer(string layerName) { return 0; }
 		public static implicit operator int(LayerMask mask) { return mask.value; }
 		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}

@@ -85,11 +85,6 @@ namespace UnityEngine
 			return n == 0 ? identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			return Lerp(a, b, t);
-		}
-
 		public Vector3 eulerAngles
 		{
 			get

@@ -8,15 +8,9 @@ namespace UnityEngine
 	{
 		static readonly List<Camera> cameras = new List<Camera>();
 
-		public float fieldOfView = 60f;
 		public float orthographicSize = 5f;
 		public bool orthographic;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public int pixelWidth { get { return Screen.width; } }
@@ -39,8 +33,6 @@ namespace UnityEngine
 
 		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToViewportPoint(Vector3 position) { return position; }
-		public Vector3 ViewportToWorldPoint(Vector3 position) { return position; }
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 		public void Render() { }
 	}
@@ -51,7 +43,6 @@ namespace UnityEngine
 		public Material material = new Material("Default");
 		public Material sharedMaterial;
 		public Material[] materials = new Material[0];
-		public Material[] sharedMaterials = new Material[0];
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 		public int sortingLayerID;
@@ -79,22 +70,14 @@ namespace UnityEngine
 
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
 		public Shader shader;
 		public int renderQueue;
 
 		public Material(string contents) { name = contents; }
 		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
 
-		public void SetColor(string propertyName, Color value) { properties[propertyName] = value; }
-		public Color GetColor(string propertyName) { return properties.TryGetValue(propertyName, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
 		public float GetFloat(string propertyName) { return properties.TryGetValue(propertyName, out object v) ? (float)v : 0f; }
-		public void SetTexture(string propertyName, Texture value) { properties[propertyName] = value; }
-		public void SetTextureOffset(string propertyName, Vector2 value) { properties[propertyName + "_Offset"] = value; }
-		public Vector2 GetTextureOffset(string propertyName) { return properties.TryGetValue(propertyName + "_Offset", out object v) ? (Vector2)v : Vector2.zero; }
-		public bool HasProperty(string propertyName) { return properties.ContainsKey(propertyName); }
 	}
 
 	public class Shader : Object
@@ -112,7 +95,6 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		public void Apply() { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public byte[] EncodeToPNG() { return new byte[0]; }
@@ -125,7 +107,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 
 		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public class Sprite : Object

@@ -85,31 +85,9 @@ namespace UnityEngine
 			return Find(name);
 		}
 
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-				if (t == other)
-					return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-				child.parent = null;
-		}
-
 		public int GetSiblingIndex()
 		{
 			return parentValue == null ? 0 : parentValue.children.IndexOf(this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			if (parentValue == null)
-				return;
-			parentValue.children.Remove(this);
-			parentValue.children.Insert(0, this);
 		}
 
 		public void SetAsLastSibling()
@@ -195,11 +173,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)

@@ -100,11 +100,6 @@ namespace UnityEngine
 			get { return error == null ? AssetBundle.CreateFromMemoryImmediate(bytes) : null; }
 		}
 
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s);
-		}
-
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			return new WWW(url);
