@@ -151,30 +151,56 @@ public static partial class Scenes
 		ResourceManager.Register("stage_block", "StageA", StageBlock("StageA", false));
 		ResourceManager.Register("stage_block", "StageB", StageBlock("StageB", true));
 		ResourceManager.Register("stage_block", "BattleZone", StageBlock("BattleZone", false));
-		// The tutorial course: its lessons are triggers the runner passes.
-		ResourceManager.Register("stage_block", "Tutorial1", TutorialBlock("Tutorial1", typeof(Trigger0), typeof(Triger1)));
-		ResourceManager.Register("stage_block", "Tutorial2", TutorialBlock("Tutorial2", typeof(Triger2), typeof(Triger3)));
-		ResourceManager.Register("stage_block", "Tutorial3", TutorialBlock("Tutorial3", typeof(Triger00), typeof(Triger6), typeof(Triger4)));
-		ResourceManager.Register("stage_block", "Tutorial4", TutorialBlock("Tutorial4", typeof(TriggerBox), typeof(Trigger5), typeof(TirggerChangeButton),
-			typeof(CloseSliderJump), typeof(Trigger7), typeof(TriggerPause)));
+		// The tutorial course, its blocks in turn, each lesson a trigger the runner passes at its place
+		// (the scripts of a plain pause and text serve at more than one stop): the greeting and the
+		// jump; the slide, then a pit whose stop catches the runner falling, for the double jump.
+		ResourceManager.Register("stage_block", "Tutorial1", TutorialBlock("Tutorial1", 20, (typeof(Trigger0), 6), (typeof(Triger1), 12)));
+		GameObject pit = TutorialBlock("Tutorial2", 20, (typeof(Triger2), 4), (typeof(Triger3), 15.5f));
+		Pit(pit, 14, 17);
+		ResourceManager.Register("stage_block", "Tutorial2", pit);
+		// The moves locked and unlocked at a hint, the two-button board; the mission box and its
+		// board, low stamina, the mission's second page, then the hurt runner's relay.
+		ResourceManager.Register("stage_block", "Tutorial3", TutorialBlock("Tutorial3", 20, (typeof(CloseSliderJump), 2), (typeof(Triger6), 6),
+			(typeof(Triger4), 12)));
+		ResourceManager.Register("stage_block", "Tutorial4", TutorialBlock("Tutorial4", 20, (typeof(TriggerBox), 2), (typeof(Triger00), 8),
+			(typeof(Trigger5), 12)));
+		// The battle: the stop where the guide calls the rival, and 28 further the button hint that
+		// waits for the rival to come out; by then the battle zone is laid beyond this block (the
+		// stage is laid 30 ahead of the runner). The end's stop lies in the block after the zone.
+		ResourceManager.Register("stage_block", "Tutorial5", TutorialBlock("Tutorial5", 40, (typeof(TirggerChangeButton), 1), (typeof(Triger1), 2),
+			(typeof(Trigger7), 30)));
+		ResourceManager.Register("stage_block", "Tutorial6", TutorialBlock("Tutorial6", 20, (typeof(Triger2), 6)));
 	}
 
-	/// <summary>A tutorial block: a plain block with the lesson triggers spread along it, each as tall as the screen.</summary>
-	static GameObject TutorialBlock(string name, params Type[] triggers)
+	/// <summary>A tutorial block: a plain block with the lesson triggers at their places, each as tall as the screen.</summary>
+	static GameObject TutorialBlock(string name, float length, params (Type script, float x)[] triggers)
 	{
-		GameObject block = StageBlock(name, false);
+		GameObject block = StageBlock(name, false, length);
 		GameObject effect = Prefab("LevelupEffect", typeof(ParticleSystem));
 		for (int i = 0; i < triggers.Length; i++)
 		{
-			GameObject trigger = Child(block, "Triggers/" + triggers[i].Name, typeof(BoxCollider), triggers[i]);
-			trigger.transform.localPosition = new Vector3(6 + 12f * i / triggers.Length, 3, 0);
+			GameObject trigger = Child(block, "Triggers/" + triggers[i].script.Name, typeof(BoxCollider), triggers[i].script);
+			trigger.transform.localPosition = new Vector3(triggers[i].x, 3, 0);
 			trigger.GetComponent<BoxCollider>().isTrigger = true;
 			trigger.GetComponent<BoxCollider>().size = new Vector3(0.5f, 10, 1);
-			FieldInfo levelUp = triggers[i].GetField("LevelupEffect");
+			FieldInfo levelUp = triggers[i].script.GetField("LevelupEffect");
 			if (levelUp != null)
-				levelUp.SetValue(trigger.GetComponent(triggers[i]), effect);
+				levelUp.SetValue(trigger.GetComponent(triggers[i].script), effect);
 		}
 		return block;
+	}
+
+	/// <summary>A pit from x to x2: the block's ground stops before it and goes on after it.</summary>
+	static void Pit(GameObject block, float x, float x2)
+	{
+		float length = block.transform.Find("Ruler").localScale.x;
+		GameObject before = block.transform.Find("Ground/terrain").gameObject;
+		before.transform.localPosition = new Vector3(x / 2, -0.5f, 0);
+		before.GetComponent<BoxCollider>().size = new Vector3(x, 1, 1);
+		GameObject after = Child(block, "Ground/terrain2", typeof(SpriteRenderer), typeof(BoxCollider));
+		after.transform.localPosition = new Vector3((x2 + length) / 2, -0.5f, 0);
+		after.GetComponent<BoxCollider>().size = new Vector3(length - x2, 1, 1);
+		after.layer = GroundLayer;
 	}
 
 	/// <summary>The runner: its scripts, a body that stands on the ground and the effect children.</summary>
@@ -205,6 +231,8 @@ public static partial class Scenes
 		GameObject npc = Prefab(name, typeof(SmoothMoves.BoneAnimation), typeof(RM_NpcRunnerSkin), typeof(RM_NpcRunner),
 			typeof(BoxCollider));
 		npc.GetComponent<BoxCollider>().isTrigger = true;
+		// a body from the ground up: it comes out at height 2 and meets the runner on the ground or above it
+		npc.GetComponent<BoxCollider>().size = new Vector3(1, 4, 1);
 		npc.GetComponent<RM_NpcRunnerSkin>().skin = new Texture2D[0];
 		Child(npc, "Effect");
 		Child(npc, "Out_Sign");
@@ -212,17 +240,17 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// A stage block 20 long: its ruler, the ground to run on (top at y 0), the gap and gap-filler
-	/// groups, a row of gold coin spawners and, with obstacle, a stab that hurts on contact. What
-	/// the run touches sits in groups, as the stage loader copies a block group by group.
+	/// A stage block (20 long unless said): its ruler, the ground to run on (top at y 0), the gap and
+	/// gap-filler groups, a row of gold coin spawners and, with obstacle, a stab that hurts on
+	/// contact. What the run touches sits in groups, as the stage loader copies a block group by group.
 	/// </summary>
-	static GameObject StageBlock(string name, bool obstacle)
+	static GameObject StageBlock(string name, bool obstacle, float length = 20)
 	{
 		GameObject block = Prefab(name);
-		Child(block, "Ruler").transform.localScale = new Vector3(20, 1, 1);
+		Child(block, "Ruler").transform.localScale = new Vector3(length, 1, 1);
 		GameObject terrain = Child(block, "Ground/terrain", typeof(SpriteRenderer), typeof(BoxCollider));
-		terrain.transform.localPosition = new Vector3(10, -0.5f, 0);
-		terrain.GetComponent<BoxCollider>().size = new Vector3(20, 1, 1);
+		terrain.transform.localPosition = new Vector3(length / 2, -0.5f, 0);
+		terrain.GetComponent<BoxCollider>().size = new Vector3(length, 1, 1);
 		terrain.layer = GroundLayer;
 		Child(block, "Grounds");
 		Child(block, "Gaps");

@@ -9,10 +9,11 @@ public class RM_GlobalData : MonoBehaviour
 		NORMAL			 = 0,
 		BATTLEMODEx4     = 1,
 		BATTLEMODEx2     = 2,
-		BATTLEMODEx1     = 3,
-		// the normal (endless) run: classic mode, with nameplate battles on the way, on stage blocks
+		// the normal (endless) run: classic mode, with nameplate battles on the way (two-way notes for
+		// its two buttons, as in the x2 battle), on stage blocks
 		CLASSICMODE      = NORMAL,
 		BATTLEMODE       = NORMAL,
+		BATTLEMODEx1     = NORMAL,
 		mine             = NORMAL,
 		// the card battle modes RM_GameRequest sends as mode 1 and 2
 		GAMEMODE_NamecardBattle_Normal = BATTLEMODEx2,

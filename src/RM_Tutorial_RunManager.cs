@@ -6,7 +6,7 @@ using System.Collections;
 /// PauseRun pauses or resumes the run (each call flips it), OnJumpButton and OnSlideButton jump and
 /// slide for the player, DisplayUI shows the jump and slide buttons, SetRunnerHealth and Relay show
 /// low energy and the relay runner. While IsLockJummp or IsLockSlide is set the player cannot jump
-/// or slide.
+/// or slide; both are set until the jump and slide lessons unlock them.
 /// </summary>
 public class RM_Tutorial_RunManager : MonoBehaviour {
 	public enum RunUIEnum { JumpButton, SlideButton }
@@ -14,9 +14,9 @@ public class RM_Tutorial_RunManager : MonoBehaviour {
 	public static RM_Tutorial_RunManager instance;
 
 	[HideInInspector]
-	public bool IsLockJummp;
+	public bool IsLockJummp = true;
 	[HideInInspector]
-	public bool IsLockSlide;
+	public bool IsLockSlide = true;
 	/// <summary>
 	/// Set once the tutorial's nameplate NPC has come out; Trigger7 pauses the run for it.
 	/// </summary>

@@ -10,6 +10,18 @@ public class RunTests
 		return Play.Find(path).GetComponent<UILabel>().text;
 	}
 
+	/// <summary>Taps the tutorial's buttons under the UI root in turn, each once it shows and takes touches.</summary>
+	static void Taps(params string[] buttons)
+	{
+		foreach (string button in buttons)
+		{
+			string path = "UI Root/" + button;
+			Assert.True(RunPlay.Until(() => Play.Find(path) != null && Play.Find(path).GetComponent<Collider>().enabled), button);
+			// a tap comes a frame after the button shows, once its scripts have started
+			Play.Do("frames 1", "click " + path);
+		}
+	}
+
 	// ---- jobs ----
 
 	[Fact]
@@ -239,12 +251,13 @@ public class RunTests
 	}
 
 	[Fact]
-	public void TheTutorialRunStartsWithoutAPacketTeachesTheMovesAndReturnsToTheMenu()
+	public void TheTutorialRunStartsWithoutAPacketTeachesTheMovesTheRelayAndABattleAndReturnsToTheMenu()
 	{
 		RunPlay.Guest();
-		// a new player's login: the tutorial is not done
+		// a new player's login: the tutorial is not done, the mode is the normal run's
 		RM_GlobalData.tutorialState = 0;
 		RM_GlobalData.isGQmodel = false;
+		RM_GlobalData.GAMEMODE = RM_GlobalData.GameModeEnum.NORMAL;
 		using (GameServer server = Play.Online())
 		{
 			RM_GameRequest.Start();
@@ -253,34 +266,48 @@ public class RunTests
 		}
 		Assert.Equal("TutorialGame", Application.loadedLevelName);
 
-		// the first lesson trigger pauses the run and greets
+		// the first stop pauses the run and greets; the guide's tap runs on, the moves still locked
 		Assert.True(RunPlay.Until(() => Play.Find("UI Root/Dialog") != null));
 		Assert.True(RM_GameManager.instance.IsPause);
 		Assert.Equal(RM_TutorialTextEnum.text(RM_TutorialTextEnum.TutorialTextEnums[0]), Label("UI Root/Dialog/Bg/Label"));
-		Play.Do("click UI Root/TutorialCon");
+		Taps("TutorialCon");
 		Assert.False(RM_GameManager.instance.IsPause);
+		Play.Do("key UpArrow");
+		Assert.Equal(RM_Runner.STATE.Run, RunPlay.Runner.State);
 
-		// the next lesson: two texts, then the jump button, which unlocks and jumps
-		Assert.True(RunPlay.Until(() => Play.Find("UI Root/Dialog") != null));
-		Play.Do("click UI Root/TutorialCon");
+		// the next stop: two texts, then the jump button, which unlocks and jumps
+		Taps("TutorialCon");
 		Assert.Equal(RM_TutorialTextEnum.text(RM_TutorialTextEnum.TutorialTextEnums[2]), Label("UI Root/Dialog/Bg/Label"));
-		Play.Do("click UI Root/TutorialCon");
-		Assert.Null(Play.Find("UI Root/Dialog"));
-		Play.Do("click UI Root/MoveButtons/JumpBtn");
+		Taps("TutorialCon", "MoveButtons/JumpBtn");
 		Assert.Equal(RM_Runner.STATE.Jump, RunPlay.Runner.State);
 		Assert.NotNull(Play.Find("UI Root/Jump Button"));
-
-		// then the slide
-		Assert.True(RunPlay.Until(() => Play.Find("UI Root/Dialog") != null));
-		Play.Do("click UI Root/TutorialCon", "click UI Root/MoveButtons/SliderBtn");
+		// the slide; then a pit: the runner falls off its edge and the button jumps again in the air
+		Taps("TutorialCon", "MoveButtons/SliderBtn");
 		Assert.Equal(RM_Runner.STATE.Slip, RunPlay.Runner.State);
 		Assert.NotNull(Play.Find("UI Root/Slip Button"));
+		Taps("TutorialCon");
+		Assert.Equal(RM_Runner.STATE.Fall, RunPlay.Runner.State);
+		Taps("MoveButtons/DoubleJumpBtn");
+		Assert.Equal(RM_Runner.STATE.Jump2, RunPlay.Runner.State);
 
-		// the end board's button
-		GameObject endBoard = GameObject.FindGameObjectWithTag("UIroot").transform.Find("EndBoard").gameObject;
-		endBoard.SetActive(true);
-		Play.Do("click UI Root/EndBoard/EndTask", "frames 5");
+		// the boards; low stamina: the runner's stamina is emptied and the relay runner takes over
+		Taps("TutorialCon", "TwoButton/Ok", "TutorialCon", "TutorialCon", "TaskBoard/Ok", "TutorialCon", "TaskBoard/Ok",
+			"TutorialCon", "TutorialCon", "FRelay");
+		Assert.Equal(RM_Tutorial_GameManager_Player.instance.relayRoleId, RunPlay.Runner.roleID);
+
+		// the guide calls a rival; once it is out, the last stop before it; the battle opens and the
+		// guide explains it; its notes are answered with slide (left) and jump (right)
+		Taps("TutorialCon", "MoveButtons/JumpBtn", "TutorialCon", "TutorialCon", "TutorialCon");
+		RM_NameplateBattlePanel panel = Object.FindObjectsOfType<RM_NameplateBattlePanel>().Single(p => p.IsGaming);
+		foreach (RM_NameplateBattleNote note in panel.GetComponentsInChildren<RM_NameplateBattleNote>())
+			Play.Do(note.transform.localScale.x > 0 ? "key LeftArrow" : "key RightArrow");
+		Assert.Equal(1u, RunPlay.Runner.runnerProperty.tearTimes);
+
+		// after the battle, the last texts, the end board and its button back to the menu
+		Taps("TutorialCon", "TutorialCon", "EndBoard/EndTask");
+		Play.Do("frames 5");
 		Assert.Equal("MainScene", Application.loadedLevelName);
+		Assert.Empty(Debug.exceptions);
 	}
 
 	[Fact]
