@@ -41,7 +41,8 @@ public static class Start
 					output.WriteLine(argument + " is not enabled");
 					return true;
 				}
-				UICamera.Notify(target, "OnClick", null);
+				// the touch is handled in the next frame, after the Starts of what the last frame made
+				PlayerLoop.Post(() => UICamera.Notify(target, "OnClick", null));
 				PlayerLoop.RunFrames(FramesAfterInput);
 				return true;
 			case "key":

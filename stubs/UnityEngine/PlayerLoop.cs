@@ -72,7 +72,7 @@ namespace UnityEngine
 				RunFrame();
 		}
 
-		/// <summary>Runs an action at the start of the next frame (a message from another thread or device).</summary>
+		/// <summary>Runs an action in the next frame, after its Starts (a touch, or a message from another thread or device).</summary>
 		public static void Post(Action action)
 		{
 			lock (posted)
@@ -84,6 +84,14 @@ namespace UnityEngine
 			if (WWW.inFlight > 0)
 				System.Threading.Thread.Sleep(10);
 			Time.Advance();
+			List<MonoBehaviour> scripts = LiveScripts().ToList();
+			foreach (MonoBehaviour mb in scripts)
+				if (!mb.started && Runs(mb))
+				{
+					mb.started = true;
+					Messages.Send(mb, "Start");
+				}
+			// Input and messages from the device come after the Starts, as in Unity.
 			Action[] actions;
 			lock (posted)
 			{
@@ -92,13 +100,6 @@ namespace UnityEngine
 			}
 			foreach (Action action in actions)
 				action();
-			List<MonoBehaviour> scripts = LiveScripts().ToList();
-			foreach (MonoBehaviour mb in scripts)
-				if (!mb.started && Runs(mb))
-				{
-					mb.started = true;
-					Messages.Send(mb, "Start");
-				}
 			foreach (MonoBehaviour mb in scripts)
 				if (Runs(mb))
 					Messages.Send(mb, "FixedUpdate");
