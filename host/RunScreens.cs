@@ -439,7 +439,13 @@ public static partial class Scenes
 		game.endingItemDialog = ending;
 		game.resurrectionDialog = revive;
 		game.gameEndDialog = gameEnd;
-		game.NameBattleBtn = Child(controls, "NameBattle/NameBattleBtn");
+		// The hard card battle's four buttons, shown instead of the two halves (children 0 and 1).
+		game.NameBattleBtn = Child(controls, "NameBattleBtn");
+		Button(game.NameBattleBtn, "Up").AddComponent<RM_NameBattle_UpBtn>();
+		Button(game.NameBattleBtn, "Down").AddComponent<RM_NameBattle_DownBtn>();
+		Button(game.NameBattleBtn, "Jump").AddComponent<RM_NameBattle_JumpBtn>();
+		Button(game.NameBattleBtn, "Slip").AddComponent<RM_NameBattle_SlipBtn>();
+		game.NameBattleBtn.SetActive(false);
 		Child(game.other = Child(manager, "other"), "Balloon").SetActive(false);
 		foreach (System.Reflection.FieldInfo field in typeof(RM_GameManager).GetFields())
 			if (field.FieldType == typeof(GameObject) && field.GetValue(game) == null && hud.transform.Find(field.Name) != null)
