@@ -23,13 +23,6 @@ public static partial class Scenes
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
-	static GameObject Button(GameObject parent, string path, params Type[] components)
-	{
-		GameObject button = Child(parent, path, components);
-		Child(parent, path, typeof(BoxCollider), typeof(UISprite));
-		return button;
-	}
-
 	// ---- the main menu: level select, ready screen, battle panel ----
 
 	static partial void RunScreens(MainSceneController main)

@@ -48,6 +48,12 @@ public static class SceneKit
 		return current.gameObject;
 	}
 
+	/// <summary>A button at path under parent: a collider that takes touches, and the components added.</summary>
+	public static GameObject Button(GameObject parent, string path, params Type[] components)
+	{
+		return Child(parent, path, components.Prepend(typeof(BoxCollider)).ToArray());
+	}
+
 	/// <summary>
 	/// Sets each inspector reference still empty on the scripts under root: a GameObject, Transform or
 	/// widget field gets the child named like the field (made where missing, with the widget on it).

@@ -42,11 +42,6 @@ public static partial class Scenes
 		return Child(parent, path, typeof(UILabel)).GetComponent<UILabel>();
 	}
 
-	static GameObject ButtonAt(GameObject parent, string path)
-	{
-		return Child(parent, path, typeof(BoxCollider), typeof(UIButton));
-	}
-
 	/// <summary>A reward slot (named "1", "2", ...) with its icon and amount; inactive until filled.</summary>
 	static GameObject RewardSlot(GameObject parent, string path, params string[] labels)
 	{
@@ -79,7 +74,7 @@ public static partial class Scenes
 		task.taskCourseBar = Child(go, "taskCourseBar", typeof(UISlider));
 		task.taskSliderBar = task.taskCourseBar.GetComponent<UISlider>();
 		LabelAt(task.taskCourseBar, "PercentLabel");
-		task.getButton = ButtonAt(go, "getButton");
+		task.getButton = Button(go, "getButton", typeof(UIButton));
 		Child(task.getButton, "Sprite", typeof(UISprite));
 		LabelAt(task.getButton, "Label");
 		task.taskReward = Child(go, "taskReward");
@@ -170,7 +165,7 @@ public static partial class Scenes
 		LabelAt(row, "DescribeL");
 		LabelAt(row, "Amounts");
 		Child(row, "DW/Logo", typeof(UISprite));
-		GameObject button = ButtonAt(row, "Button");
+		GameObject button = Button(row, "Button", typeof(UIButton));
 		for (int i = 0; i <= 5; i++)
 			Child(button, "Star/s" + i).SetActive(false);
 		achieve.preStar = Prefab("Star", typeof(UISprite));
@@ -190,7 +185,7 @@ public static partial class Scenes
 	{
 		GameObject dialog = Prefab("VIPDialog", typeof(UIPanel), typeof(RM_VIPController));
 		RM_VIPController vip = dialog.GetComponent<RM_VIPController>();
-		LabelAt(ButtonAt(dialog, "rechargeBtn"), "Label");
+		LabelAt(Button(dialog, "rechargeBtn", typeof(UIButton)), "Label");
 		vip.preVipInfo = Child(dialog, "VipInfo");
 		Child(dialog, "VipInfo/Pages/Scroll", typeof(UIPanel), typeof(UIScrollView));
 		vip.grid = Child(dialog, "VipInfo/Pages/Scroll/grid", typeof(UIGrid), typeof(RM_VIP_CenterOnChild)).transform;
@@ -200,7 +195,7 @@ public static partial class Scenes
 		vip.preVIPaward = Prefab("VIPaward");
 		Child(vip.preVIPaward, "Scroll/Desc", typeof(UILabel), typeof(BoxCollider)).GetComponent<BoxCollider>().enabled = false;
 		LabelAt(vip.preVIPaward, "Label");
-		LabelAt(ButtonAt(vip.preVIPaward, "Button"), "Label");
+		LabelAt(Button(vip.preVIPaward, "Button", typeof(UIButton)), "Label");
 		for (int i = 1; i <= 3; i++)
 			RewardSlot(vip.preVIPaward, "Awards/" + i, "Label", "Name");
 		vip.preStars = StarMarks("Stars");
@@ -209,7 +204,7 @@ public static partial class Scenes
 		// two levels under the dialog.
 		vip.preCoinDiamodEnergyDialog = Child(dialog, "Recharge");
 		foreach (string pack in new[] { "diamondOne", "diamondTwo", "diamondThree", "diamondFour", "diamondFive", "diamondSix" })
-			typeof(RM_VIPController).GetField(pack).SetValue(vip, ButtonAt(vip.preCoinDiamodEnergyDialog, pack));
+			typeof(RM_VIPController).GetField(pack).SetValue(vip, Button(vip.preCoinDiamodEnergyDialog, pack, typeof(UIButton)));
 		AddDiamond packs = Child(vip.preCoinDiamodEnergyDialog, "Packs", typeof(AddDiamond)).GetComponent<AddDiamond>();
 		packs.VIP = Enumerable.Range(0, 6).Select(i => LabelAt(packs.gameObject, "VIP" + i)).ToArray();
 		packs.Sell = Enumerable.Range(0, 6).Select(i => Child(packs.gameObject, "Sell" + i)).ToArray();
@@ -301,7 +296,7 @@ public static partial class Scenes
 		foreach (string button in new[] { "CloseBtn", "NameplateBtn", "DiamondBtn" })
 			Child(dialog, "BlackBg/" + button, typeof(BoxCollider));
 		foreach (string plan in new[] { "Diamond/investPlan_1", "Nameplate/investPlan_2", "WeekCard/weekCard", "WeekCard/RewardButton" })
-			LabelAt(ButtonAt(dialog, "BlackBg/" + plan), "Label");
+			LabelAt(Button(dialog, "BlackBg/" + plan, typeof(UIButton)), "Label");
 		foreach (string panel in new[] { "Diamond/DiamandPanel", "Nameplate/NameplatePanel" })
 		{
 			Child(dialog, "BlackBg/" + panel, typeof(UIPanel), typeof(UIScrollView));
@@ -313,7 +308,7 @@ public static partial class Scenes
 		LabelAt(invest.preInvestItem, "RewardLabel").text = "级";
 		for (int i = 1; i <= 3; i++)
 			RewardSlot(invest.preInvestItem, "Rewards/" + i);
-		LabelAt(ButtonAt(invest.preInvestItem, "RewardBtn"), "Label");
+		LabelAt(Button(invest.preInvestItem, "RewardBtn", typeof(UIButton)), "Label");
 		invest.preStars = StarMarks("Stars");
 		Wire(invest.gameObject);
 	}
@@ -348,7 +343,7 @@ public static partial class Scenes
 			Child(shop, "SwitchBtns/" + toggle, typeof(UIToggle));
 		gift.clothDesc = LabelAt(shop, "ClothDesc/clothDesc");
 		LabelAt(shop, "vipProcessLimited/Time");
-		gift.buyBtn = ButtonAt(shop, "buyBtn");
+		gift.buyBtn = Button(shop, "buyBtn", typeof(UIButton));
 		LabelAt(gift.buyBtn, "Label");
 		foreach (string price in new[] { "dazhe", "budazhe" })
 			LabelAt(shop, price + "/Price/Label");
