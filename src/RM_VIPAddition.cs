@@ -117,9 +117,8 @@ public class RM_VIPAddition : MonoBehaviour {
 	
 	public static byte getVIPZhishengByRMB (Int32 price)
 	{
-		// The added amount is saved to vipProgress before the level is computed.
+		// The level that the progress plus the price would reach; nothing is stored here.
 		int zhiSheng = RM_GlobalData.vipProgress + price;
-		RM_GlobalData.vipProgress = zhiSheng;
 		
 		byte vip = RM_GlobalData.vipLevel;
 		// Only levels from the current one up are checked, so the level never drops; the array
@@ -136,6 +135,7 @@ public class RM_VIPAddition : MonoBehaviour {
     {
         byte oldVipLevel = RM_GlobalData.vipLevel;
         RM_GlobalData.vipLevel = getVIPZhishengByRMB(RMBcost);
+        RM_GlobalData.vipProgress += RMBcost;
         if(RM_GlobalData.vipLevel != oldVipLevel)
         {
             RM_Common.TalkingDataGA.GameStatus("VIP等级",RM_GlobalData.vipLevel);
@@ -158,6 +158,7 @@ public class RM_VIPAddition : MonoBehaviour {
         byte oldVipLevel = RM_GlobalData.vipLevel;
         // Diamonds count at one tenth, with the remainder dropped, e.g. 95 counts as 9.
         RM_GlobalData.vipLevel = getVIPZhishengByRMB(DiamondCost/10);
+        RM_GlobalData.vipProgress += DiamondCost/10;
         if (RM_GlobalData.vipLevel > oldVipLevel)
         {
             RM_GlobalData.buyStaminaNum += (byte)(getBuyStaminaNum() - getUserVip (oldVipLevel).buyStaminaNum);

@@ -229,6 +229,9 @@ public class TaskTests
 		Play.Do("click " + RightMenu + "weekCardButton");
 		// the price list is asked for first (54, offline); 25 paid would make VIP 1
 		Assert.Contains("BuyWeekCardPanel(Clone)/Bg/Info/VIP1: VIP1", Play.Show());
+		// opened again: only a payment counts toward the VIP progress
+		Play.Do("click " + RightMenu + "BuyWeekCardPanel(Clone)/Bg/CancelBtn", "click " + RightMenu + "weekCardButton");
+		Assert.Equal(0, RM_DataManager.userData.Payment.progress);
 
 		using (GameServer server = Play.Online())
 		{
