@@ -1,5 +1,4 @@
-// Test helpers for the item screens: a save made ready before the guest logs in, and a touch that
-// the screens' ray casts find.
+// Test helpers for the item screens: a save made ready before the guest logs in, and the data panel.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -37,15 +36,4 @@ static class ItemPlay
 		return config;
 	}
 
-	/// <summary>A touch at the object's place on the screen (what ItemIcoClick and EqpDictionaryInfo ray-cast from).</summary>
-	public static void Touch(string path)
-	{
-		Touch(Play.Find(path));
-	}
-
-	public static void Touch(GameObject target)
-	{
-		Input.PressMouseButton(0, target.transform.position);
-		Play.Do("frames 3");
-	}
 }

@@ -139,7 +139,7 @@ public class ItemTests
 		OpenAccessories();
 
 		// the first piece in the bag is chosen when the screen opens
-		ItemPlay.Touch(Accessory + "AccessoryUseBtn");
+		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 		RM_DataManager.EquipmentData piece = RM_DataManager.userData.Equipments[0];
 		Assert.Equal(2, piece.ownerId);
 		Assert.Equal(1, piece.position);
@@ -148,7 +148,7 @@ public class ItemTests
 		Assert.NotNull(Play.Find(Accessory + "Slot1/item1/ItemSprite(Clone)"));
 		Assert.Contains("countLabel: 装备 0/15", Play.Show());
 
-		ItemPlay.Touch(Accessory + "AccessoryUseBtn");
+		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 		piece = RM_DataManager.userData.Equipments[0];
 		Assert.Equal(0, piece.ownerId);
 		Assert.Empty(RM_DataManager.GetRole(2).equipments);
@@ -162,11 +162,11 @@ public class ItemTests
 		// a role below level 10 has one slot
 		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
 		OpenAccessories();
-		ItemPlay.Touch(Accessory + "AccessoryUseBtn");
+		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 
-		ItemPlay.Touch(Accessory + "Bag/ItemContainer/ItemSprite(Clone)");
+		Play.Do("touch " + Accessory + "Bag/ItemContainer/ItemSprite(Clone)");
 		Assert.Contains("NameLabel: Equipment 2 Lv1", Play.Show());
-		ItemPlay.Touch(Accessory + "AccessoryUseBtn");
+		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 
 		Assert.Contains("tips: 请卸下装备", Play.Show());
 		Assert.Equal(0, RM_DataManager.userData.Equipments[1].ownerId);
@@ -179,7 +179,7 @@ public class ItemTests
 		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); u.Coin = 99; });
 		Guid piece = RM_DataManager.userData.Equipments[0].guid;
 		OpenAccessories();
-		ItemPlay.Touch(Accessory + "AccessoryReinforceBtn");
+		Play.Do("touch " + Accessory + "AccessoryReinforceBtn");
 		Assert.Contains("CoinBtn/CoinLabel: 100", Play.Show());
 		using (GameServer server = Play.Online())
 		{
@@ -200,7 +200,7 @@ public class ItemTests
 	{
 		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1).level = 2; u.Coin = 1000; });
 		OpenAccessories();
-		ItemPlay.Touch(Accessory + "AccessoryReinforceBtn");
+		Play.Do("touch " + Accessory + "AccessoryReinforceBtn");
 		Assert.Contains("CoinBtn/CoinLabel: MAX", Play.Show());
 		using (GameServer server = Play.Online())
 		{
@@ -214,16 +214,16 @@ public class ItemTests
 	{
 		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
 		OpenAccessories();
-		ItemPlay.Touch(Accessory + "AccessoryUseBtn");
+		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 		using (GameServer server = Play.Online())
 		{
 			// the worn piece is chosen
-			ItemPlay.Touch(Accessory + "SellBtn");
+			Play.Do("touch " + Accessory + "SellBtn");
 			Assert.Contains("tips: 请卸下装备", Play.Show());
 			Assert.Null(Play.Find(Accessory + "SellDialog(Clone)"));
 
-			ItemPlay.Touch(Accessory + "Bag/ItemContainer/ItemSprite(Clone)");
-			ItemPlay.Touch(Accessory + "SellBtn");
+			Play.Do("touch " + Accessory + "Bag/ItemContainer/ItemSprite(Clone)");
+			Play.Do("touch " + Accessory + "SellBtn");
 			Assert.Contains("SellDialog(Clone)/PriceLabel: 80", Play.Show());
 			Play.Do("click " + Accessory + "SellDialog(Clone)/SellButton");
 			var packet = Sent(server);
@@ -298,7 +298,7 @@ public class ItemTests
 		Assert.Equal(1f, second.GetComponent<UISprite>().color.a);
 		Assert.Contains("InfoSprite/ItemNameLabel: Equipment 1", Play.Show());
 
-		ItemPlay.Touch(second);
+		Play.Do("touch UI Root/AccessoryDictionary(Clone)/ItemSprite/ScrollView/Grid/DictionaryCell(Clone)#2/2");
 		Assert.Contains("InfoSprite/ItemNameLabel: Equipment 2", Play.Show());
 		Assert.Contains("InfoSprite/PopLabel: 8", Play.Show());
 		Assert.True(second.transform.parent.Find("SelectEqp").gameObject.activeSelf);

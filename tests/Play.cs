@@ -66,7 +66,7 @@ static class Play
 
 	public static GameObject Find(string path)
 	{
-		return GameObject.Find(path);
+		return Start.Find(path);
 	}
 
 	/// <summary>The start as its own process, fed the commands; returns what it printed.</summary>

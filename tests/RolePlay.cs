@@ -1,7 +1,6 @@
 // Test helper for the role, outfit and car screens: a save that owns more roles and cars, made
 // through RM_DataManager before the guest login reads it.
 using System;
-using UnityEngine;
 
 static class RolePlay
 {
@@ -34,19 +33,6 @@ static class RolePlay
 			};
 			Array.Find(data.OpenRoles, r => r.id == id).lockState = 1;
 		}
-	}
-
-	/// <summary>A tap on an object that has no path of its own (cards cloned under one name).</summary>
-	public static void Tap(GameObject target)
-	{
-		UICamera.Notify(target, "OnClick", null);
-		Play.Do("frames " + Start.FramesAfterInput);
-	}
-
-	/// <summary>The outfit screen's card at the position (0: the base outfit).</summary>
-	public static GameObject ClothCard(int position)
-	{
-		return Play.Find("UI Root/_ClothScene(Clone)/ClothList/Grid").transform.GetChild(position).gameObject;
 	}
 
 	/// <summary>Opens the role screen from the main menu's role button.</summary>

@@ -6,6 +6,8 @@ using Xunit;
 public class RoleTests
 {
 	const string Role = RolePlay.RoleScene;
+	// the outfit screen's cards, one from a prefab each (#1: the base outfit)
+	const string Cloth = "UI Root/_ClothScene(Clone)/ClothList/Grid/ClothItem(Clone)";
 
 	[Fact]
 	public void SelectingAnOwnedRoleMakesItTheCurrentRoleWithItsCar()
@@ -109,12 +111,12 @@ public class RoleTests
 		RolePlay.Guest(data => data.LockedClothes = new[] { new RM_DataManager.LockedClothData { id = 1, level = 1 } });
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
 
-		RolePlay.Tap(RolePlay.ClothCard(1));
+		Play.Do("click " + Cloth + "#2");
 
 		Assert.Equal(1, RM_DataManager.GetRole(2).clothId);
 		Assert.Equal(1, RM_DataManager.userData.CurrentRoleClothId);
 		Assert.Equal(1, RM_Common.RoleProperty.clothId);
-		Assert.True(RolePlay.ClothCard(1).GetComponent<RMClothItemController>().isSelected.activeSelf);
+		Assert.True(Play.Find(Cloth + "#2").GetComponent<RMClothItemController>().isSelected.activeSelf);
 		Assert.Empty(Debug.exceptions);
 	}
 
@@ -126,7 +128,7 @@ public class RoleTests
 		// role 3's outfits, from the role screen
 		Play.Do("click " + Role + "/roleScroll/Grid/2", "click " + Role + "/CH", "frames 10");
 
-		RolePlay.Tap(RolePlay.ClothCard(0));
+		Play.Do("click " + Cloth);
 
 		Assert.Contains("角色未解锁！", Play.Show());
 		Assert.Equal(0, RM_DataManager.GetRole(3).id);
@@ -307,10 +309,9 @@ public class RoleTests
 	{
 		RolePlay.Guest(data => { });
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
-		RMClothItemController outfit = RolePlay.ClothCard(1).GetComponent<RMClothItemController>();
 		using (GameServer server = Play.Online())
 		{
-			RolePlay.Tap(outfit.unlockButton);
+			Play.Do("click " + Cloth + "#2/lockState/unlockButton");
 			Play.Do("frames 10");
 			Assert.Contains(RM_Config.charStrings[119].characterString, Play.Show());
 			Assert.Empty(server.packets);
@@ -322,10 +323,9 @@ public class RoleTests
 				RM_DataManager.NewEquipment(piece).level = 5;
 		});
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
-		outfit = RolePlay.ClothCard(1).GetComponent<RMClothItemController>();
 		using (GameServer server = Play.Online())
 		{
-			RolePlay.Tap(outfit.unlockButton);
+			Play.Do("click " + Cloth + "#2/lockState/unlockButton");
 			Play.UntilReceived(server);
 
 			Assert.Equal((short)12, server.packets.Single().opcode);
@@ -346,11 +346,11 @@ public class RoleTests
 			data.LockedClothes = new[] { new RM_DataManager.LockedClothData { id = 1, level = 1 } };
 		});
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
-		Assert.False(RolePlay.ClothCard(0).GetComponent<RMClothItemController>().UpdateBtn.activeInHierarchy);
+		Assert.Null(Play.Find(Cloth + "#1/Aboutupgrade/UpdateBtn"));
 
 		using (GameServer server = Play.Online())
 		{
-			RolePlay.Tap(RolePlay.ClothCard(1).GetComponent<RMClothItemController>().UpdateBtn);
+			Play.Do("click " + Cloth + "#2/Aboutupgrade/UpdateBtn");
 			Play.UntilReceived(server);
 
 			Assert.Equal((short)59, server.packets.Single().opcode);

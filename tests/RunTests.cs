@@ -58,11 +58,7 @@ public class RunTests
 		Assert.True(RunPlay.Until(RunPlay.Running));
 
 		// a slide lasts while the slip control is held
-		for (int i = 0; i < 5; i++)
-		{
-			Input.PressKey(KeyCode.DownArrow);
-			PlayerLoop.RunFrame();
-		}
+		Play.Do("key DownArrow 5");
 		Assert.Equal(RM_Runner.STATE.Slip, runner.State);
 		Assert.True(RunPlay.Until(() => runner.State == RM_Runner.STATE.Run, 10));
 

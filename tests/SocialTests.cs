@@ -41,7 +41,7 @@ public class SocialTests
 		Assert.Contains("modeOnOffLabel: ON", shown);
 
 		// a language picked from the popup
-		Play.Find("UI Root/SystemSettingDialog(Clone)/Language").GetComponent<UIPopupList>().value = "Chinese";
+		Play.Do("type UI Root/SystemSettingDialog(Clone)/Language Chinese");
 		Assert.Equal("Chinese", Localization.language);
 		Assert.Empty(Debug.exceptions);
 	}

@@ -46,6 +46,16 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ShowListsTheButtonsAndBadInputGetsTheUsage()
+	{
+		Play.Boot();
+
+		Assert.Contains("tap UI Root/LoadingController/IosLoginBtn/SwitchUserBtn", Play.Show());
+		Assert.StartsWith("commands: ", Play.Do("key Foo"));
+		Assert.StartsWith("commands: ", Play.Do("frames x"));
+	}
+
+	[Fact]
 	public void OnlineLoginWithNoServerListShowsTheCannotConnectMessage()
 	{
 		Play.Boot();

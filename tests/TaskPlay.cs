@@ -1,8 +1,7 @@
-// Test helpers of the task and reward screens: a guest start from a changed save, a tap on an object
-// that shares its path with others, and the content of a packet the game server received.
+// Test helpers of the task and reward screens: a guest start from a changed save, and the content of
+// a packet the game server received.
 using System;
 using System.Linq;
-using UnityEngine;
 
 static class TaskPlay
 {
@@ -14,17 +13,6 @@ static class TaskPlay
 		edit(RM_DataManager.userData);
 		RM_DataManager.Serialize(RM_DataManager.userData);
 		Play.Do("click IosLoginBtn/SwitchUserBtn", "frames 5");
-	}
-
-	/// <summary>Taps go as the click command does (a disabled collider takes no touch); false when it took none.</summary>
-	public static bool Tap(GameObject go)
-	{
-		Collider collider = go.GetComponent<Collider>();
-		if (collider != null && !collider.enabled)
-			return false;
-		UICamera.Notify(go, "OnClick", null);
-		Play.Do("frames " + Start.FramesAfterInput);
-		return true;
 	}
 
 	/// <summary>The content of the only packet of this opcode that the server received, ready to read.</summary>

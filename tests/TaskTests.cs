@@ -97,14 +97,13 @@ public class TaskTests
 		// both steps' goals (3 and 5) are reached; step 1 is the current one
 		RM_DataManager.userData.Campaigns[1].progress = 5;
 		Play.Do("click " + RankList + "campaignButton", "frames 10");
-		Transform cards = Play.Find(Cards).transform;
 
 		using (GameServer server = Play.Online())
 		{
-			Assert.True(TaskPlay.Tap(cards.GetChild(1).Find("Btn").gameObject));
+			Play.Do("click " + Cards + "/ActivityInfo(Clone)#2/Btn");
 			Assert.Contains(RM_Config.charStrings[127].characterString, Play.Show());
 
-			TaskPlay.Tap(cards.GetChild(0).Find("Btn").gameObject);
+			Play.Do("click " + Cards + "/ActivityInfo(Clone)#1/Btn");
 			Play.UntilReceived(server);
 
 			Assert.Equal(new short[] { 50 }, TaskPlay.Opcodes(server));
@@ -126,8 +125,8 @@ public class TaskTests
 		// one page for each open level (1 to 3), with its reward from award 20
 		Transform pages = Play.Find(Vip + "VipInfo/Pages/Scroll/grid").transform;
 		Assert.Equal(3, pages.childCount);
-		Assert.Contains("VIPaward(Clone)/Scroll/Desc: VIP 3", shown);
-		Assert.Contains("VIPaward(Clone)/Awards/1/Label: x10", shown);
+		Assert.Contains("VIPaward(Clone)#3/Scroll/Desc: VIP 3", shown);
+		Assert.Contains("VIPaward(Clone)#3/Awards/1/Label: x10", shown);
 		Assert.All(pages.Cast<Transform>(), page => Assert.False(page.Find("Button").GetComponent<UIButton>().isEnabled));
 	}
 
@@ -137,16 +136,15 @@ public class TaskTests
 		// paid 60: VIP 2; level 1's reward is claimed
 		TaskPlay.GuestOnMainMenu(save => { save.Payment.progress = 60; save.Payment.recivedState = 1; });
 		Play.Do("click " + RightMenu + "vipButton", "frames 10");
-		Transform pages = Play.Find(Vip + "VipInfo/Pages/Scroll/grid").transform;
 
 		Assert.Contains(Vip + "levelLevel: 2", Play.Show());
-		Assert.Contains(Text(StringEnum.AlreadyClaimed), pages.GetChild(0).Find("Button/Label").GetComponent<UILabel>().text);
-		Assert.False(TaskPlay.Tap(pages.GetChild(0).Find("Button").gameObject));
-		Assert.False(TaskPlay.Tap(pages.GetChild(2).Find("Button").gameObject));
+		Assert.Contains("VIPaward(Clone)#1/Button/Label: " + Text(StringEnum.AlreadyClaimed), Play.Show());
+		Assert.Contains("is not enabled", Play.Do("click " + Vip + "VipInfo/Pages/Scroll/grid/VIPaward(Clone)#1/Button"));
+		Assert.Contains("is not enabled", Play.Do("click " + Vip + "VipInfo/Pages/Scroll/grid/VIPaward(Clone)#3/Button"));
 
 		using (GameServer server = Play.Online())
 		{
-			Assert.True(TaskPlay.Tap(pages.GetChild(1).Find("2").gameObject));
+			Play.Do("click " + Vip + "VipInfo/Pages/Scroll/grid/VIPaward(Clone)#2/2");
 			Play.UntilReceived(server);
 
 			Assert.Equal(new short[] { 55 }, TaskPlay.Opcodes(server));
@@ -283,15 +281,15 @@ public class TaskTests
 
 			// the nameplate plan is not bought: its reached level asks to buy the plan first
 			Play.Do("click " + Dialog + "NameplateBtn");
-			TaskPlay.Tap(Play.Find(Dialog + "Nameplate/NameplatePanel/Grid").transform.GetChild(0).Find("RewardBtn").gameObject);
+			Play.Do("click " + Dialog + "Nameplate/NameplatePanel/Grid/InvestItem(Clone)#1/RewardBtn");
 			Assert.Contains(RM_Config.charStrings[135].characterString, Play.Show());
 			// level 5 is not reached
 			Play.Do("click " + Dialog + "DiamondBtn");
-			Transform diamond = Play.Find(Dialog + "Diamond/DiamandPanel/Grid").transform;
-			Assert.False(TaskPlay.Tap(diamond.GetChild(1).Find("1_2").gameObject));
+			const string Diamond = Dialog + "Diamond/DiamandPanel/Grid/InvestItem(Clone)";
+			Assert.Contains("is not enabled", Play.Do("click " + Diamond + "#2/1_2"));
 			Assert.Equal(new short[] { 69 }, TaskPlay.Opcodes(server));
 
-			TaskPlay.Tap(diamond.GetChild(0).Find("1_1").gameObject);
+			Play.Do("click " + Diamond + "#1/1_1");
 			Play.UntilReceived(server, 2);
 
 			RM_ByteBuffer claim = TaskPlay.Sent(server, 70);
@@ -375,7 +373,7 @@ public class TaskTests
 	{
 		Play.GuestOnMainMenu();
 		Play.Do("click " + RankList + "settingButton", "click UI Root/SystemSettingDialog(Clone)/awardButton");
-		Play.Find("UI Root/AwardKeyPanel(Clone)/text").GetComponent<UIInput>().value = "RUN2015";
+		Play.Do("type UI Root/AwardKeyPanel(Clone)/text RUN2015");
 
 		using (GameServer server = Play.Online())
 		{
