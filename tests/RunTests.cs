@@ -582,8 +582,13 @@ public class RunTests
 		// map 1 level 2: collect 10 coins; award 2 pays 200 coins and a revival card
 		Assert.Contains("10/10", Label("UI Root/GQEndScreen(Clone)/Taskdescribe"));
 		Assert.True(RunPlay.Runner.runnerProperty.coin >= 10);
-		Assert.Equal(2, RM_DataManager.userData.MapId);
-		Assert.Equal(1, RM_DataManager.userData.LevelId);
+		Assert.Equal(1, RM_DataManager.userData.MapId);
+		Assert.Equal(3, RM_DataManager.userData.LevelId);
 		Assert.Equal(1, RM_ItemProperty.GetItem(100).itemCount);
+
+		// map 1 level 3: run 200 m
+		Play.Do("click UI Root/GQEndScreen(Clone)/AgainButton");
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		Assert.Equal("单局Run 200 m\n0/200", Label("UI Root/HUD/GQtips/Label"));
 	}
 }
