@@ -187,7 +187,7 @@ public class RoleTests
 	}
 
 	[Fact]
-	public void ChoosingANicknameSavesItAndAnEmptyOrTooLongNameGetsATip()
+	public void ChoosingANicknameSavesItARandomOneFillsInAndAnEmptyOrTooLongNameGetsATip()
 	{
 		Play.GuestOnMainMenu();
 		// a new player's name dialog, made as the main menu makes it when the tutorial begins
@@ -205,6 +205,9 @@ public class RoleTests
 		Play.Do(Ok);
 		Assert.Contains(RM_Config.charStrings[120].characterString, Play.Show());
 		Assert.Equal("Player", RM_DataManager.userData.NickName);
+		// the random-name button fills in a name of the table
+		Play.Do("click UI Root/Controller/NewNameObject(Clone)/rename");
+		Assert.Contains(input.label.text, RM_Config.randomNames.Select(name => name.nameString));
 
 		input.value = "Runner";
 		Play.Do(Ok);
