@@ -31,7 +31,7 @@ public class NetworkTests
 			Play.UntilReceived(server);
 
 			Assert.Equal(2, server.packets.Single().opcode);
-			Assert.Contains("(" + GameServer.RefusedState + ")", Play.Show());
+			Assert.Contains("服务器拒绝了请求", Play.Show());
 			// the refusal puts the login button back
 			Assert.True(Play.Find("IosLoginBtn").activeSelf);
 		}

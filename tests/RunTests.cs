@@ -189,7 +189,7 @@ public class RunTests
 		RunPlay.Guest();
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton", "click UI Root/PrepareFight(Clone)/RunningButton", "frames 60");
 		Assert.Equal("MainScene", Application.loadedLevelName);
-		Assert.Contains("(1000)", Play.Show());
+		Assert.Contains("离线模式下不可用", Play.Show());
 		Assert.Equal(30, RM_Common.UserProperty.energy);
 
 		RM_Common.UserProperty.energy = 0;
@@ -573,7 +573,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ACoinGoalEndsItsLevelAndTheLastLevelOfAMapLeadsToTheNextMap()
+	public void ACoinGoalEndsItsLevelAndAgainStartsTheNextLevelWithItsGoal()
 	{
 		RunPlay.GuestWithSave(data => data.LevelId = 2);
 		RunPlay.StartLevel(2);
