@@ -185,7 +185,7 @@ public class RunTests
 		RunPlay.Guest();
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton", "click UI Root/PrepareFight(Clone)/RunningButton", "frames 60");
 		Assert.Equal("MainScene", Application.loadedLevelName);
-		Assert.Contains("(1000)", Play.Show());
+		Assert.Contains("离线模式下不可用", Play.Show());
 		Assert.Equal(30, RM_Common.UserProperty.energy);
 
 		RM_Common.UserProperty.energy = 0;
@@ -569,7 +569,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void ACoinGoalEndsItsLevelAndTheLastLevelOfAMapLeadsToTheNextMap()
+	public void ACoinGoalEndsItsLevelAndAgainStartsTheNextLevelWithItsGoal()
 	{
 		RunPlay.GuestWithSave(data => data.LevelId = 2);
 		RunPlay.StartLevel(2);
@@ -578,8 +578,13 @@ public class RunTests
 		// map 1 level 2: collect 10 coins; award 2 pays 200 coins and a revival card
 		Assert.Contains("10/10", Label("UI Root/GQEndScreen(Clone)/Taskdescribe"));
 		Assert.True(RunPlay.Runner.runnerProperty.coin >= 10);
-		Assert.Equal(2, RM_DataManager.userData.MapId);
-		Assert.Equal(1, RM_DataManager.userData.LevelId);
+		Assert.Equal(1, RM_DataManager.userData.MapId);
+		Assert.Equal(3, RM_DataManager.userData.LevelId);
 		Assert.Equal(1, RM_ItemProperty.GetItem(100).itemCount);
+
+		// map 1 level 3: run 200 m
+		Play.Do("click UI Root/GQEndScreen(Clone)/AgainButton");
+		Assert.True(RunPlay.Until(RunPlay.Running));
+		Assert.Equal("单局Run 200 m\n0/200", Label("UI Root/HUD/GQtips/Label"));
 	}
 }
