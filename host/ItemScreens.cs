@@ -16,10 +16,7 @@ public static partial class Scenes
 		main.preBuyEnergy = Prefab("BuyEnergy");
 		Child(main.preBuyEnergy, "BuyButton", typeof(BoxCollider));
 		Child(main.preBuyEnergy, "CloseButton", typeof(BoxCollider));
-		// The tutorial's driver: the accessory screen and the lotteries ask it whether a tutorial
-		// is under way (other screens may have made it already).
-		if (main.UIRoot.GetComponentInChildren<TutorialDialogController>(true) == null)
-			Child(main.UIRoot.gameObject, "TutorialDialogController", typeof(TutorialDialogController));
+		DataPanel(main.UIRoot.gameObject);
 		// Opening the store hides the store button's second and third children.
 		foreach (string part in new[] { "Icon", "RedPoint", "Light" })
 			Child(main.preMainRightMenu, "storeButton/" + part);
@@ -30,6 +27,21 @@ public static partial class Scenes
 			Child(art, "Body", typeof(SpriteRenderer));
 			Resources.Register("Pet/Prefebs/Pet" + pet.id, art);
 		}
+	}
+
+	/// <summary>The data panel (RM_DataConfig): a button that shows its panel of inputs, popup lists and buttons.</summary>
+	static void DataPanel(GameObject ui)
+	{
+		GameObject button = Button(ui, "DataConfig", typeof(RM_DataConfig));
+		RM_DataConfig config = button.GetComponent<RM_DataConfig>();
+		config.panel = Child(button, "panel");
+		foreach (string part in new[] { "close", "get", "get_eqp", "get_cloth", "go" })
+			typeof(RM_DataConfig).GetField(part).SetValue(config, Button(config.panel, part));
+		foreach (string input in new[] { "input", "input_eqp", "map", "level" })
+			typeof(RM_DataConfig).GetField(input).SetValue(config, Child(config.panel, input, typeof(UIInput)).GetComponent<UIInput>());
+		config.popup = Child(config.panel, "popup", typeof(UIPopupList)).GetComponent<UIPopupList>();
+		config.popup_cloth = Child(config.panel, "popup_cloth", typeof(UIPopupList)).GetComponent<UIPopupList>();
+		config.panel.SetActive(false);
 	}
 }
 
@@ -125,6 +137,7 @@ static class ItemPrefabs
 		Add<UILabel>(Child(up, "Price"));
 		up.GetComponent<Petup>().Extralabel = c[13].GetComponent<UILabel>();
 		up.GetComponent<Petup>().LevelupEffect = Prefab("LevelupEffect", typeof(ParticleSystem));
+		Button(dialog, "CloseBtn", typeof(CloseButton)).GetComponent<CloseButton>().uppet = dialog;
 		Wire(dialog);
 		return dialog;
 	}
@@ -226,6 +239,8 @@ static class ItemPrefabs
 		buttons.expandDialog = Prefab("ExpandDialog");
 		Child(buttons.expandDialog, "Window/CountLabel", typeof(UILabel));
 		Child(buttons.expandDialog, "Window/OkBtn", typeof(BoxCollider), typeof(EqpExpandRequest));
+		// closes the window, as OK does
+		Button(buttons.expandDialog, "Window/CloseBtn", typeof(CloseDialog));
 		Wire(scene);
 		return scene;
 	}
@@ -262,6 +277,7 @@ static class ItemPrefabs
 		foreach (string label in new[] { "PriceLabel", "CoinLabel", "ChipLabel" })
 			Child(dialog, label, typeof(UILabel));
 		Child(dialog, "SellButton", typeof(BoxCollider), typeof(EqpSellDialog)).tag = "sellEquipment";
+		Button(dialog, "CloseBtn", typeof(CloseDialog));
 		return dialog;
 	}
 
@@ -342,6 +358,7 @@ static class ItemPrefabs
 		var random = store.GetComponent<RandomStore>();
 		random.LabelNumber = Child(window, "RefreshTimes", typeof(UILabel));
 		random.num = Child(window, "F5/Price", typeof(UILabel));
+		Button(store, "CloseBtn", typeof(CloseDialog));
 		Wire(store);
 		return store;
 	}

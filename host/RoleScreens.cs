@@ -74,7 +74,10 @@ public static partial class Scenes
 			Child(first.accBG[i].gameObject, "Frame");
 			first.accLabel[i] = Child(first.accBG[i].gameObject, "Label", typeof(UILabel)).GetComponent<UILabel>();
 		}
-		first.eqpItem = Child(role.roleinfo_FirstScene, "eqpItem", typeof(BoxCollider));
+		// a worn piece's icon, copied into its slot: the row of its stars is its first child
+		first.eqpItem = Child(role.roleinfo_FirstScene, "eqpItem", typeof(BoxCollider), typeof(UISprite));
+		Child(first.eqpItem, "Stars/Star", typeof(UISprite));
+		Child(first.eqpItem, "Stars", typeof(GridContainer));
 		Child(role.roleinfo_FirstScene, "levelUpEffect").SetActive(false);
 
 		role.roleinfo_SecondScene = Child(scene, "Info/Second", typeof(RMRoleInfoSecondController));

@@ -38,14 +38,14 @@ public static partial class Scenes
 		main.preMainRightMenu.GetComponent<MainRightMenuComponent>().runningButton.name = "RunningButton";
 		// The stamina icon of the top menu flies into the start button of an endless run.
 		Child(main.preMainTopMenu, "EnergySprite", typeof(UISprite));
-		main.preReadyGameScene = ReadyScreen();
-		main.preBattlePanel = BattlePanel();
+		main.preReadyGameScene = ReadyScreen(main);
+		main.preBattlePanel = BattlePanel(main);
 	}
 
-	/// <summary>The ready screen (PrepareFightControl): skills, run items, revive cards, start button.</summary>
-	static GameObject ReadyScreen()
+	/// <summary>The ready screen (PrepareFightControl): skills, run items, revive cards, start button, daily task.</summary>
+	static GameObject ReadyScreen(MainSceneController main)
 	{
-		GameObject ready = Prefab("PrepareFight", typeof(UIPanel), typeof(PrepareFightControl));
+		GameObject ready = Prefab("PrepareFight", typeof(UIPanel), typeof(PrepareFightControl), typeof(TaskInfo));
 		PrepareFightControl control = ready.GetComponent<PrepareFightControl>();
 		Button(ready, "RunningButton");
 		Child(ready, "RunningButton/Effect", typeof(ParticleSystem)).SetActive(false);
@@ -105,13 +105,18 @@ public static partial class Scenes
 		Child(control.TaskItem, "Progress", typeof(UILabel));
 		Child(control.TaskItem, "yinzhang").SetActive(false);
 		control.energyAnimation = Prefab("EnergyAnimation");
-		control.preaddenergy = Prefab("AddEnergy", typeof(UIPanel));
+		// Short of stamina, the start offers the main menu's buy-energy dialog.
+		control.preaddenergy = main.preBuyEnergy;
+		// The daily task's line, its red point and the button to the main menu's task dialog.
+		TaskInfo task = ready.GetComponent<TaskInfo>();
+		task.taskBtn = Button(ready, "taskBtn");
+		task.task = main.preTaskAndActivityDialog;
 		Wire(ready);
 		return ready;
 	}
 
 	/// <summary>The nameplate battle panel (RM_NameBattle_Panel): normal and hard start, star card.</summary>
-	static GameObject BattlePanel()
+	static GameObject BattlePanel(MainSceneController main)
 	{
 		GameObject panel = Prefab("BattlePanel", typeof(UIPanel), typeof(RM_NameBattle_Panel));
 		RM_NameBattle_Panel control = panel.GetComponent<RM_NameBattle_Panel>();
@@ -119,7 +124,7 @@ public static partial class Scenes
 		control.buyBtn = Button(panel, "buyBtn");
 		control.startBtn = Button(panel, "starNormal");
 		control.hardBtn = Button(panel, "starHard");
-		control.preaddenergy = Prefab("AddEnergy", typeof(UIPanel));
+		control.preaddenergy = main.preBuyEnergy;
 		Wire(panel);
 		return panel;
 	}

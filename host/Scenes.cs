@@ -20,6 +20,13 @@ public static partial class Scenes
 		PlayerLoop.RegisterScene("LoadingScene", LoadingScene);
 		PlayerLoop.RegisterScene("MainScene", MainScene);
 		RegisterRunScenes();
+		// What a wait without an answer loads: the reconnect dialog and, in a run, the resend panel.
+		GameObject link = Prefab("DialogLink");
+		Button(link, "Relink", typeof(Relink));
+		Resources.Register("DialogLink", link);
+		GameObject resend = Prefab("ReSendPanel");
+		Button(resend, "ReSendBtn");
+		Resources.Register("Dialog/ReSendPanel", resend);
 	}
 
 	/// <summary>The persistent root object with the components the code expects on it, the SDK's callback object, and Jump.</summary>
@@ -65,6 +72,12 @@ public static partial class Scenes
 		Child(controller, "IosLoginBtn/SwitchUserBtn/Info/Panel/Panel/Label_kunlun", typeof(UILabel));
 		Child(controller, "IosLoginBtn", typeof(BoxCollider), typeof(UIButton));
 		Child(controller, "IosLoginBtn/SwitchUserBtn", typeof(BoxCollider), typeof(UIButton));
+		// The offline help: its button opens the panel that holds the help texts, its close button shuts it.
+		GameObject info = Child(controller, "IosLoginBtn/SwitchUserBtn/Info", typeof(OfflineIntroduce));
+		OfflineIntroduce help = info.GetComponent<OfflineIntroduce>();
+		help.infoBtn = Button(info, "InfoBtn");
+		help.infoPanel = Child(info, "Panel");
+		help.closeBtn = Button(help.infoPanel, "CloseBtn");
 		Activate(ui);
 	}
 
@@ -96,6 +109,9 @@ public static partial class Scenes
 	static void MainScene()
 	{
 		GameObject ui = UIRoot();
+		// The tutorial's driver wakes before the menu's controller, which asks it on waking.
+		Resources.Register("Dialog/TutorialDialog", TutorialDialog());
+		Child(ui, "TutorialDialogController", typeof(TutorialDialogController));
 		GameObject controller = Child(ui, "Controller", typeof(MainSceneController));
 		MainSceneController main = controller.GetComponent<MainSceneController>();
 		main.UIRoot = ui.transform;

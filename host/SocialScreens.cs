@@ -52,8 +52,12 @@ public static partial class Scenes
 		main.preAddFriendsDialog = Prefab("AddFriendsDialog", typeof(UIPanel));
 		main.preGroupIntrouctionDialog = Prefab("GroupIntroductionDialog", typeof(UIPanel));
 		// CreatRule puts the rules three levels above its button: in the dialog.
-		Child(main.preGroupIntrouctionDialog, "Panel/Rules/GroupRules", typeof(BoxCollider), typeof(CreatRule)).GetComponent<CreatRule>().GroupRules = Prefab("GroupRulesPanel", typeof(UIPanel));
+		GameObject rules = Prefab("GroupRulesPanel", typeof(UIPanel));
+		Child(main.preGroupIntrouctionDialog, "Panel/Rules/GroupRules", typeof(BoxCollider), typeof(CreatRule)).GetComponent<CreatRule>().GroupRules = rules;
 		main.preWangzheRuleDialog = Prefab("WangzheRuleDialog", typeof(UIPanel));
+		// Their scripts close nothing: each has a button that closes it.
+		foreach (GameObject dialog in new[] { main.preAddFriendsDialog, main.preGroupIntrouctionDialog, rules, main.preWangzheRuleDialog })
+			Button(dialog, "CloseBtn", typeof(CloseDialog));
 
 		// Concert: the three shows (each button with its "Times" label), the locked tiers, the rank
 		// panel with its three recycled lists, the reward panel and a show's result dialog.

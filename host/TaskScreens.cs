@@ -18,9 +18,6 @@ public static partial class Scenes
 		main.notice = NoticeDialog();
 		main.competionAward = CompetitionAwardDialog(main.notice);
 		main.everydayReward = EverydayRewardDialog(main.competionAward, main.notice);
-		// The tutorial's controller, which the achievement and notice dialogs ask on closing.
-		if (main.UIRoot.GetComponentInChildren<TutorialDialogController>(true) == null)
-			Child(main.UIRoot.gameObject, "TutorialDialogController", typeof(TutorialDialogController));
 
 		// The marquee label sits three levels under the ticker panel, which the news poll shows or hides.
 		main.preMainTopMenu.GetComponent<TopMenuComponent>().zoumadengLabel = Child(main.preMainTopMenu, "Marquee/Panel/Clip/zoumadengLabel", typeof(UILabel)).GetComponent<UILabel>();
@@ -272,6 +269,7 @@ public static partial class Scenes
 			LabelAt(slot, "Sprite/Label");
 			Child(slot, "Sprite").SetActive(false);
 		}
+		Button(reward, "CloseBtn", typeof(CloseDialog));
 		Wire(reward);
 		return reward;
 	}
@@ -349,6 +347,24 @@ public static partial class Scenes
 			LabelAt(shop, price + "/Price/Label");
 		Wire(shop);
 		return shop;
+	}
+
+	/// <summary>
+	/// The tutorial's dialog (mTutorialView), which a tap moves on: the speaker's text and picture,
+	/// the cover, and the panel that holds the copy of the button a step points at with the hand.
+	/// </summary>
+	static GameObject TutorialDialog()
+	{
+		GameObject dialog = Prefab("TutorialDialog", typeof(BoxCollider), typeof(mTutorialView));
+		mTutorialView view = dialog.GetComponent<mTutorialView>();
+		view.textPanel = Child(dialog, "textPanel");
+		view.text = LabelAt(view.textPanel, "text");
+		view.rolePanel = Child(dialog, "rolePanel");
+		view.sprite = Child(view.rolePanel, "sprite", typeof(UISprite)).GetComponent<UISprite>();
+		view.cover = Child(dialog, "cover");
+		view.panel = Child(dialog, "panel").transform;
+		view.handHint = Prefab("HandAnimation", typeof(BoxCollider), typeof(mTutorialLight));
+		return dialog;
 	}
 
 	/// <summary>The gift-code panel: the code's input (with its label) and the OK and cancel buttons.</summary>

@@ -407,8 +407,7 @@ public class ItemTests
 	public void TheDataPanelWritesTheSave()
 	{
 		ItemPlay.OnMainMenu(u => { });
-		RM_Config.clothes = new[] { new RM_Config.Cloth { id = 1, name = "Cloth 1" } };
-		RM_DataConfig panel = ItemPlay.DataPanel();
+		RM_DataConfig panel = Play.Find("UI Root/DataConfig").GetComponent<RM_DataConfig>();
 		Play.Do("click UI Root/DataConfig");
 		Assert.True(panel.panel.activeSelf);
 
@@ -438,7 +437,7 @@ public class ItemTests
 	public void TheDataPanelRejectsBadNumbers()
 	{
 		ItemPlay.OnMainMenu(u => { });
-		RM_DataConfig panel = ItemPlay.DataPanel();
+		RM_DataConfig panel = Play.Find("UI Root/DataConfig").GetComponent<RM_DataConfig>();
 		Play.Do("click UI Root/DataConfig");
 
 		panel.popup.value = panel.popup.items.Single(i => i.StartsWith("2-"));

@@ -38,6 +38,20 @@ public class NetworkTests
 	}
 
 	[Fact]
+	public void AWaitWithoutAnAnswerOffersToReconnectAndRelinkGoesBackToTheLogin()
+	{
+		Play.GuestOnMainMenu();
+		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton");
+		// the game server is gone: the endless start waits for an answer
+		Play.Online().Dispose();
+		Play.Do("click UI Root/PrepareFight(Clone)/RunningButton", "frames 1000");
+
+		Play.Do("click UI Root/DialogLink(Clone)/Relink", "frames 5");
+		Assert.Equal("LoadingScene", UnityEngine.Application.loadedLevelName);
+		Assert.Empty(UnityEngine.Debug.exceptions);
+	}
+
+	[Fact]
 	public void OfflineARequestOnlyTheServerGrantsIsRefused()
 	{
 		Play.GuestOnMainMenu();

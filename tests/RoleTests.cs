@@ -32,6 +32,25 @@ public class RoleTests
 	}
 
 	[Fact]
+	public void TheRoleScreenShowsAWornPieceInItsSlot()
+	{
+		// role 2 wears equipment 1 in its first slot
+		RolePlay.Guest(data =>
+		{
+			RM_DataManager.EquipmentData piece = RM_DataManager.NewEquipment(1);
+			piece.ownerId = 2;
+			piece.position = 1;
+			RM_DataManager.GetRole(2).equipments = new[] { piece };
+		});
+		RolePlay.OpenRoleScene();
+
+		Assert.Equal("Eqp1", Play.Find(Role + "/Info/First/acc0/eqpItem(Clone)").GetComponent<UISprite>().spriteName);
+		// the slots above the role's level show the level that unlocks them
+		Assert.Contains(Role + "/Info/First/acc1/Label: Lv10", Play.Show());
+		Assert.Empty(Debug.exceptions);
+	}
+
+	[Fact]
 	public void SelectingTheRelayRoleMakesTheFormerCurrentRoleTheRelay()
 	{
 		RolePlay.Guest(data =>
@@ -187,13 +206,16 @@ public class RoleTests
 	}
 
 	[Fact]
-	public void ChoosingANicknameSavesItAndAnEmptyOrTooLongNameGetsATip()
+	public void ANewPlayerNamesTheRunnerAndAnEmptyOrTooLongNameGetsATip()
 	{
-		Play.GuestOnMainMenu();
-		// a new player's name dialog, made as the main menu makes it when the tutorial begins
-		GameObject dialog = Object.Instantiate(MainSceneController.instance.preNewNameObject);
-		dialog.transform.parent = MainSceneController.instance.transform;
-		Play.Do("frames 1");
+		// a new player: the login starts the tutorial run, whose end board loads the menu (the run has its own test)
+		RolePlay.Guest(data => data.TutorialState = 1);
+		Assert.True(RunPlay.Until(() => Application.loadedLevelName == "TutorialGame"));
+		Application.LoadLevel("MainScene");
+		Play.Do("frames 5");
+		// the menu asks for the runner's name
+		GameObject dialog = Play.Find("UI Root/Controller/NewNameObject(Clone)");
+		Assert.NotNull(dialog);
 		const string Ok = "click UI Root/Controller/NewNameObject(Clone)/newNameButton";
 		UIInput input = dialog.GetComponent<NewNameScript>().text.GetComponent<UIInput>();
 
@@ -211,7 +233,6 @@ public class RoleTests
 
 		Assert.Equal("Runner", RM_DataManager.userData.NickName);
 		Assert.Equal("Runner", RM_GlobalData.me);
-		// the reply then hands on to the menu tutorial, which an offline profile (tutorial done) never runs
 	}
 
 	// Requests only the game server grants: the job's own checks first, then the packet it sends.

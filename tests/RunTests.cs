@@ -200,6 +200,12 @@ public class RunTests
 			Assert.Contains(RM_StringEnum.text(StringEnum.Stamina).Substring(0, 2) + RM_StringEnum.text(StringEnum.NotEnough), Play.Show());
 			Assert.Empty(server.packets);
 		}
+		// the prompt's OK opens the buy-energy dialog, whose close button shuts it
+		Play.Do("click UI Root/MessageBox/OnlyOkMessageBox(Clone)/okButton");
+		Assert.NotNull(Play.Find("UI Root/BuyEnergy(Clone)"));
+		Play.Do("click UI Root/BuyEnergy(Clone)/CloseButton");
+		Assert.Null(Play.Find("UI Root/BuyEnergy(Clone)"));
+		Assert.Empty(Debug.exceptions);
 	}
 
 	[Fact]
