@@ -125,6 +125,8 @@ public static partial class Scenes
 		foreach (string button in new[] { "assecoryButton", "petButton", "concertButton" })
 			Child(main.preMainRightMenu, button + "/Lock");
 		Child(main.preMainRightMenu, "brotherGiftButton/RedPoint");
+		// The running button's hand is its second child, which the menu's tutorial hides.
+		Child(main.preMainRightMenu, "runningButton/Background", typeof(UISprite));
 		Child(main.preMainRightMenu, "runningButton/Hand Animation");
 		foreach (GameObject prefab in new[] { main.preMainTopMenu, main.preMainRankList, main.preMainRightMenu })
 			Wire(prefab);

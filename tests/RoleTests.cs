@@ -233,6 +233,9 @@ public class RoleTests
 
 		Assert.Equal("Runner", RM_DataManager.userData.NickName);
 		Assert.Equal("Runner", RM_GlobalData.me);
+		// the reply hands on to the menu's walkthrough, at its first step
+		Assert.Equal(2, RM_GlobalData.tutorialState);
+		Assert.Contains("TutorialDialog(Clone)/textPanel/text: " + TutorialDialogController.Instance.getTutorialText(20001).textString, Play.Show());
 	}
 
 	// Requests only the game server grants: the job's own checks first, then the packet it sends.
