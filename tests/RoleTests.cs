@@ -34,6 +34,25 @@ public class RoleTests
 	}
 
 	[Fact]
+	public void TheRoleScreenShowsAWornPieceInItsSlot()
+	{
+		// role 2 wears equipment 1 in its first slot
+		RolePlay.Guest(data =>
+		{
+			RM_DataManager.EquipmentData piece = RM_DataManager.NewEquipment(1);
+			piece.ownerId = 2;
+			piece.position = 1;
+			RM_DataManager.GetRole(2).equipments = new[] { piece };
+		});
+		RolePlay.OpenRoleScene();
+
+		Assert.Equal("Eqp1", Play.Find(Role + "/Info/First/acc0/eqpItem(Clone)").GetComponent<UISprite>().spriteName);
+		// the slots above the role's level show the level that unlocks them
+		Assert.Contains(Role + "/Info/First/acc1/Label: Lv10", Play.Show());
+		Assert.Empty(Debug.exceptions);
+	}
+
+	[Fact]
 	public void SelectingTheRelayRoleMakesTheFormerCurrentRoleTheRelay()
 	{
 		RolePlay.Guest(data =>
@@ -189,13 +208,16 @@ public class RoleTests
 	}
 
 	[Fact]
-	public void ChoosingANicknameSavesItARandomOneFillsInAndAnEmptyOrTooLongNameGetsATip()
+	public void ANewPlayerNamesTheRunnerARandomNameFillsInAndAnEmptyOrTooLongNameGetsATip()
 	{
-		Play.GuestOnMainMenu();
-		// a new player's name dialog, made as the main menu makes it when the tutorial begins
-		GameObject dialog = Object.Instantiate(MainSceneController.instance.preNewNameObject);
-		dialog.transform.parent = MainSceneController.instance.transform;
-		Play.Do("frames 1");
+		// a new player: the login starts the tutorial run, whose end board loads the menu (the run has its own test)
+		RolePlay.Guest(data => data.TutorialState = 1);
+		Assert.True(RunPlay.Until(() => Application.loadedLevelName == "TutorialGame"));
+		Application.LoadLevel("MainScene");
+		Play.Do("frames 5");
+		// the menu asks for the runner's name
+		GameObject dialog = Play.Find("UI Root/Controller/NewNameObject(Clone)");
+		Assert.NotNull(dialog);
 		const string Ok = "click UI Root/Controller/NewNameObject(Clone)/newNameButton";
 		UIInput input = dialog.GetComponent<NewNameScript>().text.GetComponent<UIInput>();
 
@@ -203,7 +225,7 @@ public class RoleTests
 		Play.Do(Ok);
 		Assert.Contains(RM_StringEnum.text(StringEnum.InputName) + "!", Play.Show());
 		// 19 bytes
-		input.value = "abcdefghijklmnopqrs";
+		Play.Do("type UI Root/Controller/NewNameObject(Clone)/text abcdefghijklmnopqrs");
 		Play.Do(Ok);
 		Assert.Contains(RM_Config.charStrings[120].characterString, Play.Show());
 		Assert.Equal("Player", RM_DataManager.userData.NickName);
@@ -211,12 +233,14 @@ public class RoleTests
 		Play.Do("click UI Root/Controller/NewNameObject(Clone)/rename");
 		Assert.Contains(input.label.text, RM_Config.randomNames.Select(name => name.nameString));
 
-		input.value = "Runner";
+		Play.Do("type UI Root/Controller/NewNameObject(Clone)/text Runner");
 		Play.Do(Ok);
 
 		Assert.Equal("Runner", RM_DataManager.userData.NickName);
 		Assert.Equal("Runner", RM_GlobalData.me);
-		// the reply then hands on to the menu tutorial, which an offline profile (tutorial done) never runs
+		// the reply hands on to the menu's walkthrough, at its first step
+		Assert.Equal(2, RM_GlobalData.tutorialState);
+		Assert.Contains("TutorialDialog(Clone)/textPanel/text: " + TutorialDialogController.Instance.getTutorialText(20001).textString, Play.Show());
 	}
 
 	// Requests only the game server grants: the job's own checks first, then the packet it sends.
