@@ -403,24 +403,18 @@ public class ItemTests
 		}
 	}
 
+	const string Panel = "UI Root/DataConfig/panel/";
+
 	[Fact]
 	public void TheDataPanelWritesTheSave()
 	{
 		ItemPlay.OnMainMenu(u => { });
-		RM_DataConfig panel = Play.Find("UI Root/DataConfig").GetComponent<RM_DataConfig>();
 		Play.Do("click UI Root/DataConfig");
-		Assert.True(panel.panel.activeSelf);
 
-		panel.popup.value = panel.popup.items.Single(i => i.StartsWith("2-"));
-		panel.input.value = "500";
-		Play.Do("click UI Root/DataConfig/panel/get");
-		panel.input_eqp.value = "2";
-		Play.Do("click UI Root/DataConfig/panel/get_eqp");
-		panel.popup_cloth.value = panel.popup_cloth.items.Single();
-		Play.Do("click UI Root/DataConfig/panel/get_cloth");
-		panel.map.value = "2";
-		panel.level.value = "3";
-		Play.Do("click UI Root/DataConfig/panel/go");
+		Play.Do("type " + Panel + "popup 2-Coin", "type " + Panel + "input 500", "click " + Panel + "get");
+		Play.Do("type " + Panel + "input_eqp 2", "click " + Panel + "get_eqp");
+		Play.Do("type " + Panel + "popup_cloth 1-Outfit 1", "click " + Panel + "get_cloth");
+		Play.Do("type " + Panel + "map 2", "type " + Panel + "level 3", "click " + Panel + "go");
 
 		RM_DataManager.userData = null;
 		RM_DataManager.CheckData();
@@ -437,17 +431,11 @@ public class ItemTests
 	public void TheDataPanelRejectsBadNumbers()
 	{
 		ItemPlay.OnMainMenu(u => { });
-		RM_DataConfig panel = Play.Find("UI Root/DataConfig").GetComponent<RM_DataConfig>();
 		Play.Do("click UI Root/DataConfig");
 
-		panel.popup.value = panel.popup.items.Single(i => i.StartsWith("2-"));
-		panel.input.value = "five";
-		Play.Do("click UI Root/DataConfig/panel/get");
-		panel.input_eqp.value = "256";
-		Play.Do("click UI Root/DataConfig/panel/get_eqp");
-		panel.map.value = "";
-		panel.level.value = "3";
-		Play.Do("click UI Root/DataConfig/panel/go");
+		Play.Do("type " + Panel + "popup 2-Coin", "type " + Panel + "input five", "click " + Panel + "get");
+		Play.Do("type " + Panel + "input_eqp 256", "click " + Panel + "get_eqp");
+		Play.Do("type " + Panel + "map", "type " + Panel + "level 3", "click " + Panel + "go");
 
 		Assert.Contains(Debug.exceptions, e => e is FormatException);
 		Assert.Contains(Debug.exceptions, e => e is OverflowException);
