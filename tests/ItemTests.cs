@@ -34,7 +34,7 @@ public class ItemTests
 	[Fact]
 	public void TappingAPetGivesItToTheRoleAndTappingAgainTakesItOff()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); });
+		Play.GuestWithSave(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); });
 		uint pop = RM_DataManager.userData.TotalPop;
 		OpenPets();
 
@@ -56,7 +56,7 @@ public class ItemTests
 	[Fact]
 	public void APetUpgradeNeedsItsPriceAndSendsThePetId()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); u.Coin = 99; });
+		Play.GuestWithSave(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); u.Coin = 99; });
 		OpenPets();
 		Play.Do("click " + PetCard + "1/Upgrade");
 		Assert.Contains("UpBtn/Price: 100", Play.Show());
@@ -78,7 +78,7 @@ public class ItemTests
 	public void AnUpgradePricedInDiamondsChecksTheDiamonds()
 	{
 		// pet 2 (quality 2) costs 10 diamonds and no coins at level 1
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 3; RM_DataManager.NewPet(2); u.Coin = 100; u.Diamond = 9; });
+		Play.GuestWithSave(u => { u.UserLevel = 3; RM_DataManager.NewPet(2); u.Coin = 100; u.Diamond = 9; });
 		OpenPets();
 		Play.Do("click " + PetCard + "2/Upgrade");
 		using (GameServer server = Play.Online())
@@ -97,7 +97,7 @@ public class ItemTests
 	[Fact]
 	public void APetAtItsCapShowsMaxAndIsNotUpgraded()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); RM_DataManager.GetPet(1).level = 2; u.Coin = 1000; });
+		Play.GuestWithSave(u => { u.UserLevel = 3; RM_DataManager.NewPet(1); RM_DataManager.GetPet(1).level = 2; u.Coin = 1000; });
 		OpenPets();
 		Assert.Contains("Grid/1/Upgrade/Label: MAX", Play.Show());
 		Play.Do("click " + PetCard + "1/Upgrade");
@@ -112,7 +112,7 @@ public class ItemTests
 	[Fact]
 	public void APetEggNeedsItsPriceAndSendsTheLotteryId()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 3; u.Coin = 999; });
+		Play.GuestWithSave(u => { u.UserLevel = 3; u.Coin = 999; });
 		OpenPets();
 		Play.Do("click UI Root/PetList(Clone)/Bottom/Buttons/GetPet");
 		using (GameServer server = Play.Online())
@@ -134,7 +134,7 @@ public class ItemTests
 	[Fact]
 	public void TheUseButtonPutsTheChosenEquipmentInASlotAndTakesItOff()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); });
 		uint pop = RM_DataManager.userData.TotalPop;
 		OpenAccessories();
 
@@ -160,7 +160,7 @@ public class ItemTests
 	public void WithEveryOpenSlotFullTheUseButtonAsksToTakeOneOff()
 	{
 		// a role below level 10 has one slot
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
 		OpenAccessories();
 		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 
@@ -176,7 +176,7 @@ public class ItemTests
 	[Fact]
 	public void AReinforceNeedsItsPriceAndSendsThePieceAndTheCurrency()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); u.Coin = 99; });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); u.Coin = 99; });
 		Guid piece = RM_DataManager.userData.Equipments[0].guid;
 		OpenAccessories();
 		Play.Do("touch " + Accessory + "AccessoryReinforceBtn");
@@ -198,7 +198,7 @@ public class ItemTests
 	[Fact]
 	public void APieceAtItsMaxLevelIsNotReinforced()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1).level = 2; u.Coin = 1000; });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1).level = 2; u.Coin = 1000; });
 		OpenAccessories();
 		Play.Do("touch " + Accessory + "AccessoryReinforceBtn");
 		Assert.Contains("CoinBtn/CoinLabel: MAX", Play.Show());
@@ -212,7 +212,7 @@ public class ItemTests
 	[Fact]
 	public void SellingSendsThePieceInTheBagButAWornPieceMustComeOffFirst()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(1); RM_DataManager.NewEquipment(2); });
 		OpenAccessories();
 		Play.Do("touch " + Accessory + "AccessoryUseBtn");
 		using (GameServer server = Play.Online())
@@ -235,7 +235,7 @@ public class ItemTests
 	[Fact]
 	public void ExpandingTheBagNeedsDiamondsAndStopsAtFifty()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; u.Diamond = 19; });
+		Play.GuestWithSave(u => { u.UserLevel = 2; u.Diamond = 19; });
 		OpenAccessories();
 		using (GameServer server = Play.Online())
 		{
@@ -256,7 +256,7 @@ public class ItemTests
 	[Fact]
 	public void ABagOfFiftyIsNotExpanded()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; u.BagLimit = 50; u.Diamond = 1000; });
+		Play.GuestWithSave(u => { u.UserLevel = 2; u.BagLimit = 50; u.Diamond = 1000; });
 		OpenAccessories();
 		Play.Do("click " + Accessory + "expandBtn");
 		Assert.Contains("tips: 数量已达扩展上限", Play.Show());
@@ -266,7 +266,7 @@ public class ItemTests
 	[Fact]
 	public void AnEquipmentBoxNeedsRoomInTheBagAndSendsTheLotteryId()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; u.BagLimit = 1; RM_DataManager.NewEquipment(1); u.Coin = 1000; });
+		Play.GuestWithSave(u => { u.UserLevel = 2; u.BagLimit = 1; RM_DataManager.NewEquipment(1); u.Coin = 1000; });
 		OpenAccessories();
 		Play.Do("click " + Accessory + "lotteryBtn");
 		using (GameServer server = Play.Online())
@@ -287,7 +287,7 @@ public class ItemTests
 	[Fact]
 	public void TheDictionaryShowsEveryPieceAndFadesThoseNeverOwned()
 	{
-		ItemPlay.OnMainMenu(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(2); });
+		Play.GuestWithSave(u => { u.UserLevel = 2; RM_DataManager.NewEquipment(2); });
 		OpenAccessories();
 		Play.Do("click " + Accessory + "dictionaryBtn");
 
@@ -307,7 +307,7 @@ public class ItemTests
 	[Fact]
 	public void TheStarStoreAsksForItsListAndARefreshNeedsDiamonds()
 	{
-		ItemPlay.OnMainMenu(u => { u.Diamond = 9; });
+		Play.GuestWithSave(u => { u.Diamond = 9; });
 		// the time the store was put up (nothing in the game's code records it)
 		PlayerPrefs.SetString("lastsystemtime", RM_Common.UserProperty.GetTimeStamp().ToString());
 		using (GameServer server = Play.Online())
@@ -331,7 +331,7 @@ public class ItemTests
 	[Fact]
 	public void AStarStoreSlotNeedsItsPriceAndSendsItsNumber()
 	{
-		ItemPlay.OnMainMenu(u => { u.Coin = 99; });
+		Play.GuestWithSave(u => { u.Coin = 99; });
 		PlayerPrefs.SetString("lastsystemtime", RM_Common.UserProperty.GetTimeStamp().ToString());
 		Play.Do("click " + RightMenu + "storeButton");
 		// the list the game server would send: one slot, number 4, of 2 pieces of item 5 for 100 coins
@@ -364,7 +364,7 @@ public class ItemTests
 	[Fact]
 	public void CoinsAreBoughtWithDiamonds()
 	{
-		ItemPlay.OnMainMenu(u => { u.Diamond = 9; });
+		Play.GuestWithSave(u => { u.Diamond = 9; });
 		Play.Do("click UI Root/_MainScene_TopMenu(Clone)/addCoinsButton");
 		string goods = "UI Root/CoinDiamondEnergyDialog(Clone)/Grid/GoodsItem(Clone)";
 		Assert.Contains(goods + "/Amount: 1000", Play.Show());
@@ -386,7 +386,7 @@ public class ItemTests
 	public void EnergyIsBoughtAsManyTimesADayAsTheVipLevelAllows()
 	{
 		// VIP 0 buys energy 3 times a day
-		ItemPlay.OnMainMenu(u => { u.Diamond = 20; u.BuyStaminaTimes = 3; });
+		Play.GuestWithSave(u => { u.Diamond = 20; u.BuyStaminaTimes = 3; });
 		Play.Do("click UI Root/_MainScene_TopMenu(Clone)/addEnergyButton");
 		using (GameServer server = Play.Online())
 		{
@@ -408,7 +408,7 @@ public class ItemTests
 	[Fact]
 	public void TheDataPanelWritesTheSave()
 	{
-		ItemPlay.OnMainMenu(u => { });
+		Play.GuestWithSave(u => { });
 		Play.Do("click UI Root/DataConfig");
 
 		Play.Do("type " + Panel + "popup 2-Coin", "type " + Panel + "input 500", "click " + Panel + "get");
@@ -430,7 +430,7 @@ public class ItemTests
 	[Fact]
 	public void TheDataPanelRejectsBadNumbers()
 	{
-		ItemPlay.OnMainMenu(u => { });
+		Play.GuestWithSave(u => { });
 		Play.Do("click UI Root/DataConfig");
 
 		Play.Do("type " + Panel + "popup 2-Coin", "type " + Panel + "input five", "click " + Panel + "get");

@@ -30,6 +30,16 @@ static class Play
 		Do("frames 5");
 	}
 
+	/// <summary>A fresh start whose new save is first changed by edit, then the guest button: offline play on the main menu.</summary>
+	public static void GuestWithSave(Action<RM_DataManager.UserData> edit)
+	{
+		Boot();
+		RM_DataManager.CheckData();
+		edit(RM_DataManager.userData);
+		RM_DataManager.Serialize(RM_DataManager.userData);
+		Do("click IosLoginBtn/SwitchUserBtn", "frames 5");
+	}
+
 	/// <summary>Runs typed commands; returns what they printed.</summary>
 	public static string Do(params string[] commands)
 	{

@@ -6,20 +6,10 @@ static class RolePlay
 {
 	public const string RoleScene = "UI Root/_RoleScene_Main(Clone)";
 
-	/// <summary>A fresh start whose save is changed first, then the guest login.</summary>
-	public static void Guest(Action<RM_DataManager.UserData> change)
-	{
-		Play.Boot();
-		RM_DataManager.CheckData();
-		change(RM_DataManager.userData);
-		RM_DataManager.Serialize(RM_DataManager.userData);
-		Play.Do("click IosLoginBtn/SwitchUserBtn", "frames 5");
-	}
-
 	/// <summary>A fresh start whose save also owns the given roles (level 1), then the guest login.</summary>
 	public static void GuestOwning(params byte[] roles)
 	{
-		Guest(data => Own(data, roles));
+		Play.GuestWithSave(data => Own(data, roles));
 	}
 
 	public static void Own(RM_DataManager.UserData data, params byte[] roles)

@@ -13,7 +13,7 @@ public class RoleTests
 	public void SelectingAnOwnedRoleMakesItTheCurrentRoleWithItsCar()
 	{
 		// role 3 drives car 1
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			RolePlay.Own(data, 3);
 			data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1, ownerId = 3 } };
@@ -37,7 +37,7 @@ public class RoleTests
 	public void TheRoleScreenShowsAWornPieceInItsSlot()
 	{
 		// role 2 wears equipment 1 in its first slot
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			RM_DataManager.EquipmentData piece = RM_DataManager.NewEquipment(1);
 			piece.ownerId = 2;
@@ -55,7 +55,7 @@ public class RoleTests
 	[Fact]
 	public void SelectingTheRelayRoleMakesTheFormerCurrentRoleTheRelay()
 	{
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			RolePlay.Own(data, 3);
 			data.RelayRoleId = 3;
@@ -127,7 +127,7 @@ public class RoleTests
 	[Fact]
 	public void WearingAnOutfitPutsItOnTheRole()
 	{
-		RolePlay.Guest(data => data.LockedClothes = new[] { new RM_DataManager.LockedClothData { id = 1, level = 1 } });
+		Play.GuestWithSave(data => data.LockedClothes = new[] { new RM_DataManager.LockedClothData { id = 1, level = 1 } });
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
 
 		Play.Do("click " + Cloth + "#2");
@@ -158,7 +158,7 @@ public class RoleTests
 	public void DrivingACarGivesItToTheRoleAndALockedCarIgnoresTheTap()
 	{
 		const string Cars = "UI Root/_CarScene(Clone)/CarScroll/Grid/";
-		RolePlay.Guest(data => data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1 } });
+		Play.GuestWithSave(data => data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1 } });
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/carButton", "frames 5");
 
 		Play.Do("click " + Cars + "1");
@@ -182,7 +182,7 @@ public class RoleTests
 	{
 		const string Cars = "UI Root/_CarScene(Clone)/CarScroll/Grid/";
 		// role 2 (current) drives car 2, role 3 drives car 1
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			RolePlay.Own(data, 3);
 			data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1, ownerId = 3 }, new RM_DataManager.CarData { id = 2, level = 1, ownerId = 2 } };
@@ -211,7 +211,7 @@ public class RoleTests
 	public void ANewPlayerNamesTheRunnerARandomNameFillsInAndAnEmptyOrTooLongNameGetsATip()
 	{
 		// a new player: the login starts the tutorial run, whose end board loads the menu (the run has its own test)
-		RolePlay.Guest(data => data.TutorialState = 1);
+		Play.GuestWithSave(data => data.TutorialState = 1);
 		Assert.True(RunPlay.Until(() => Application.loadedLevelName == "TutorialGame"));
 		Application.LoadLevel("MainScene");
 		Play.Do("frames 5");
@@ -311,7 +311,7 @@ public class RoleTests
 	{
 		const string LevelUp = "click " + Role + "/Info/First/levelUpButton";
 		// level 1 of role 2 costs 10 of its cards (item 202)
-		RolePlay.Guest(data => RM_DataManager.GetItem(202).amount = 9);
+		Play.GuestWithSave(data => RM_DataManager.GetItem(202).amount = 9);
 		RolePlay.OpenRoleScene();
 		using (GameServer server = Play.Online())
 		{
@@ -334,7 +334,7 @@ public class RoleTests
 	[Fact]
 	public void UnlockingAnOutfitNeedsItsThreePiecesAtFullLevelAndThenSendsItsId()
 	{
-		RolePlay.Guest(data => { });
+		Play.GuestWithSave(data => { });
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/changeClothButton", "frames 10");
 		using (GameServer server = Play.Online())
 		{
@@ -344,7 +344,7 @@ public class RoleTests
 			Assert.Empty(server.packets);
 		}
 		// the outfit's three pieces (equipment 1, 2, 3) at their full level 5
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			foreach (byte piece in new byte[] { 1, 2, 3 })
 				RM_DataManager.NewEquipment(piece).level = 5;
@@ -367,7 +367,7 @@ public class RoleTests
 	public void UpgradingAnOutfitBelowItsTopLevelSendsRoleAndOutfitAndAtTheTopLevelOffersNoButton()
 	{
 		// outfits have two levels: the base outfit is at the top, outfit 1 at level 1
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			data.RoleList[0].clothLevel = 2;
 			data.LockedClothes = new[] { new RM_DataManager.LockedClothData { id = 1, level = 1 } };
@@ -392,7 +392,7 @@ public class RoleTests
 	{
 		const string Unlock = "click UI Root/_CarScene(Clone)/CarScroll/Grid/2/Unlock";
 		// car 2 takes 10 of item 7
-		RolePlay.Guest(data => RM_DataManager.GetItem(7).amount = 9);
+		Play.GuestWithSave(data => RM_DataManager.GetItem(7).amount = 9);
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/carButton", "frames 5");
 		using (GameServer server = Play.Online())
 		{
@@ -417,7 +417,7 @@ public class RoleTests
 	{
 		const string Cars = "click UI Root/_CarScene(Clone)/";
 		// car 1's level 1 costs 500 coins
-		RolePlay.Guest(data =>
+		Play.GuestWithSave(data =>
 		{
 			data.Cars = new[] { new RM_DataManager.CarData { id = 1, level = 1 } };
 			data.Coin = 499;

@@ -19,11 +19,7 @@ static class RunPlay
 	public static void GuestWithSave(Action<RM_DataManager.UserData> change)
 	{
 		RM_GlobalData.GQtaskFailed = false;
-		Play.Boot();
-		RM_DataManager.CheckData();
-		change(RM_DataManager.userData);
-		RM_DataManager.Serialize(RM_DataManager.userData);
-		Play.Do("click IosLoginBtn/SwitchUserBtn", "frames 5");
+		Play.GuestWithSave(change);
 	}
 
 	/// <summary>Level select, the level's button, then the start button of the ready screen.</summary>

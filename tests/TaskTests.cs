@@ -37,7 +37,7 @@ public class TaskTests
 	[Fact]
 	public void TheDailyTaskRewardIsClaimedOnlyOnceTheStepIsFull()
 	{
-		TaskPlay.GuestOnMainMenu(save => { save.DailyTaskStep = 2; save.DailyTaskProgress = 100; });
+		Play.GuestWithSave(save => { save.DailyTaskStep = 2; save.DailyTaskProgress = 100; });
 
 		Play.Do("click " + RankList + "campaignButton");
 		string shown = Play.Show();
@@ -134,7 +134,7 @@ public class TaskTests
 	public void AVipRewardIsClaimedForAReachedLevelNotYetClaimed()
 	{
 		// paid 60: VIP 2; level 1's reward is claimed
-		TaskPlay.GuestOnMainMenu(save => { save.Payment.progress = 60; save.Payment.recivedState = 1; });
+		Play.GuestWithSave(save => { save.Payment.progress = 60; save.Payment.recivedState = 1; });
 		Play.Do("click " + RightMenu + "vipButton", "frames 10");
 
 		Assert.Contains(Vip + "levelLevel: 2", Play.Show());
@@ -244,7 +244,7 @@ public class TaskTests
 	[Fact]
 	public void WithWeekCardDaysLeftItsButtonClaimsTodaysDiamonds()
 	{
-		TaskPlay.GuestOnMainMenu(save => save.WeekCardDays = 3);
+		Play.GuestWithSave(save => save.WeekCardDays = 3);
 
 		using (GameServer server = Play.Online())
 		{
@@ -301,7 +301,7 @@ public class TaskTests
 	[Fact]
 	public void TheDailyLoginAwardIsClaimedForTodayOnly()
 	{
-		TaskPlay.GuestOnMainMenu(save => save.ContinueDay = 2);
+		Play.GuestWithSave(save => save.ContinueDay = 2);
 		const string Award = "UI Root/EverydayReward(Clone)/";
 
 		string shown = Play.Show();
@@ -323,7 +323,7 @@ public class TaskTests
 	[Fact]
 	public void AnAchievementIsClaimedOnlyOnceFinished()
 	{
-		TaskPlay.GuestOnMainMenu(save => save.MainTasks = new[]
+		Play.GuestWithSave(save => save.MainTasks = new[]
 		{
 			new RM_DataManager.MainTaskData { id = 1, progress = 100 },
 			new RM_DataManager.MainTaskData { id = 2, progress = 10 },
