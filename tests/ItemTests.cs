@@ -411,14 +411,17 @@ public class ItemTests
 		Play.GuestWithSave(u => { });
 		Play.Do("click UI Root/DataConfig");
 
+		// A popup left unchosen gives its first item: the diamond, the first outfit.
+		Play.Do("type " + Panel + "input 7", "click " + Panel + "get");
 		Play.Do("type " + Panel + "popup 2-Coin", "type " + Panel + "input 500", "click " + Panel + "get");
 		Play.Do("type " + Panel + "input_eqp 2", "click " + Panel + "get_eqp");
-		Play.Do("type " + Panel + "popup_cloth 1-Outfit 1", "click " + Panel + "get_cloth");
+		Play.Do("click " + Panel + "get_cloth");
 		Play.Do("type " + Panel + "map 2", "type " + Panel + "level 3", "click " + Panel + "go");
 
 		RM_DataManager.userData = null;
 		RM_DataManager.CheckData();
 		RM_DataManager.UserData saved = RM_DataManager.userData;
+		Assert.Equal(7u, saved.Diamond);
 		Assert.Equal(500u, saved.Coin);
 		Assert.Equal(500u, RM_Common.UserProperty.coin);
 		Assert.Equal(2, saved.Equipments.Single().tampleId);

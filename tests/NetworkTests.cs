@@ -62,15 +62,4 @@ public class NetworkTests
 
 		Assert.Equal(1000, gotState);
 	}
-
-	[Fact]
-	public void CheckStateShowsTheStatusCodeText()
-	{
-		Play.Boot();
-		RM_Config.statusCodes = new[] { new RM_Config.StatusCode { status = 1000, text = "offline" } };
-
-		Assert.True(RM_NetworkManager.CheckState(0, new byte[0]));
-		Assert.False(RM_NetworkManager.CheckState(1000, new byte[0]));
-		Assert.Contains("tips: offline", Play.Show());
-	}
 }

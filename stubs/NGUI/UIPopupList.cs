@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIPopupList (not the real library): a drop-down list that keeps its items
-// and the chosen one; choosing runs the onChange list with UIPopupList.current set.
+// and the chosen one; choosing runs the onChange list with UIPopupList.current set. One that
+// starts with items and none chosen chooses its first.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,6 +26,12 @@ public class UIPopupList : MonoBehaviour
 			EventDelegate.Execute(onChange);
 			current = old;
 		}
+	}
+
+	void Start()
+	{
+		if (string.IsNullOrEmpty(mSelectedItem) && items.Count > 0)
+			value = items[0];
 	}
 
 	public void AddItem(string text)
