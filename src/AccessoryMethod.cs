@@ -136,10 +136,10 @@ public class AccessoryMethod : MonoBehaviour {
 
 
 		int count = 0;
-		// The first pass turns on one reward slot per non-gift award; the second fills at most
-		// five slots, so slot objects named "1".."5" must exist under the first child.
+		// The first pass turns on one reward slot per non-gift award, up to five; the second fills
+		// at most five slots, so slot objects named "1".."5" must exist under the first child.
 		foreach(RM_Activity.actAward act in awardId){
-			if(act.awardType != 8){
+			if(act.awardType != 8 && count < 5){
 				item.transform.GetChild(0).FindChild(""+(count+1)+"").gameObject.SetActive(true);
 				count++;
 			}
