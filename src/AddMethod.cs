@@ -116,8 +116,8 @@ public class AddMethod : MonoBehaviour
 		Achievements.transform.parent = Grid.transform;
 		Achievements.transform.localScale = Vector3.one;
 		
-		// Returns the prefab passed in, not the new instance.
-		return AchieveItem;
+		// Returns the new instance.
+		return Achievements;
 	}
 	
 	/// <summary>
