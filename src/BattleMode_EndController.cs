@@ -182,8 +182,9 @@ public class BattleMode_EndController : MonoBehaviour {
 		yield return new WaitForSeconds(2.0f);
 		// Each loop where the bar is full turns one convert quota into item 19 and takes the same
 		// amount from item 161.
+		int converted = 0;
 		while (normalCards.FindChild("Sprite").GetComponent<UISlider>().value >= 1.0f){
-			int changeCount = RoadNameplateNum + RoadNameplateGot;
+			int changeCount = RoadNameplateNum + RoadNameplateGot - converted;
 			while (lastCount > 0){
 				changeCount --;
 				normalCards.FindChild("Label").GetComponent<UILabel>().text = changeCount.ToString() + "/" + RM_Config.initializeUsers[0].mingpaiConvertNum;
@@ -204,7 +205,8 @@ public class BattleMode_EndController : MonoBehaviour {
 
 			temporayCards.SetActive(false);
 			lastCount = RM_Config.initializeUsers[0].mingpaiConvertNum;
-			changeCount = RoadNameplateNum + RoadNameplateGot - lastCount;
+			converted += lastCount;
+			changeCount = RoadNameplateNum + RoadNameplateGot - converted;
 			normalCards.FindChild("Label").GetComponent<UILabel>().text = changeCount.ToString() + "/" + RM_Config.initializeUsers[0].mingpaiConvertNum.ToString();
 			normalCards.FindChild("Sprite").GetComponent<UISlider>().value = changeCount*1.0f/RM_Config.initializeUsers[0].mingpaiConvertNum*1.0f;
 				
