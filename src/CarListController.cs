@@ -314,6 +314,10 @@ public class CarListController : MonoBehaviour {
 			{
 				mCarUpgrade.transform.FindChild ("Skill" + i).GetComponent<UILabel>().text = AccessoryMethod.getSkillDescription(instruction, skillLv);
 			}
+			else
+			{
+				mCarUpgrade.transform.FindChild ("Skill" + i).GetComponent<UILabel>().text = "";
+			}
 		}		
 
 		for(int i = 0;i<=4;i++)
