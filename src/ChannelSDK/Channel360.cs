@@ -225,8 +225,13 @@ namespace ChannelSDK
                 }
             }        
 
-            token = jsonObj["data"]["access_token"].ToString();
-            LoadingController.instance.startGame(token);
+            // SdkChoice always sets KUNLUN, which neither branch above handles: a payload that
+            // brings a token starts the game here; a cancel or failure brings none.
+            if (jsonObj.Keys.Contains("data"))
+            {
+                token = jsonObj["data"]["access_token"].ToString();
+                LoadingController.instance.startGame(token);
+            }
 
             callback(errCodeCallback, errMsgCallback, token);
         }
@@ -293,7 +298,7 @@ namespace ChannelSDK
             string errMsgCallback = "success";
             string data = string.Empty;
 
-            JsonData jsonData = JsonMapper.ToObject(jsonObj["data"].ToString().Trim());
+            JsonData jsonData = jsonObj.Keys.Contains("data") ? JsonMapper.ToObject(jsonObj["data"].ToString().Trim()) : null;
 
             //昆仑订单号
             string order_id = " 昆 仑 订 单 号 ";
@@ -434,9 +439,9 @@ namespace ChannelSDK
             string errMsgCallback = "注销失败";
             string data = string.Empty;
 
-            if (jsonObj.Keys.Contains("erron"))
+            if (jsonObj.Keys.Contains(ERRCODE))
             {
-                switch (jsonObj["erron"].ToString().Trim())
+                switch (jsonObj[ERRCODE].ToString().Trim())
                 {
                     case "0":
                         errCodeCallback = SdkCallbackErrCode.CallbackSuccess;
@@ -550,22 +555,16 @@ namespace ChannelSDK
         {
             string reg = @"\u";
             //C#中把一个字符串按其中的指定字符分割成字符串数组可以用string的Split方法。比如把字符串str按照指定的字符串diviStr分割成字符串数组
-            char[] arrayReg = reg.ToCharArray();
-            string[] arrStr = _word.Split(arrayReg);
+            string[] arrStr = _word.Split(new string[] { reg }, System.StringSplitOptions.None);
             if (arrStr.Length > 1)
             {
-                char zhChar;
                 StringBuilder strB = new StringBuilder();
                 strB.Append(arrStr[0]); //第一项为\u之前的字符串，无需处理            
                 for (int i = 1; i < arrStr.Length; i++)    //从第二项开始，每项均为一个需要进行转化的编码
                 {
                     if (arrStr.Length - 1 != i)
                     {
-                        if (char.TryParse(arrStr[i], out zhChar))
-                        {
-                            strB.Append(zhChar);
-                        }
-                        else
+                        if (!tryAppendUnicode(strB, arrStr[i]))
                         {
                             logger("parse zh word error, already parse word: " + strB.ToString());
                             return _word;
@@ -573,13 +572,9 @@ namespace ChannelSDK
                     }
                     else
                     {
-                        if (arrStr[i].Length > 4)
+                        if (arrStr[i].Length >= 4)
                         {
-                            if (char.TryParse(arrStr[i].Substring(0, 4), out zhChar))
-                            {
-                                strB.Append(zhChar);
-                            }
-                            else
+                            if (!tryAppendUnicode(strB, arrStr[i]))
                             {
                                 logger("parse zh word error, already parse word: " + strB.ToString());
                                 return _word;
@@ -599,6 +594,17 @@ namespace ChannelSDK
             {
                 return _word;
             }
+        }
+
+        private bool tryAppendUnicode(StringBuilder _strB, string _part)
+        {
+            int code;
+            if (_part.Length < 4 || !int.TryParse(_part.Substring(0, 4), System.Globalization.NumberStyles.HexNumber, null, out code))
+            {
+                return false;
+            }
+            _strB.Append((char)code).Append(_part.Substring(4));
+            return true;
         }
 
         /// <summary>
