@@ -234,6 +234,7 @@ public class ConcertRankPanelController : MonoBehaviour
 		}
 
 		setStateOfInition ();
+		RankingType = RM_ConcertProperty.ConcertRankListType.Province;
 
 		//Send request to get the ranking list of province
 		RM_Request.concertRankingListRequest(2, new RM_NetworkManager.ReceivePacket(rankingListCallback));
