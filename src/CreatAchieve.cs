@@ -219,11 +219,12 @@ public class CreatAchieve : MonoBehaviour
     IEnumerator playStarAnim(Transform t, uint amout)
     {
         isInAnimation = true;
-        Transform target = t;
+        Vector3 startPos = t.position;
 
         for (int i = 0; i < amout; i++)
         {
-            GameObject star = initObject(preStar, target);
+            GameObject star = initObject(preStar, transform.FindChild("Panel"));
+            star.transform.position = startPos;
             star.transform.parent = transform.FindChild("Panel");
             star.transform.localScale = new Vector3(0.3f, 0.3f, 0);
 
@@ -652,7 +653,7 @@ public class CreatAchieve : MonoBehaviour
         nextStar = 0;
         
 		
-        for(int i=0;i<RM_Config.userLevelUps[RM_Common.UserProperty.level].reqEXP;i++)
+        for(int i=0;i<RM_Config.userLevelUps[RM_Common.UserProperty.level].reqEXP && i<mStars.Length;i++)
         {
 			mStars[i].SetActive(true);
 			if(i < starsAmount)
