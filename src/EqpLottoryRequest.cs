@@ -285,15 +285,15 @@ public class EqpLottoryRequest : MonoBehaviour {
 				AccessoryMethod.showSpecialData(1,specialId,config.paramOne_1,config.paramOnePerLevel_1,config.paramTwo_1,config.paramOnePerLevel_1);
 			if(config.specAttr_2 != 0){
 				panel.FindChild("SpecLabel2").GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(config.specAttr_2,config.paramOne_2)+
-					AccessoryMethod.showSpecialData(1,specialId,config.paramOne_2,config.paramOnePerLevel_2,config.paramTwo_2,config.paramOnePerLevel_2);
+					AccessoryMethod.showSpecialData(1,config.specAttr_2,config.paramOne_2,config.paramOnePerLevel_2,config.paramTwo_2,config.paramOnePerLevel_2);
 			}
 			if(config.specAttr_3 != 0){
 				panel.FindChild("SpecLabel3").GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(config.specAttr_3,config.paramOne_3)+
-					AccessoryMethod.showSpecialData(1,specialId,config.paramOne_3,config.paramOnePerLevel_3,config.paramTwo_3,config.paramOnePerLevel_3);
+					AccessoryMethod.showSpecialData(1,config.specAttr_3,config.paramOne_3,config.paramOnePerLevel_3,config.paramTwo_3,config.paramOnePerLevel_3);
 			}
 			if(config.specAttr_4 != 0){
 				panel.FindChild("SpecLabel4").GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(config.specAttr_4,config.paramOne_4)+
-					AccessoryMethod.showSpecialData(1,specialId,config.paramOne_4,config.paramOnePerLevel_4,config.paramTwo_4,config.paramOnePerLevel_4);
+					AccessoryMethod.showSpecialData(1,config.specAttr_4,config.paramOne_4,config.paramOnePerLevel_4,config.paramTwo_4,config.paramOnePerLevel_4);
 			}
 			panel.GetChild(2).GetComponent<UILabel>().text = string.Empty + config.sellPart;
 			//本地添加装备
