@@ -12,9 +12,7 @@ public class FullScreenBlack : MonoBehaviour {
 	}
 
 	void OnRenderImage (RenderTexture source, RenderTexture destination) {
-		if (black < 1) {
-			Graphics.Blit (source, destination, fullScreenBlack);
-		}
+		Graphics.Blit (source, destination, fullScreenBlack);
 	} 
 	
 	// Update is called once per frame
