@@ -214,12 +214,10 @@ public class GameEndController : MonoBehaviour
 				evaluation = RM_Config.evaluations[i].evaluation;
 			else
 			{
-				// The grade object is switched on only when some threshold is above the score. A
-				// score that meets every threshold enables no grade child.
-				grade.transform.GetChild(0).FindChild(evaluation).gameObject.SetActive(true);
 				break;
 			}
 		}
+		grade.transform.GetChild(0).FindChild(evaluation).gameObject.SetActive(true);
 		
 		// This score drives the grade labels, the high score, the tasks and the detail panel.
 		myScore=(uint)myRole.runnerProperty.distanceScore;
@@ -269,9 +267,8 @@ public class GameEndController : MonoBehaviour
 		// turn, starting at the current level.
 		while(true)
 		{
-			// There is no upper bound on i2, so enough experience past the last entry of
-			// userLevelUps throws IndexOutOfRange.
-			if(RM_Config.userLevelUps[i2].reqEXP<=RM_Common.UserProperty.exp)
+			// Levelling stops at the last entry of userLevelUps.
+			if(i2<RM_Config.userLevelUps.Length && RM_Config.userLevelUps[i2].reqEXP<=RM_Common.UserProperty.exp)
 			{
 				RM_Common.UserProperty.exp-=(RM_Config.userLevelUps[i2].reqEXP);
 				RM_Common.UserProperty.level+=1;
@@ -579,7 +576,7 @@ public class GameEndController : MonoBehaviour
 		RM_SoundManager.PlaySound("ClipButtonClick",false);
 		// A smaller number means a better rank. findPlayer returns 0 when the player is absent, so
 		// reaching the list counts as an improvement only from an existing rank.
-		if(newRank<preRank)
+		if(newRank!=0 && newRank<preRank)
 		{
 			GameObject obj=Instantiate(preCompetion) as GameObject;
 			obj.transform.parent=transform.parent;

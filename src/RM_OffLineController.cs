@@ -1726,7 +1726,7 @@ public class RM_OffLineController : MonoBehaviour {
         int rtemp = RM_DataManager.userData.UserLevel;
         while (true)
         {
-            if (RM_Config.userLevelUps[rtemp].reqEXP <= RM_DataManager.userData.UserExp)
+            if (rtemp < RM_Config.userLevelUps.Length && RM_Config.userLevelUps[rtemp].reqEXP <= RM_DataManager.userData.UserExp)
             {
                 RM_DataManager.userData.UserExp -= RM_Config.userLevelUps[rtemp].reqEXP;
                 RM_DataManager.userData.UserLevel += 1;
