@@ -81,12 +81,14 @@ public class ItemIcoClick : MonoBehaviour {
 		}else if(dressTwo.transform.childCount>0)
 		{
 			obj1 = dressTwo.transform.GetChild(0).gameObject;
+			position = 2;
 			dressBtn.GetComponentInChildren<UILabel>().text = RM_Config.charStrings[14].characterString;
 			obj2 = obj1.transform.parent.gameObject; 
 			dressSelected = true;
 		}else if(dressThree.transform.childCount>0)
 		{
 			obj1 = dressThree.transform.GetChild(0).gameObject;
+			position = 3;
 			dressBtn.GetComponentInChildren<UILabel>().text = RM_Config.charStrings[14].characterString;
 			obj2 = obj1.transform.parent.gameObject;
 			dressSelected = true;
@@ -142,18 +144,21 @@ public class ItemIcoClick : MonoBehaviour {
 				}else if(dressOne.transform.childCount>0){
 				
 					obj1 = dressOne.transform.GetChild(0).gameObject;
+					position = 1;
 					dressBtn.GetComponentInChildren<UILabel>().text = RM_Config.charStrings[14].characterString;
 					obj2 = obj1.transform.parent.gameObject;
 					dressSelected = true;
 				}else if(dressTwo.transform.childCount>0)
 				{
 					obj1 = dressTwo.transform.GetChild(0).gameObject;
+					position = 2;
 					dressBtn.GetComponentInChildren<UILabel>().text = RM_Config.charStrings[14].characterString;
 					obj2 = obj1.transform.parent.gameObject;
 					dressSelected = true;
 				}else if(dressThree.transform.childCount>0)
 				{
 					obj1 = dressThree.transform.GetChild(0).gameObject;
+					position = 3;
 					dressBtn.GetComponentInChildren<UILabel>().text = RM_Config.charStrings[14].characterString;
 					obj2 = obj1.transform.parent.gameObject;
 					dressSelected = true;
@@ -313,8 +318,8 @@ public class ItemIcoClick : MonoBehaviour {
 	
 								// sell button1
 								GameObject dialog = Instantiate(sellDialog, Vector3.zero, transform.rotation) as GameObject;
-								dialog.transform.localScale = Vector3.one;
 								dialog.transform.parent = this.transform;
+								dialog.transform.localScale = Vector3.one;
 								AccessoryMethod.createItemDress( itemSprite, dialog.transform.GetChild(0).gameObject, obj1Id);
 								// Depth 21 lifts the item preview panel inside the sell dialog so
 								// it draws above the dialog's other panels.
