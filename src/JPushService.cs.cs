@@ -14,8 +14,8 @@ public class JPushService : MonoBehaviour {
 
     /// <summary>
     /// Moves a delay that would fire outside the startPushHour to endPushHour window to
-    /// startPushHour on the next calendar day. For example, at 21:00 a 3 h delay lands at 00:00, so
-    /// it is changed to 08:00 two days later, because one day is added to the landing date.
+    /// the next startPushHour. For example, at 21:00 a 3 h delay lands at 00:00, so
+    /// it is changed to 08:00 that same morning.
     /// </summary>
     public long clampPushTime(long notifyMSeconds)
     {
@@ -23,7 +23,7 @@ public class JPushService : MonoBehaviour {
         if ((pushTime.Hour < startPushHour) || (pushTime.Hour >= endPushHour))
         {
             DateTime pushDate = new DateTime(pushTime.Year, pushTime.Month, pushTime.Day, startPushHour, 0, 0);
-            pushDate = pushDate.AddDays(1);
+            if (pushTime.Hour >= endPushHour) pushDate = pushDate.AddDays(1);
             return (long)(pushDate - DateTime.Now).TotalMilliseconds;
         }
         return notifyMSeconds;
