@@ -59,11 +59,13 @@ public class LoadingGame : MonoBehaviour
             {
                 Debug.LogError(loadFile.error);
                 loadFile.Dispose();
-                // On failure the level is never loaded.
-                yield break;
+                // On failure the level is still loaded, without the bundle content.
             }
-            bundle.Content = AssetBundle.CreateFromMemoryImmediate(loadFile.bytes);
-            loadFile.Dispose();
+            else
+            {
+                bundle.Content = AssetBundle.CreateFromMemoryImmediate(loadFile.bytes);
+                loadFile.Dispose();
+            }
             loadFile = null;
         }
 
