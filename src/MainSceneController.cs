@@ -563,10 +563,13 @@ public class MainSceneController : MonoBehaviour {
 
 	void OnDisable()
 	{
-		// Clears the property callbacks so they do not point at labels of this screen while it is
-		// disabled.
 		CancelInvoke("requestFriendList");
+	}
 
+	// Clears the property callbacks when this menu goes. While it is only disabled under the outfit
+	// screen, the top menu's labels stay shown and keep following the values.
+	void OnDestroy()
+	{
 		if(RM_Common.UserProperty != null)
 		{
 			RM_Common.UserProperty.coinChangeCallback = null;
