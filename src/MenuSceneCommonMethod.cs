@@ -15,10 +15,9 @@ public class MenuSceneCommonMethod : MonoBehaviour {
 		GameObject result = null;
 		result = UnityEngine.Object.Instantiate(prefab) as GameObject;
 		result.transform.parent = parent.transform;
-		// Copies the parent's own local position and rotation into the child's local space, so a
-		// parent sitting away from its origin offsets the child by that amount again.
-		result.transform.localPosition = parent.localPosition;
-		result.transform.localRotation = parent.localRotation;
+		// Places the child at the parent's origin with no extra rotation in the parent's local space.
+		result.transform.localPosition = Vector3.zero;
+		result.transform.localRotation = Quaternion.identity;
 		// Scale is forced to one because reparenting keeps world scale, which under a scaled UI
 		// root would shrink or grow the object.
 		result.transform.localScale = new Vector3 (1f,1f,1f);
