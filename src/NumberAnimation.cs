@@ -38,9 +38,12 @@ public class NumberAnimation : MonoBehaviour
         // gives x = -20.
         transform.localPosition = new Vector3((-10 * (s.Length - 1)), 2, 0);
         // Needs at least as many child digit sprites as the score has digits. Digits beyond that
-        // stay in whatever state they were left in.
+        // are hidden.
         for (i = 0; i < s.Length; i ++ ) {
             transform.GetChild(i).gameObject.SetActive(true);
+        }
+        for (; i < transform.childCount; i++) {
+            transform.GetChild(i).gameObject.SetActive(false);
         }
         isAnimation = true;
         RM_SoundManager.PlaySound("score", true);
