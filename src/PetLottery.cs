@@ -61,7 +61,7 @@ public class PetLottery : MonoBehaviour
 
         // First entry for this ticket is created once per session. A held ticket starts idle. With
         // none held, a cooldown runs from now plus the configured length in Unix seconds.
-        if (!RM_GlobalData.itemCooldowns.ContainsKey(ticketId))
+        if (ticketId != 0 && !RM_GlobalData.itemCooldowns.ContainsKey(ticketId))
         {
             RM_GlobalData.ItemCooldown itemCooldown = new RM_GlobalData.ItemCooldown();
             itemCooldown.itemId = ticketId;
