@@ -43,6 +43,7 @@ public class PetlistDate : MonoBehaviour {
 				Obj.SetActive(false);
 			}
 		}
+		Obj.SetActive(Obj.transform.childCount > 0);
 	}
 
 	public void showItemInfo(int n)
