@@ -62,7 +62,7 @@ public static partial class Scenes
 			Child(ready, skill + "/Sprite", typeof(UISprite));
 			Child(ready, skill + "/bg", typeof(UISprite));
 		}
-		Button(ready, "skillBtn");
+		Button(ready, "skillBtn", typeof(UISprite));
 		Child(ready, "skillBtn/skillPrice", typeof(UILabel));
 		Child(ready, "skillIco", typeof(UISprite));
 		Child(ready, "skillIco/SkillInfo", typeof(UILabel));
@@ -84,9 +84,7 @@ public static partial class Scenes
 		Button(ready, "FuhuoPanel/Panel/buy");
 		Button(ready, "FuhuoPanel/Panel/no");
 		Child(ready, "FuhuoPanel").SetActive(false);
-		// The item grid holds its title before the items are added under it.
 		Child(ready, "itemList/Grid", typeof(GridContainer));
-		Child(ready, "itemList/Grid/Title", typeof(UILabel));
 		Child(ready, "Tasklist", typeof(UIScrollView));
 		Child(ready, "Tasklist/Grid", typeof(GridContainer));
 

@@ -80,6 +80,12 @@ public class PrepareFightControl : MonoBehaviour
         lastSelect[0] = skill1;
         lastSelect[0].transform.FindChild("SelectEqp").gameObject.SetActive(true);
         lastSelect[0].transform.FindChild("Sanjiao").gameObject.SetActive(true);
+        // An offline profile holds no skills, and getSkill needs one.
+        if (RM_GlobalData.skills.Length != 0)
+        {
+            showSkillInfo(skillnum);
+            showSkillPrince(skillnum);
+        }
 
         showTaskList();
         showItemList();
@@ -425,8 +431,8 @@ public class PrepareFightControl : MonoBehaviour
         sortItemList.Reverse();
 
         Transform grid = itemList.transform.GetChild(0);
-        // Only fills the grid if it already holds at least one child.
-        if (grid.childCount != 0)
+        // Only fills the grid if it is still empty.
+        if (grid.childCount == 0)
         {
             foreach (RM_Config.Item item in sortItemList)
             {
