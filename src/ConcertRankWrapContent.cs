@@ -20,7 +20,7 @@ public class ConcertRankWrapContent : UIWrapContent
 			{
 				// Rows past the end of the list are hidden. While the list for the current tab is
 				// null, rows are left untouched.
-				if(realIndex < RM_ConcertProperty.countryList.Length)
+				if(realIndex >= 0 && realIndex < RM_ConcertProperty.countryList.Length)
 				{
 					item.gameObject.SetActive(true);
 					
@@ -44,7 +44,7 @@ public class ConcertRankWrapContent : UIWrapContent
 		{
 			if(RM_ConcertProperty.regionList != null)
 			{
-				if(realIndex < RM_ConcertProperty.regionList.Length)
+				if(realIndex >= 0 && realIndex < RM_ConcertProperty.regionList.Length)
 				{
 					item.gameObject.SetActive(true);
 					
@@ -68,7 +68,7 @@ public class ConcertRankWrapContent : UIWrapContent
 		{
 			if(RM_ConcertProperty.provinceList != null)
 			{
-				if(realIndex < RM_ConcertProperty.provinceList.Length)
+				if(realIndex >= 0 && realIndex < RM_ConcertProperty.provinceList.Length)
 				{
 					item.gameObject.SetActive(true);
 					

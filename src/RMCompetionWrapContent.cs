@@ -15,7 +15,7 @@ public class RMCompetionWrapContent : UIWrapContent
         // hidden.
         int roleIndx = Mathf.RoundToInt(itemPosition.y / itemSize);
         roleIndx = -roleIndx;
-        if (roleIndx < RM_GlobalData.competions.Length)
+        if (roleIndx >= 0 && roleIndx < RM_GlobalData.competions.Length)
         {
             item.gameObject.SetActive(true);
             ChildComponent childCom = item.gameObject.GetComponent<ChildComponent>();
