@@ -34,10 +34,11 @@ public class RMJLController : MonoBehaviour {
 		if(roleId != 0)
 		{
 			// Runs only after SetRoleId gave a non-zero id, and stops one short of roleInfos, so
-			// the grid needs at least that many children with numeric names.
+			// the grid needs at least that many children; ones without numeric names are skipped.
 			for(int i = 0 ;i<RM_GlobalData.roleInfos.Length - 1; i ++)
 			{	
-				itemid = int.Parse(grid.transform.GetChild(i).gameObject.name);
+				if (!int.TryParse(grid.transform.GetChild(i).gameObject.name, out itemid))
+					{continue;}
 
 				grid.transform.GetChild(i).GetChild (0).gameObject.SetActive (false);
 				grid.transform.GetChild(i).GetChild (2).gameObject.SetActive (false);
