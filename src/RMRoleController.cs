@@ -276,9 +276,15 @@ public class RMRoleController : MonoBehaviour
 		
 		scaleToBig (indexOfRole [groupId]);
 		
-		// The name comes from config by list index, so it only matches when config order follows
-		// unlockRoleId order.
-		name.text = RM_Config.roles [newIndex].name;
+		// The name comes from the config entry whose id matches the focused role.
+		foreach (RM_Config.Role roleConfig in RM_Config.roles)
+		{
+			if (roleConfig.id == groupId)
+			{
+				name.text = roleConfig.name;
+				break;
+			}
+		}
 		
 		setSelectedLabel ();
 	}
@@ -460,10 +466,9 @@ public class RMRoleController : MonoBehaviour
 		} 
 		else if (indexOfRole [groupId] <= 0)
 		{
-			byte newIndex = indexOfRole[(byte)(RM_Common.UserProperty.unlockRoleId.Length - 1)];
-			// The wrap target is computed from the config id minus 1, which overrides the value
-			// just read from indexOfRole.
-			newIndex = (byte)(RM_Config.roles[RM_Common.UserProperty.unlockRoleId.Length - 1].id - 1);
+			byte newIndex = (byte)(RM_Common.UserProperty.unlockRoleId.Length - 1);
+			// The wrap target is the position of the last owned role.
+			newIndex = indexOfRole[RM_Common.UserProperty.unlockRoleId[newIndex]];
 			setPersonState (newIndex);
 		}
 	}
