@@ -408,6 +408,7 @@ public class RMRoleInfoFristController : MonoBehaviour
         Waiting.instance.StopWaiting(true);
         if (!RM_NetworkManager.CheckState(state, content))
         {
+            canUp = true;
             return;
         }
 
