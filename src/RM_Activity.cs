@@ -137,6 +137,12 @@ public class RM_Activity : MonoBehaviour
             }
         }
         
+        if (mCampaigns.Length == 0)
+        {
+            RM_MessageBoxManager.showTimeTipsMessageBox(RM_StringEnum.text(StringEnum.NoCampaign), 1.0f);
+            Destroy(gameObject);
+            return;
+        }
         // activityNames, activityInfos and mCampaigns share one index, and later code also uses
         // the name button's sibling index as that index. Name buttons must be parented in this
         // same order.
@@ -1080,13 +1086,9 @@ public class RM_Activity : MonoBehaviour
         long _longTime = long.Parse(_ts + "0000000"); //*10000000
         System.TimeSpan _toNowTime = new System.TimeSpan(_longTime); //timestamp
         System.DateTime _targetDt = _ConvertTime.Add(_toNowTime);
-        System.String _yyyyMMdd = _targetDt.ToShortDateString().ToString();
-        System.String _HHmmss = _targetDt.ToLongTimeString().ToString();
-        // The first two '/'-separated parts of the short date are labelled month and day. This
-        // relies on the device culture's short date format using '/' in that order.
-        string[] _yyyyMMddArr = _yyyyMMdd.Split('/');
-        string[] _HHmmssArr = _HHmmss.Split(':');
-        string _currentTime = _yyyyMMddArr[0] + RM_StringEnum.text(StringEnum.Month) + _yyyyMMddArr[1] + RM_StringEnum.text(StringEnum.Day) + " " + _HHmmssArr[0] + RM_StringEnum.text(StringEnum.Hours) + _HHmmssArr[1] + RM_StringEnum.text(StringEnum.Minutes);
+        // Month, day, hour and minute are taken from the date itself, so the label does not
+        // depend on the device culture's date and time formats.
+        string _currentTime = _targetDt.Month + RM_StringEnum.text(StringEnum.Month) + _targetDt.Day + RM_StringEnum.text(StringEnum.Day) + " " + _targetDt.ToString("HH") + RM_StringEnum.text(StringEnum.Hours) + _targetDt.ToString("mm") + RM_StringEnum.text(StringEnum.Minutes);
         return _currentTime;
     }
 
