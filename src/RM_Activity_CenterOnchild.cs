@@ -110,6 +110,7 @@ public class RM_Activity_CenterOnchild : UICenterOnChild
                 if (myGrid != null && myGrid.sorting != UIGrid.Sorting.None)
                 {
                     var list = myGrid.GetChildList();
+                    siblingIdx = list.IndexOf(actCenter);
 
                     // A positive drag moves to the previous entry and a negative one to the next,
                     // clamped at both ends of the grid list.

@@ -119,6 +119,7 @@ public class RM_VIP_CenterOnChild : UICenterOnChild
 				if (grid != null && grid.sorting !=  UIGrid.Sorting.None )
 				{
 					List<Transform> list = grid.GetChildList();
+					closestIndex = list.IndexOf(closest);
 
 					if (totalInfluence > nextPageThreshold)
 					{
