@@ -383,6 +383,13 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		// Pet, equipment and car packs put their rewards into the PetGifts slots. Hero and outfit
 		// packs use the gift panel.
 		Transform	temp = (Title.Contains("pet") || Title.Contains("eqp") || Title.Contains("car")) ? PetGifts.transform : gift;
+		for(int i = 1 ; i <= 5 ; i ++)
+		{
+			if(temp.FindChild(i + "") != null)
+			{
+				temp.FindChild(i + "").gameObject.SetActive(false);
+			}
+		}
 		for(int i = 0 ; i < currentDetails[currentIndex].awards.Length ; i ++)
 		{
 			showAwards(temp, currentDetails[currentIndex].awards[i] , i+1);
@@ -558,18 +565,19 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		showGiftInfo();
 	}
 
-	//左递归方法 
+	//左查找方法 
 	private void leftCheck()
 	{
-		if(currentIndex > 0){
-			currentIndex --;
-		}else{
-			currentIndex = currentDetails.Length-1;
-		}
-		if(((long)RM_GlobalData.brotherGift.progress & 1 << (int)(currentDetails[currentIndex].param2 - 1)) != 0)
+		int	start = currentIndex;
+		do
 		{
-			leftCheck();
+			if(currentIndex > 0){
+				currentIndex --;
+			}else{
+				currentIndex = currentDetails.Length-1;
+			}
 		}
+		while(((long)RM_GlobalData.brotherGift.progress & 1 << (int)(currentDetails[currentIndex].param2 - 1)) != 0 && currentIndex != start);
 
 	}
 	
@@ -580,18 +588,19 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		showGiftInfo();
 	}
 
-	//右递归方法 
+	//右查找方法 
 	private void rightCheck()
 	{
-		if(currentIndex < currentDetails.Length -1 ){
-			currentIndex ++;
-		}else{
-			currentIndex = 0;
-		}
-		if(((long)RM_GlobalData.brotherGift.progress & 1 << (int)(currentDetails[currentIndex].param2 - 1)) != 0)
+		int	start = currentIndex;
+		do
 		{
-			rightCheck();
+			if(currentIndex < currentDetails.Length -1 ){
+				currentIndex ++;
+			}else{
+				currentIndex = 0;
+			}
 		}
+		while(((long)RM_GlobalData.brotherGift.progress & 1 << (int)(currentDetails[currentIndex].param2 - 1)) != 0 && currentIndex != start);
 	}
 
 	/// <summary>
@@ -695,7 +704,7 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		{
 			if(RM_GlobalData.brotherGift.details[i].title.Contains("role"))
 			{
-				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Contains(roleId.ToString()))
+				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Substring(5).Equals(roleId.ToString()))
 				{
 					return i;
 				}
@@ -711,7 +720,7 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		{
 			if(RM_GlobalData.brotherGift.details[i].title.Contains("cloth"))
 			{
-				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Contains(clothId.ToString()))
+				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Substring(8).Equals(clothId.ToString()))
 				{
 					return i;
 				}
@@ -726,7 +735,7 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		{
 			if(RM_GlobalData.brotherGift.details[i].title.Contains("car"))
 			{
-				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Contains(carId.ToString()))
+				if(RM_GlobalData.brotherGift.details[i].title.Split('#')[0].Substring(4).Equals(carId.ToString()))
 				{
 					return i;
 				}
@@ -884,6 +893,11 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 	public void toRole()
 	{
 		if(currentDetails == roleDetails)return;
+		if(roleDetails == null || roleDetails.Length == 0)
+		{
+			RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.NoThisTypeGift),0);
+			return;
+		}
 		currentDetails = roleDetails;
 		currentIndex = 0;
 		showGiftInfo();
@@ -892,6 +906,11 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 	public void toCloth()
 	{
 		if(currentDetails == clothDetails)return;
+		if(clothDetails == null || clothDetails.Length == 0)
+		{
+			RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.NoThisTypeGift),0);
+			return;
+		}
 		currentDetails = clothDetails;
 		currentIndex = 0;
 		showGiftInfo();
