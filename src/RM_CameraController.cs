@@ -30,6 +30,7 @@ public class RM_CameraController : MonoBehaviour
 	private bool cameraSlow = false;
 	private bool catchUpRunner = false;
 	private bool speedUp = false;
+	private bool exitEffectStarted = false;
 
 	public float slowCameraSpeedRatio = 0.4f;
 	public float catchUpCameraSpeedRatio = 1.8f;
@@ -59,11 +60,17 @@ public class RM_CameraController : MonoBehaviour
 
 			// Game time stays at half speed until ExitCameraEffect restores it after SetTime
 			// seconds of unpaused time.
-			Time.timeScale = 0.5f;
+			if (!exitEffectStarted)
+			{
+				exitEffectStarted = true;
+				Time.timeScale = 0.5f;
+				StartCoroutine(ExitCameraEffect());
+			}
 			if(orgOrthographicSize > gameObject.GetComponent<Camera>().orthographicSize)
 				gameObject.GetComponent<Camera>().orthographicSize += (Time.fixedDeltaTime / Time.timeScale) * cameraFadeOutSpeed;
-			StartCoroutine(ExitCameraEffect());
         }
+		if (!gameManager.transform.GetChild(0).GetComponent<RM_NameplateBattleManager>().Exitout)
+			exitEffectStarted = false;
 
 		if (gameManager.transform.GetChild(0).GetComponent<RM_NameplateBattleManager>().Failout && !gameManager.IsPause)
 		{
