@@ -20,9 +20,10 @@ public class RM_CoinGroup : MonoBehaviour {
 
 	void OnDisable() {
 		var selfTrans = transform;
-		for(int i = 0; i < selfTrans.childCount; i++) {
+		// Backwards, since FreeObject moves each freed child out under the pool's root.
+		for(int i = selfTrans.childCount - 1; i >= 0; i--) {
 			var childTrans = selfTrans.GetChild(i);
-			if(childTrans.gameObject.activeInHierarchy) {
+			if(childTrans.gameObject.activeSelf) {
 				RM_PoolManager.FreeObject(childTrans.gameObject);
 			}
 		}
