@@ -33,15 +33,20 @@ public class RM_DataManager {
 			Debug.Log ("false");
 			Init(callback);
 		} else {
-			// Any exception while reading counts as a corrupt or outdated save, not only
-			// SerializationException. A missing key gives a null unboxed to a value type and a
-			// wrong stored type gives InvalidCastException. Either way the file is deleted and a
-			// new profile is written.
+			// Any exception while decoding, other than an I/O error, counts as a corrupt or outdated
+			// save, not only SerializationException. A missing key gives a null unboxed to a value
+			// type and a wrong stored type gives InvalidCastException. Either way the file is
+			// deleted and a new profile is written.
 			try {	
-				Deserialize(callback);
+				Deserialize();
+			} catch(IOException) {
+				throw;
 			} catch(Exception) {
 				File.Delete(path);
-				Init(callback);
+				Init();
+			}
+			if(callback != null) {
+				callback();
 			}
 		}
 			
@@ -49,14 +54,18 @@ public class RM_DataManager {
 	
 	/// <summary>
 	/// Order matters: NewStarStoreList writes into userData, so userData must be assigned before it
-	/// runs, and Serialize comes last so the stock is saved.
+	/// runs, and Serialize comes before the callback so the stock is saved.
 	/// </summary>
 	public static void Init(Callback callback = null) {
-		userData = InitData(callback);
+		userData = InitData();
 		
 		NewStarStoreList();
 		
 		Serialize(userData);
+		
+		if(callback != null) {
+			callback();
+		}
 	}
 	
 	/// <summary>
@@ -1401,13 +1410,13 @@ public class RM_DataManager {
 			} else if(id>16 && id<23) {
 				if(dic[id][0] == param[0]) {
 					dic[id][1]+=param[1];
-				} else if(dic[id].Length==4 && dic[id][2] == param[0]) {
+				} else if(dic[id].Length>=4 && dic[id][2] == param[0]) {
 					dic[id][3]+=param[1];
-				} else if(dic[id].Length==6 && dic[id][4] == param[0]) {
+				} else if(dic[id].Length>=6 && dic[id][4] == param[0]) {
 					dic[id][5]+=param[1];
-				} else if(dic[id].Length==8 && dic[id][6] == param[0]) {
+				} else if(dic[id].Length>=8 && dic[id][6] == param[0]) {
 					dic[id][7]+=param[1];
-				} else if(dic[id].Length==10 && dic[id][8] == param[0]) {
+				} else if(dic[id].Length>=10 && dic[id][8] == param[0]) {
 					dic[id][9]+=param[1];
 				} else {
 					double[] dicValue = dic[id];
