@@ -469,8 +469,9 @@ public class RM_GameManager : MonoBehaviour
 	void OnApplicationPause(bool paused)
 	{
         // Runs when the app comes back to the foreground, not when it leaves. The pause screen is
-        // then opened, except during the tutorial or when releasePausedStateFromSDK is set.
-        if (!releasePausedStateFromSDK && RM_GlobalData.tutorialState > 1 && !paused)
+        // then opened, except during the tutorial, when releasePausedStateFromSDK is set or when
+        // the game is already paused.
+        if (!releasePausedStateFromSDK && RM_GlobalData.tutorialState > 1 && !paused && !IsPause)
         {
             PauseScreenButton();
         }
@@ -638,9 +639,13 @@ public class RM_GameManager : MonoBehaviour
             }
             if (rushItemList.Count > 0)
             {
-                foreach (var tempItem in rushItemList)
+                // rush items were already used together with the focus items above
+                if (focusItemList.Count == 0)
                 {
-                    onItemUse(tempItem.itemId);
+                    foreach (var tempItem in rushItemList)
+                    {
+                        onItemUse(tempItem.itemId);
+                    }
                 }
             }
             else if (RM_Common.GameProperty.openRushTime > 0 || RM_Common.GameProperty.openRushDistance > 0)
@@ -886,8 +891,8 @@ public class RM_GameManager : MonoBehaviour
 		}
 		else
 		{
-			// Speed, gravity, velocity, tweens, the NPC and the time scale are only restored when
-			// the pause started during Gaming. Other states get only their state back.
+			// Speed, velocity, the animation and the time scale are only restored when the pause
+			// started during Gaming. Other states get gravity, tweens, the NPC and their state back.
 			if (pausedState == STATE.Gaming)
 			{
 				ForwardSpeed = stageManager.GetStageSpeed();
@@ -910,6 +915,16 @@ public class RM_GameManager : MonoBehaviour
 				}
 
 				Time.timeScale = pauseTimeScale;
+			}
+			else
+			{
+				Physics.gravity = pausedGravity;
+				iTween.Resume();
+				RM_NpcRunner tempNpcRunner = gameObject.GetComponent<RM_GameManager_Player>().npcRunner;
+				if (tempNpcRunner != null)
+				{
+					tempNpcRunner.IsPause = false;
+				}
 			}
 			
 			State = pausedState;
