@@ -207,7 +207,7 @@ public class RM_GameManager_Player : MonoBehaviour
         int multiJumpUpperLimitAdd = gameProperty.multiJumpUpperLimitAdd;
         // A value of 0 or less from the game property means no upgrade, so the default of two
         // jumps (jump plus second jump) is used.
-        runnerMainGravity.MaxJumpTimes = multiJumpUpperLimitAdd > 0 ? multiJumpUpperLimitAdd : 2;
+        runnerMainGravity.MaxJumpTimes = 2 + (multiJumpUpperLimitAdd > 0 ? multiJumpUpperLimitAdd : 0);
         runnerMainGravity.IsGlideEnabled = gameProperty.glide > 0;
 
         RM_Runner_Property runnerMainProperty = runnerRole.GetComponent<RM_Runner_Property>();
@@ -252,9 +252,9 @@ public class RM_GameManager_Player : MonoBehaviour
         RM_GameProperty gameProperty = RM_Common.GameProperty;
 
         int multiJumpUpperLimitAdd = gameProperty.multiJumpUpperLimitAdd;
-        // Same jump limit rule as for role runners: two jumps unless the game property gives a
-        // positive value.
-        runnerMainGravity.MaxJumpTimes = multiJumpUpperLimitAdd > 0 ? multiJumpUpperLimitAdd : 2;
+        // Same jump limit rule as for role runners: two jumps, plus the game property's value when
+        // it is positive.
+        runnerMainGravity.MaxJumpTimes = 2 + (multiJumpUpperLimitAdd > 0 ? multiJumpUpperLimitAdd : 0);
         runnerMainGravity.IsGlideEnabled = gameProperty.glide > 0;
 
         RM_Runner_Property runnerMainProperty = carRole.GetComponent<RM_Runner_Property>();
