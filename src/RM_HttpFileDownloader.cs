@@ -44,6 +44,14 @@ public class RM_HttpFileDownloader : MonoBehaviour
 		if (!getDownloadInfo(_getFileInfo))
 			return;
 		
+		if (contentLength <= 0)
+		{
+			reason = "Unknown content length: " + host;
+			if (OnComplatedEvent != null)
+				OnComplatedEvent (false, reason);
+			return;
+		}
+
 		if (!setupTargetFile())
 			return;
 		
@@ -84,12 +92,19 @@ public class RM_HttpFileDownloader : MonoBehaviour
 	bool getDownloadInfo(ConditionChecker checkerFunction)
 	{
 		TcpClient client = new TcpClient ();
-		client.Connect (host, 80);
+		try
+		{
+			client.Connect (host, 80);
+		}
+		catch (SocketException)
+		{
+		}
 		
 		if (!client.Connected) {
 			reason = "Can't connect: " + host;
 			if (OnComplatedEvent != null)
 				OnComplatedEvent (false, reason);
+			client.Close ();
 			return false;
 		}
 
@@ -176,9 +191,18 @@ public class RM_HttpFileDownloader : MonoBehaviour
 	IEnumerator downloadFile()
 	{
 		TcpClient client = new TcpClient ();
-		client.Connect (host, 80);
+		try
+		{
+			client.Connect (host, 80);
+		}
+		catch (SocketException)
+		{
+		}
 
 		if (!client.Connected) {
+			saveFileStream.Close ();
+			saveFileStream = null;
+			client.Close ();
 			reason = "Can't connect: " + host;
 			if (OnComplatedEvent != null)
 				OnComplatedEvent (false, reason);
@@ -209,6 +233,25 @@ public class RM_HttpFileDownloader : MonoBehaviour
 		// Parse HTTP response Header
 		Dictionary<string, string> headerDic = new Dictionary<string, string>();
 		int headerLength = _parseHeader(data, ref headerDic);
+		while ((headerLength == -1 || headerLength > receivedBytes) && receivedBytes > 0 && receivedBytes < data.Length)
+		{
+			int moreBytes = ns.Read (data, receivedBytes, data.Length - receivedBytes);
+			if (moreBytes <= 0)
+				break;
+			receivedBytes += moreBytes;
+			headerLength = _parseHeader(data, ref headerDic);
+		}
+		if (headerLength == -1 || headerLength > receivedBytes)
+		{
+			saveFileStream.Close ();
+			saveFileStream = null;
+			ns.Close ();
+			client.Close ();
+			reason = "Invalid response header from host: " + host;
+			if (OnComplatedEvent != null)
+				OnComplatedEvent (false, reason);
+			yield break;
+		}
 		int dataLength = receivedBytes - headerLength;
 
 		// Save received data, without HTTP response header
@@ -216,9 +259,11 @@ public class RM_HttpFileDownloader : MonoBehaviour
 		saveFileStream.Write (data, headerLength, dataLength);
 		
 		// Step 2: Download the stuff
-		do
+		while (totalReceivedLength < contentLength)
 		{
 			receivedBytes = ns.Read (data, 0, data.Length);
+			if (receivedBytes <= 0)
+				break;
 			totalReceivedLength += receivedBytes;
 
 			saveFileStream.Write (data, 0, receivedBytes);
@@ -228,7 +273,6 @@ public class RM_HttpFileDownloader : MonoBehaviour
 
 			yield return null;
 		}
-		while (ns.DataAvailable);
 
 		saveFileStream.Close ();
 		saveFileStream = null;
