@@ -17,9 +17,10 @@ public class RM_ItemLife : RM_Item
 		// With probability energyItemAddRatio the energy is raised by energyItemAddPercent, e.g.
 		// 10 with 0.5 gives 15.
 		float ratio = Random.Range(0f, 1f);
+		float amount = effectTime;
 		if(ratio <= RM_Common.GameProperty.energyItemAddRatio)
-			effectTime = effectTime * (1+RM_Common.GameProperty.energyItemAddPercent);
-		runner.GetItemLife(effectTime);
+			amount = effectTime * (1+RM_Common.GameProperty.energyItemAddPercent);
+		runner.GetItemLife(amount);
 		RM_SoundManager.PlaySound("ClipGetItem", false);
 		// Restores the normal look after collection so a pooled reuse does not start as a chicken.
 		ResetToItemLift();
