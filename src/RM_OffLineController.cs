@@ -2445,7 +2445,7 @@ public class RM_OffLineController : MonoBehaviour {
 			levelId = (byte)(tempLevelId - (mapId - 1) * 10);
 		}
 
-		if (mapId > 0)
+		if (mapId > 0 && (mapId > RM_DataManager.userData.MapId || (mapId == RM_DataManager.userData.MapId && levelId >= RM_DataManager.userData.LevelId)))
 		{
             byte maxLevel = 0;
             foreach (RM_Config.mapLevle levelInfo in RM_Config.mapLevels)
