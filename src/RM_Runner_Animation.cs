@@ -532,7 +532,7 @@ public class RM_Runner_Animation : MonoBehaviour
         skeletonAnimation.skeleton.A = 1;
         // Resets hurt state and alpha on a car restart so a pending fade does not leave the car
         // translucent.
-        skeletonAnimation.state.SetAnimation(1, "idel", true);
+        skeletonAnimation.state.SetAnimation(0, "idel", true);
     }
 
     public void PlayEffectBaowu()
