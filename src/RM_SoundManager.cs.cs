@@ -191,6 +191,7 @@ public class RM_SoundManager : MonoBehaviour {
 				if (sound != null) {
 					sound.Mute(instance.musicMute);
 					sound.onEndNotify += instance.twoMusicModeOnPlayEnd;
+					sound.onEndNotify += instance.onPlayEnd;
 					instance._playingMusics.Add(sound);
 					
 					instance.twoMusicMode_nextLoopMusicName = loopMusic;
