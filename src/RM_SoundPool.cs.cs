@@ -42,12 +42,17 @@ public class RM_SoundPool : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes the head of the playing queue rather than this sound. This assumes sounds end in the
-	/// order they started.
+	/// Removes this sound from the playing queue, keeping the order of the others.
 	/// </summary>
 	void onPlayEnd(RM_Sound sound) {
 		sound.onEndNotify -= onPlayEnd;
-		playingSources.Dequeue();
+		int count = playingSources.Count;
+		for (int i = 0; i < count; i++) {
+			RM_Sound s = playingSources.Dequeue();
+			if (s != sound) {
+				playingSources.Enqueue(s);
+			}
+		}
 		pooledSources.Add(sound);
 	}
 	
