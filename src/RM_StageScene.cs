@@ -313,7 +313,7 @@ public class RM_StageScene : MonoBehaviour
             pos.x += startX;
             sb.gameObject.transform.position = pos;
         }
-        position = new Vector3(startX, 0f, 0f);
+        position = new Vector3(position.x + startX, 0f, 0f);
         totalStageLength += startX;
     }
 
