@@ -160,6 +160,11 @@ public class RandomStore : MonoBehaviour
 	/// <param name="content"></param>
 	public void getRandomstoreCallback(int state, byte[] content)
 	{
+		if (!RM_NetworkManager.CheckState(state, content))
+		{
+			Waiting.instance.StopWaiting(true);
+			return;
+		}
 		RM_ByteBuffer _byte = new RM_ByteBuffer(content.Length);
 		_byte.writeBytes(content);
 		Waiting.instance.StopWaiting(true);
