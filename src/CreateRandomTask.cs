@@ -311,7 +311,6 @@ public class CreateRandomTask : MonoBehaviour
         // The pickup object no longer exists, so the panel and this manager are switched off.
         if (!_taskInstantce)
         {
-            _RandomTaskPanel = GameObject.FindGameObjectWithTag("RandomTaskPanel");
             _RandomTaskPanel.SetActive(false);
 
             gameObject.SetActive(false);

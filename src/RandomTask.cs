@@ -37,6 +37,11 @@ public class RandomTask : MonoBehaviour
     private bool _isShowed;
 
     /// <summary>
+    /// 场景中共享的随机任务进度面板。
+    /// </summary>
+    private static GameObject _sharedTaskPanel;
+
+    /// <summary>
     /// 随机任务的触发器。
     /// </summary>
     public bool _taskTriggered
@@ -65,7 +70,11 @@ public class RandomTask : MonoBehaviour
 
         _isShowed = false;
 
-        _RandomTaskPanel = GameObject.FindGameObjectWithTag("RandomTaskPanel");
+        if (_sharedTaskPanel == null)
+        {
+            _sharedTaskPanel = GameObject.FindGameObjectWithTag("RandomTaskPanel");
+        }
+        _RandomTaskPanel = _sharedTaskPanel;
         _RandomTaskPanel.SetActive(false);
     }
 
