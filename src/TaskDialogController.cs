@@ -263,6 +263,11 @@ public class TaskDialogController : Dialog {
         UISprite icon;
         UILabel label;
 
+        coinAward = 0;
+        diamondAward = 0;
+        itemId = 0;
+        itemCount = 0;
+
         int j = 1;
 
         for (int i = 0; i < 2; ++i)
