@@ -317,12 +317,13 @@ public class TaskTool : MonoBehaviour
 									return;	
 								}else{
 									bool result = true;
-									uint _process=0;
+									uint _process=uint.MaxValue;
 									foreach (RM_GlobalData.RoleInfo role in RM_GlobalData.roleInfos){
 										if (role.roleLevel < mt.param1) {
 										result = false;
-										}else{
-											_process++;
+										}
+										if(role.roleLevel<_process){
+											_process=role.roleLevel;
 										}
 								}
 									ma.process=_process;
@@ -348,15 +349,20 @@ public class TaskTool : MonoBehaviour
 								}
 								return;
 						} else {
-								// Finished only when every skill is at least param1; process is
-								// not touched. An empty skill list counts as finished.
+								// Finished only when every skill is at least param1; process holds
+								// the lowest skill level seen. An empty skill list counts as finished.
 								bool result = true;
+								uint _process = uint.MaxValue;
 								foreach (RM_GlobalData.Skill skill in RM_GlobalData.skills) {
+										if ((uint)skill.skillLevel < _process) {
+												_process = (uint)skill.skillLevel;
+										}
 										if (skill.skillLevel < mt.param1) {
 												result = false;
 												break;
 										}
 								}
+								ma.process = _process;
 								ma.isFinished = result;
 								return;
 						}
