@@ -128,7 +128,7 @@ public class UsePet : MonoBehaviour {
 						
 						RM_GlobalData.Pet savepet = RM_GlobalData.mypet[saveID];
 						RM_Config.Pet configsavepet = RM_PetProperty.GetConfigPet(saveID);
-						RM_ConfigRole.setRolePet(saveID, 0, 0);
+						RM_ConfigRole.setRolePet(ownerid, 0, 0);
 						
 						//右边人物已有宠物则取消右边宠物
 						savepet.ownerId = 0;	
