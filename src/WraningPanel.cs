@@ -49,14 +49,15 @@ public class WraningPanel : MonoBehaviour
     /// </summary>
     private void hideCamera()
     {
-        if (Camera.allCameras.Length > 1)
+        Camera[] cameras = Camera.allCameras;
+        if (cameras.Length > 1)
         {
-            mCameras = new Camera[Camera.allCameras.Length - 1];
+            mCameras = new Camera[cameras.Length - 1];
 
-            for (int i = 1; i < Camera.allCameras.Length; ++i)
+            for (int i = 1; i < cameras.Length; ++i)
             {
-                mCameras[i - 1] = Camera.allCameras[i];
-                Camera.allCameras[i].enabled = false;
+                mCameras[i - 1] = cameras[i];
+                cameras[i].enabled = false;
             }
         }
     }
