@@ -115,8 +115,11 @@ public class mTutorialView : MonoBehaviour {
     
     private void setHandHint()
     {
-        // Requires mHandHint to have been created here earlier; lightBtn only locks the copy when
+        // mHandHint is created before lightBtn is called; lightBtn only locks the copy when
         // the hint already exists.
+        if (mHandHint == null) {
+            mHandHint = (GameObject)GameObject.Instantiate(handHint);
+        }
         target = lightBtn(mTutorial[index].uiElement);
         if (target == null) {
             mHandHint.SetActive(false);
@@ -130,7 +133,6 @@ public class mTutorialView : MonoBehaviour {
             }
             // Other missing elements turn the step into a plain one; the caller then increments
             // index, so the step is dropped.
-            index --;
             isLight = false;
             isContinue = true;
             
