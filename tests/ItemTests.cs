@@ -326,6 +326,8 @@ public class ItemTests
 			Assert.Equal(51, server.packets[1].opcode);
 			Assert.Equal(new byte[] { 1 }, server.packets[1].content);
 		}
+		// both refused: nothing of the replies is read as a list
+		Assert.Empty(Debug.exceptions);
 	}
 
 	[Fact]

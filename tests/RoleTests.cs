@@ -136,6 +136,10 @@ public class RoleTests
 		Assert.Equal(1, RM_DataManager.userData.CurrentRoleClothId);
 		Assert.Equal(1, RM_Common.RoleProperty.clothId);
 		Assert.True(Play.Find(Cloth + "#2").GetComponent<RMClothItemController>().isSelected.activeSelf);
+		// back on the main menu, the top bar follows the coins again
+		Play.Do("click UI Root/_MainScene_TopMenu(Clone)/backButton");
+		RM_Common.UserProperty.coin = 555;
+		Assert.Contains("coinsNum: 555", Play.Show());
 		Assert.Empty(Debug.exceptions);
 	}
 
@@ -259,8 +263,10 @@ public class RoleTests
 			using (GameServer server = Play.Online())
 			{
 				AndroidJavaObject.calls.Clear();
-				Play.Do("click " + Bind);
+				Play.Do("click " + Bind, "frames 3");
 				Assert.Contains("doLogin", AndroidJavaObject.calls);
+				// the SDK's refusal brings no token and starts nothing
+				Assert.Empty(Debug.exceptions);
 				// the channel SDK answers a login through its callback object; during a relink nothing is bound
 				RM_Common.instance.relink = true;
 				sdkCallback.SendMessage("OnSELTENOR_LoginCallback", "user-7");
@@ -325,6 +331,10 @@ public class RoleTests
 
 			Assert.Equal((short)10, server.packets.Single().opcode);
 			Assert.Equal(new byte[] { 2 }, server.packets.Single().content);
+			// refused: the button asks again
+			Play.Do(LevelUp);
+			Play.UntilReceived(server, 2);
+			Assert.Equal(2, server.packets.Count);
 		}
 		Assert.Equal(1, RM_RoleProperty.getRoleInfo(2).roleLevel);
 		Assert.Equal(10, RM_ItemProperty.GetItem(202).itemCount);

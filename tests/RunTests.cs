@@ -42,6 +42,17 @@ public class RunTests
 	}
 
 	[Fact]
+	public void ReplayingAnEarlierLevelKeepsTheProgressMadeSince()
+	{
+		RunPlay.GuestWithSave(data => data.LevelId = 5);
+		RunPlay.StartLevel(1);
+		Assert.True(RunPlay.Until(() => Play.Find("UI Root/GQEndScreen(Clone)/Succeed") != null, 900));
+
+		Assert.Equal(1, RM_DataManager.userData.MapId);
+		Assert.Equal(5, RM_DataManager.userData.LevelId);
+	}
+
+	[Fact]
 	public void TheControlsJumpJumpAgainInTheAirAndSlideWhileDistanceAndCoinsGrow()
 	{
 		RunPlay.Guest();
@@ -415,6 +426,9 @@ public class RunTests
 		Play.Do("click UI Root/_MainScene_RightMenu(Clone)/RunningButton");
 		using (GameServer server = Play.Online())
 		{
+			// skill 1 is chosen when the screen opens, with its price
+			Play.Do("click UI Root/PrepareFight(Clone)/skillBtn");
+			Assert.Contains(RM_StringEnum.text(StringEnum.Coins) + RM_StringEnum.text(StringEnum.NotEnough), Play.Show());
 			Play.Do("click UI Root/PrepareFight(Clone)/skill2", "click UI Root/PrepareFight(Clone)/skillBtn");
 			Assert.True(Play.Show().Contains(RM_StringEnum.text(StringEnum.Coins) + RM_StringEnum.text(StringEnum.NotEnough)), Play.Show() + string.Join("\n", Debug.exceptions));
 			Play.Do("click Item13");

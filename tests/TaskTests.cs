@@ -88,6 +88,14 @@ public class TaskTests
 
 		Assert.Contains(Text(StringEnum.NoCampaign), Play.Show());
 		Assert.Null(Play.Find("UI Root/CampaignDialog(Clone)"));
+
+		// a VIP player is not offered the new player's gift, so no campaign is left
+		Play.GuestWithSave(data => data.VipLevel = 1);
+		Play.Do("click " + RankList + "campaignButton", "frames 10");
+
+		Assert.Contains(Text(StringEnum.NoCampaign), Play.Show());
+		Assert.Null(Play.Find("UI Root/CampaignDialog(Clone)"));
+		Assert.Empty(Debug.exceptions);
 	}
 
 	[Fact]
@@ -346,6 +354,17 @@ public class TaskTests
 		}
 		// closed while the tutorial it reports to still exists
 		Play.Do("click UI Root/Achievement(Clone)/closeBtn");
+	}
+
+	[Fact]
+	public void AtTheTopLevelTheAchievementsShowEveryStar()
+	{
+		Play.GuestWithSave(data => data.UserLevel = (byte)(RM_Config.userLevelUps.Length - 1));
+
+		Play.Do("click " + RankList + "MainTaskButton");
+
+		Assert.NotNull(Play.Find("UI Root/Achievement(Clone)"));
+		Assert.Empty(Debug.exceptions);
 	}
 
 	[Fact]
