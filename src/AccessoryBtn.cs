@@ -24,7 +24,6 @@ public class AccessoryBtn : MonoBehaviour {
 	
 	public GameObject dialog;
 
-	private static UIEventListener.VoidDelegate gl;
 
 	// Use this for initialization
 	void Start () {

@@ -18,7 +18,6 @@ public class AppStore : MonoBehaviour {
 	void GoOn(){
 	}
 	
-	private static UIEventListener.VoidDelegate hy;
 	/// <summary>
 	/// Called with the purchase receipt. An empty receipt is sent as "Error" so the server still
 	/// receives a request for the pending order.

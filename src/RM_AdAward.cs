@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class RM_AdAward : MonoBehaviour
 {
-	static RM_MessageBoxManager.Callback gt;
     void Start()
     {
 		gameObject.SetActive (false);

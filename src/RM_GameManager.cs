@@ -98,7 +98,6 @@ public class RM_GameManager : MonoBehaviour
     public GameObject BlackBoard;
     public GameObject NoticeBar;
 
-    private static Dictionary<string, int> fb;
 
     private void Awake()
     {

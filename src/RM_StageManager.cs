@@ -265,6 +265,4 @@ public class RM_StageManager : MonoBehaviour {
 	public	bool		IsInBattleZoneScope	{ get { return nameplateBattleManager.IsInBattleZone || nameplateBattleManager.ZoneState != RM_NameplateBattleManager.ZONE_STATE.ZoneNone; } }
 	public	bool		IsBattleZoneGaming	{ get { return nameplateBattleManager.IsProcessPressed; } }
 
-	static Dictionary<string, int> fc;
-	static Dictionary<string, int> fd;
 }

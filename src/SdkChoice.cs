@@ -629,6 +629,4 @@ public class SdkChoice : MonoBehaviour
     }
 
     public static string infos = string.Empty;
-    private static Dictionary<string, int> hw;
-	private static Dictionary<string, int> hx;
 }
