@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class RＭ_WarningFunction : MonoBehaviour
+public class RM_WarningFunction : MonoBehaviour
 {
     /// <summary>
     /// 显示提示窗口
