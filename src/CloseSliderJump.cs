@@ -14,9 +14,9 @@ public class CloseSliderJump : MonoBehaviour {
     /// <summary>
     /// Locks jump and slide the first time Runner enters. state stops this from repeating.
     /// </summary>
-    void OnTriggerEnter(Collider TR1)
+    void OnTriggerEnter(Collider other)
     {
-        if (TR1.gameObject.name.CompareTo("Runner")==0 && state)
+        if (other.gameObject.name.CompareTo("Runner")==0 && state)
         {
             //禁用技能
             RM_Tutorial_RunManager.instance.IsLockJummp = true;

@@ -393,11 +393,11 @@ public class GQcontroller : MonoBehaviour
     // 创建国旗
     void CreateFlag()
     {
-        GameObject Flayg = gameManager.other.transform.FindChild("Balloon").gameObject;
+        GameObject balloon = gameManager.other.transform.FindChild("Balloon").gameObject;
 
         // Places the balloon 9 units ahead of the runner at a fixed height of 4.
-        Flayg.transform.position = new Vector3(mrunner.transform.position.x + 9, 4, 0);
-        Flayg.SetActive(true);
+        balloon.transform.position = new Vector3(mrunner.transform.position.x + 9, 4, 0);
+        balloon.SetActive(true);
     }
 
     void BackmainScene(GameObject go)

@@ -15,7 +15,7 @@ public class PetLottery : MonoBehaviour
     public GameObject petget;
     public GameObject _petget;
     GameObject JT;
-    bool WYA = false;
+    bool isDrawing = false;
     public GameObject coinDialog;
     public GameObject cover;
 	public UIAtlas Gamescreen2;
@@ -119,7 +119,7 @@ public class PetLottery : MonoBehaviour
 
     public void OnClick()
     {
-        if (!WYA)
+        if (!isDrawing)
         {
             RM_SoundManager.PlaySound("ClipButtonClick", false);
             // Lock before sending, so a second tap cannot send another packet while the reply is
@@ -588,11 +588,11 @@ public class PetLottery : MonoBehaviour
 
     void changeState()
     {
-        // WYA and the cover are flipped together, so every draw must call this exactly twice. The
+        // isDrawing and the cover are flipped together, so every draw must call this exactly twice. The
         // first call blocks further clicks; the second comes on a refused payment, a failed server
         // reply, or the end of pausetime. A path that skips the second call leaves the button
         // locked.
-        WYA = !WYA;
+        isDrawing = !isDrawing;
         cover.SetActive(!cover.activeSelf);
     }
 

@@ -166,7 +166,7 @@ public class PrepareFightControl : MonoBehaviour
             // progress.
             if (isStart)
             {
-                StartCoroutine(Example());
+                StartCoroutine(startRunAnimation());
             }
         }
         else
@@ -187,7 +187,7 @@ public class PrepareFightControl : MonoBehaviour
     /// Start sequence. The first grandchild of UIroot is shown with a nearly transparent black
     /// sprite to block input while the run is requested.
     /// </summary>
-    IEnumerator Example()
+    IEnumerator startRunAnimation()
     {
         GameObject.FindGameObjectWithTag("UIroot").transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
         GameObject.FindGameObjectWithTag("UIroot").transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<UISprite>().color = new Vector4(0, 0, 0, 0.1f);

@@ -67,7 +67,7 @@ public class RMRoleController : MonoBehaviour
 	/// Static so the pet shown by one screen is destroyed by the next call to setPetSprite, even
 	/// from another instance.
 	/// </summary>
-	private static GameObject Temp2 = null;
+	private static GameObject shownPet = null;
 	
 	
 	
@@ -291,30 +291,30 @@ public class RMRoleController : MonoBehaviour
 	
 	public static void setPetSprite(byte petId)
 	{
-		// Replaces any existing pet; petId 0 means no pet, and Temp2 is cleared so the next call
+		// Replaces any existing pet; petId 0 means no pet, and shownPet is cleared so the next call
 		// does not destroy an object that is already gone.
-		if (Temp2 == null) 
+		if (shownPet == null) 
 		{
 			if (petId > 0)
 			{
 				UserPet = RoleManager.createPet(petId);
-				Temp2 = UserPet;
+				shownPet = UserPet;
 				UserPet.transform.localPosition = new Vector3(-65, -50, 0);
 			}
 		} 
 		else 
 		{
-			Destroy (Temp2);
+			Destroy (shownPet);
 			
 			if(petId>0)
 			{
 				UserPet = RoleManager.createPet(petId);
 				UserPet.transform.localPosition = new Vector3(-65, -50, 0);
-				Temp2 = UserPet;
+				shownPet = UserPet;
 			}
 			else
 			{
-				Temp2 = null;
+				shownPet = null;
 			}
 		}
 	}

@@ -246,9 +246,9 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		{
 			//cloth ui desc
 			byte	clothId = byte.Parse(Title.Substring(8, Title.Split('#')[0].Length-8));
-			RM_Config.Cloth		xmlcloth = RM_ConfigCloth.GetConfigCloth(clothId);
+			RM_Config.Cloth		clothConfig = RM_ConfigCloth.GetConfigCloth(clothId);
 			
-			clothName.text = xmlcloth.name;
+			clothName.text = clothConfig.name;
 			
 			name.gameObject.SetActive(false);
 			
@@ -259,8 +259,8 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 			
 			// uiDesc must contain '#'. The text before it goes to the cloth label and the text
 			// after it to the slogan. Without a '#', IndexOf returns -1 and Substring throws.
-			transform.FindChild("Bg").FindChild("Biaoyu").FindChild("cloth").GetComponent<UILabel>().text = xmlcloth.uiDesc.Substring(0, xmlcloth.uiDesc.IndexOf("#"));
-			transform.FindChild("Bg").FindChild("Biaoyu").FindChild("cloth").FindChild("biaoyu").GetComponent<UILabel>().text = xmlcloth.uiDesc.Substring(xmlcloth.uiDesc.IndexOf("#")+1, xmlcloth.uiDesc.Length-1-xmlcloth.uiDesc.IndexOf("#"));
+			transform.FindChild("Bg").FindChild("Biaoyu").FindChild("cloth").GetComponent<UILabel>().text = clothConfig.uiDesc.Substring(0, clothConfig.uiDesc.IndexOf("#"));
+			transform.FindChild("Bg").FindChild("Biaoyu").FindChild("cloth").FindChild("biaoyu").GetComponent<UILabel>().text = clothConfig.uiDesc.Substring(clothConfig.uiDesc.IndexOf("#")+1, clothConfig.uiDesc.Length-1-clothConfig.uiDesc.IndexOf("#"));
 			transform.FindChild("Bg").FindChild("Biaoyu").FindChild("cloth").gameObject.SetActive(true);
 			
 			PetGifts.SetActive(false);
@@ -277,19 +277,19 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 			if( Title.Contains("pet") )
 			{
 				byte		tempId = byte.Parse(Title.Substring(4, Title.Split('#')[0].Length-4));
-				RM_Config.Pet		xmlpet1 = RM_ConfigPet.GetConfigPet(tempId);
+				RM_Config.Pet		petConfig = RM_ConfigPet.GetConfigPet(tempId);
 				
-				clothName.text = xmlpet1.name;
-				showPetStar(xmlpet1.quality);
+				clothName.text = petConfig.name;
+				showPetStar(petConfig.quality);
 				
 				PetGifts.transform.FindChild("Pet").gameObject.SetActive(true);
 			}
 			else
 			{
 				byte		tempId1 = byte.Parse(Title.Substring(4 , Title.Split('#')[0].Length -4));
-				RM_Config.Equipment		xmleqp = RM_EqpProperty.GetConfigEqp(tempId1);
-				clothName.text = xmleqp.name;
-				showPetStar(xmleqp.quality);
+				RM_Config.Equipment		eqpConfig = RM_EqpProperty.GetConfigEqp(tempId1);
+				clothName.text = eqpConfig.name;
+				showPetStar(eqpConfig.quality);
 				PetGifts.transform.FindChild("Eqp").gameObject.SetActive(true);
 			}
 			
@@ -307,10 +307,10 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 		else if( Title.Contains("car"))
 		{
 			byte		carId = byte.Parse(Title.Substring(4, Title.Split('#')[0].Length - 4));
-			RM_Config.Car		xmlcar = RM_CarProperty.getConfigCar(carId);
+			RM_Config.Car		carConfig = RM_CarProperty.getConfigCar(carId);
 
-			showPetStar(xmlcar.starLevel);
-			PetGifts.transform.FindChild("Label").FindChild("LabelCar").GetComponent<UILabel>().text = xmlcar.description;
+			showPetStar(carConfig.starLevel);
+			PetGifts.transform.FindChild("Label").FindChild("LabelCar").GetComponent<UILabel>().text = carConfig.description;
 			PetGifts.transform.FindChild("Label").FindChild("LabelCar").gameObject.SetActive(true);
 			
 			if(PetGifts.transform.FindChild("Label").FindChild("LabelPet").gameObject.activeSelf)
@@ -319,7 +319,7 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 			}
 			name.gameObject.SetActive(false);
 			
-			clothName.text = xmlcar.name;
+			clothName.text = carConfig.name;
 			clothName.gameObject.SetActive(true);
 			
 			clothDesc.transform.parent.gameObject.SetActive(false);
@@ -498,13 +498,13 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 			string		clothTitle = currentDetails[currentIndex].title;
 			
 			byte		clothid = byte.Parse(clothTitle.Substring(8, clothTitle.Split('#')[0].Length-8));
-			RM_Config.Cloth		xmlcloth = RM_ConfigCloth.GetConfigCloth(clothid);
+			RM_Config.Cloth		clothConfig = RM_ConfigCloth.GetConfigCloth(clothid);
 			
 			bool		canBuyCloth = false;
 			// Ownership is checked by the hero's id, not the outfit's id.
 			foreach( RM_GlobalData.RoleInfo	ri in RM_GlobalData.roleInfos )
 			{
-				if( ri.roleId == xmlcloth.charID)
+				if( ri.roleId == clothConfig.charID)
 				{
 					//这里区分formor和现在的思维方式了，之前是以clothid作为检索是否是已购买服装。
 					//那么加入新皮肤系统之后，以clothid进行增加元素的方式行不通了，改成以charId进行检索的方式。
@@ -516,22 +516,22 @@ public class RM_BrotherGiftInfo : MonoBehaviour {
 			if(!canBuyCloth)
 			{
 				//启用或是购买右侧人物。
-				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.YesOrNoBuy).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigRole.GetConfigRole(xmlcloth.charID).name ,0);
+				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.YesOrNoBuy).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigRole.GetConfigRole(clothConfig.charID).name ,0);
 				return;
 			}
 
-			if((RM_ConfigCloth.GetClothState(xmlcloth.clothRequired) == RM_ConfigCloth.State.Lock))
+			if((RM_ConfigCloth.GetClothState(clothConfig.clothRequired) == RM_ConfigCloth.State.Lock))
 			{
 				//启用或是完成条件
-				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.YesOrNoBuy).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigCloth.GetConfigCloth(xmlcloth.clothRequired).name ,0);
+				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.YesOrNoBuy).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigCloth.GetConfigCloth(clothConfig.clothRequired).name ,0);
 				return;
 			}
 
 			
-			if((RM_ConfigCloth.GetClothState(xmlcloth.id) == RM_ConfigCloth.State.Unlocked))
+			if((RM_ConfigCloth.GetClothState(clothConfig.id) == RM_ConfigCloth.State.Unlocked))
 			{
 				//已完成购买
-				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.AlreadyFinished).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigCloth.GetConfigCloth(xmlcloth.id).name );
+				RM_MessageBoxManager.showTextMessageBox(RM_StringEnum.text(StringEnum.AlreadyFinished).Substring(0,1) + RM_StringEnum.text(StringEnum.Unlock) + RM_ConfigCloth.GetConfigCloth(clothConfig.id).name );
 				return;
 			}
 		}

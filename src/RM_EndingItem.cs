@@ -21,7 +21,7 @@ public class RM_EndingItem : MonoBehaviour
     private GameObject preRelayProp;
     [SerializeField]
     private float actionTime = 3;
-    private float TM;
+    private float enableTime;
 
     public void SetRole(byte roleId, RM_Relay.OnClickDelegate onClick)
     {
@@ -117,7 +117,7 @@ public class RM_EndingItem : MonoBehaviour
 
     private float leftActionTime()
     {
-        return actionTime - (Time.time - TM);
+        return actionTime - (Time.time - enableTime);
     }
 
     private void clearDialog()
@@ -159,7 +159,7 @@ public class RM_EndingItem : MonoBehaviour
 
             // The countdown starts from the time of enabling. Example: actionTime 3, enabled at 10
             // s, gives a bar of 0.5 at 11.5 s.
-            TM = Time.time;
+            enableTime = Time.time;
         }
     }
 

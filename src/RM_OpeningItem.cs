@@ -13,7 +13,7 @@ public class RM_OpeningItem : MonoBehaviour
     private GameObject preRelayProp;
     [SerializeField]
     private float actionTime = 3;
-    private float TM;
+    private float timeLeft;
 
     public void SetItem(byte itemId, RM_Relay.OnClickDelegate onClick)
     {
@@ -54,13 +54,13 @@ public class RM_OpeningItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts TM down by frame time, so paused frames, which skip Update, do not consume the offer
+    /// Counts timeLeft down by frame time, so paused frames, which skip Update, do not consume the offer
     /// time.
     /// </summary>
     private float leftActionTime()
     {
-        TM -= Time.deltaTime;
-        return TM;
+        timeLeft -= Time.deltaTime;
+        return timeLeft;
     }
 
     private void clearDialog()
@@ -77,7 +77,7 @@ public class RM_OpeningItem : MonoBehaviour
             itemRelay = initObject(preRelayProp, transform).GetComponent<RM_Relay>();
             itemRelay.transform.localPosition = new Vector3(0, 100, 0);
             itemRelay.SetInfomation(onItemClick, "Item" + itemId, itemId);
-            TM = actionTime;
+            timeLeft = actionTime;
         }
         else
         {

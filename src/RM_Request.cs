@@ -14,7 +14,7 @@ public class RM_Request : MonoBehaviour
 {
     private static RM_NetworkManager instance = RM_Common.NetworkManager;
     private static RM_ByteBuffer buffer = new RM_ByteBuffer(256);
-    private static RM_DataManager.Callback ia;
+    private static RM_DataManager.Callback writeOfflineLoginData;
 
     /// <summary>
     /// 登录请求
@@ -77,7 +77,7 @@ public class RM_Request : MonoBehaviour
             else
             {
                 RM_DataManager.CheckData(null);
-                ia = (RM_DataManager.Callback)delegate
+                writeOfflineLoginData = delegate
                 {
                     //老登录数据
                     try
@@ -157,7 +157,7 @@ public class RM_Request : MonoBehaviour
                         buffer.writeUInt16(0);	//角色列表
                     }
                 };
-                RM_DataManager.CheckData(ia);
+                RM_DataManager.CheckData(writeOfflineLoginData);
             }
         }
         instance.SendPacket(2, buffer.data, callback);

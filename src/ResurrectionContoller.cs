@@ -98,25 +98,25 @@ public class ResurrectionContoller : MonoBehaviour
 			int num = PlayerPrefs.GetInt ("reviveReward_"+RM_Common.NetworkManager.guid);
 			
 			Vector3 cointPos = GameObject.Find ("Runner").transform.position;
-			GameObject hh = RM_PoolManager.GetObject ("ItemLauncher");
+			GameObject launcher = RM_PoolManager.GetObject ("ItemLauncher");
 			// With no pooled launcher, the magnet and every bonus item are skipped.
-			if (hh == null)
+			if (launcher == null)
 				return;
-			hh.SetActive(true);
-			hh.transform.position = cointPos;
-			RM_Launcher component = hh.GetComponent<RM_Launcher> ();
+			launcher.SetActive(true);
+			launcher.transform.position = cointPos;
+			RM_Launcher component = launcher.GetComponent<RM_Launcher> ();
 			component.Launch ("ItemMagnet", true);
 			
 			for (; i < num; i++)
 			{
-				hh = RM_PoolManager.GetObject ("ItemLauncher");
-				hh.SetActive(true);
-				hh.transform.position = cointPos;
+				launcher = RM_PoolManager.GetObject ("ItemLauncher");
+				launcher.SetActive(true);
+				launcher.transform.position = cointPos;
 				// The last loot's weight is treated as the total, so loots must hold ascending
 				// cumulative weights. The roll covers 1 to total-1.
 				int totalWeight = RM_Config.loots [RM_Config.loots.Length - 1].weight;
 				int xx = UnityEngine.Random.Range (1, totalWeight);
-				component = hh.GetComponent<RM_Launcher> ();
+				component = launcher.GetComponent<RM_Launcher> ();
 				component.Launch (getBonusItem (xx), true);
 			}
 		}

@@ -26,11 +26,11 @@ private bool flag = true;
 	
 		}
 
-		void OnTriggerEnter (Collider TR6)
+		void OnTriggerEnter (Collider other)
 		{
 		// Only an object named exactly "Runner" fires this. Clearing flag means re-entering never
 		// repeats the lock or the sprite swap.
-		if(TR6.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			//滑铲、跳切换键别锁
 			RM_Tutorial_RunManager.instance.IsLockJummp = true;

@@ -23,9 +23,9 @@ public class Triger00 : MonoBehaviour {
 		
 	}
 
-	void OnTriggerEnter (Collider TR1)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR1.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			// Health is set to 36 only on the runner's first entry. Later entries are ignored
 			// because flag stays false.

@@ -23,9 +23,9 @@ public class Triger1 : MonoBehaviour {
 		
 	}
 
-	void OnTriggerEnter (Collider TR1)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR1.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();
 			// Index 14 is the child Trigger0 caches as its dialog, so reordering UIroot's children

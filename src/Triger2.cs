@@ -23,9 +23,9 @@ public class Triger2 : MonoBehaviour {
 	}
 
 
-	void OnTriggerEnter (Collider TR2)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR2.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();
 			UIroot.transform.GetChild (14).gameObject.SetActive (true);

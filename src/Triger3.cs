@@ -27,9 +27,9 @@ public class Triger3 : MonoBehaviour {
 	/// UIroot and TutorialRM are assigned only in Start. If either tag is missing they stay null
 	/// and this handler throws.
 	/// </summary>
-	void OnTriggerEnter (Collider TR3)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR3.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();
 			UIroot.transform.GetChild (14).gameObject.SetActive (true);

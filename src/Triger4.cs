@@ -23,9 +23,9 @@ public class Triger4 : MonoBehaviour {
 	}
 
 
-	void OnTriggerEnter (Collider TR4)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR4.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();
 		//显示铲跳键按钮

@@ -23,9 +23,9 @@ public class Triger6 : MonoBehaviour {
 	}
 
 
-	void OnTriggerEnter (Collider TR6)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR6.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			UIroot.transform.GetChild (14).gameObject.SetActive (true);
 			UIroot.transform.FindChild("TutorialCon").GetComponent<BoxCollider> ().enabled = true;

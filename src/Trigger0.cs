@@ -25,9 +25,9 @@ public class Trigger0 : MonoBehaviour {
 		
 	}
 
-	void OnTriggerEnter (Collider TR1)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR1.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			Dialog.SetActive(true);
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();

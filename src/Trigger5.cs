@@ -23,9 +23,9 @@ public class Trigger5 : MonoBehaviour {
 		
 	}
 
-	void OnTriggerEnter (Collider TR5)
+	void OnTriggerEnter (Collider other)
 	{
-		if(TR5.gameObject.name.CompareTo("Runner") == 0 && flag)
+		if(other.gameObject.name.CompareTo("Runner") == 0 && flag)
 		{
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();
 			//显示等级橙板第1张

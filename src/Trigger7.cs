@@ -22,11 +22,11 @@ public class Trigger7 : MonoBehaviour {
 	void Update () {
 	
 	}
-	void OnTriggerEnter(Collider TR6)
+	void OnTriggerEnter(Collider other)
 	{
 		// Fires once, only while npcPause is set and the collider's name is exactly "Runner"
 		// (case-sensitive).
-		if(tutoGuaid.npcPause&&TR6.gameObject.name.CompareTo("Runner")==0&&flag)
+		if(tutoGuaid.npcPause&&other.gameObject.name.CompareTo("Runner")==0&&flag)
 		{
 			//中断跑图
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();

@@ -19,10 +19,10 @@ public class TriggerBox : MonoBehaviour {
 	
 	}
 
-	void OnTriggerEnter(Collider TR3)
+	void OnTriggerEnter(Collider other)
 	{
 		// flag blocks repeat entries during the half second before the zone is destroyed.
-		if(TR3.gameObject.name.CompareTo("Runner")==0&&flag)
+		if(other.gameObject.name.CompareTo("Runner")==0&&flag)
 		{
 			//中断跑图
 			TutorialRM.transform.GetComponent<RM_Tutorial_RunManager>().PauseRun();

@@ -17,9 +17,9 @@ public class TriggerPause : MonoBehaviour {
 	void Update () {
 	
 	}
-	void OnTriggerEnter(Collider TR6)
+	void OnTriggerEnter(Collider other)
 	{
-		if(TR6.gameObject.name.CompareTo("Runner")==0&&flag)
+		if(other.gameObject.name.CompareTo("Runner")==0&&flag)
 		{
 
 		}
