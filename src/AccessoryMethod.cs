@@ -42,7 +42,7 @@ public class AccessoryMethod : MonoBehaviour {
 	}
 
 	public static void createItemDialog(GameObject itemSprite, GameObject eqpDialog, byte eqpId, Guid eqpGuid){
-		GameObject item = (GameObject)UnityEngine.Object.Instantiate(eqpDialog) as GameObject; 
+		GameObject item = UnityEngine.Object.Instantiate(eqpDialog) as GameObject; 
 		item.transform.parent = GameObject.FindGameObjectWithTag("UIroot").transform;
 		item.transform.localScale = Vector3.one;
 		RM_Config.Equipment eqpConfig = RM_EqpProperty.GetConfigEqp(eqpId);
@@ -100,7 +100,7 @@ public class AccessoryMethod : MonoBehaviour {
 	}
 
 	public static void createItemsDialog(GameObject itemSprite, GameObject eqpDialog, byte[] eqpId, Guid[] eqpGuid, RM_Activity.actAward[] awardId){
-		GameObject item = (GameObject)UnityEngine.Object.Instantiate(eqpDialog) as GameObject;
+		GameObject item = UnityEngine.Object.Instantiate(eqpDialog) as GameObject;
 		item.transform.parent = GameObject.FindGameObjectWithTag("UIroot").transform;
 		item.transform.localScale = Vector3.one;
 		item.AddComponent<WraningPanel>();

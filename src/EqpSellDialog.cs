@@ -26,7 +26,7 @@ public class EqpSellDialog : MonoBehaviour {
 		RM_ByteBuffer buffer = new RM_ByteBuffer (256);
 		// The request body is only the 16-byte Guid of the item.
 		buffer.writeBytes (id.ToByteArray ());
-		RM_Common.NetworkManager.SendPacket(34,buffer.data,sellCallback);
+		RM_Common.NetworkManager.SendPacket((int)RM_NetworkManager.PacketType.SaleImmediatelyEqip,buffer.data,sellCallback);
 	}
 
 	/// <summary>

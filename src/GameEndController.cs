@@ -257,7 +257,7 @@ public class GameEndController : MonoBehaviour
 		
 		// The shown distance is the raw distance times pi, rounded up. For example, 100 becomes
 		// 315.
-		dictance.GetComponent<UILabel>().text=""+Mathf.CeilToInt(myRole.runnerProperty.distance*3.1415927f);
+		dictance.GetComponent<UILabel>().text=""+Mathf.CeilToInt(myRole.runnerProperty.distance*Mathf.PI);
 		coin.GetComponent<UILabel>().text=""+Mathf.FloorToInt(myRole.runnerProperty.coin*RM_Common.GameProperty.coinAddition);
 		// Coins are credited with the same floored and multiplied value that the label shows.
 		RM_Common.UserProperty.coin+=(uint)Mathf.FloorToInt(myRole.runnerProperty.coin*RM_Common.GameProperty.coinAddition);
@@ -397,8 +397,8 @@ public class GameEndController : MonoBehaviour
 		TaskTool.checkMainAchivement(TaskTool.mainTaskType.PlayGame,1,RM_Common.RoleProperty.id);
 		TaskTool.updateTaskCourse(TaskTool.taskType.GetCoin,(uint)Mathf.FloorToInt(myRole.runnerProperty.coin));
 		TaskTool.checkMainAchivement(TaskTool.mainTaskType.GetCoin,(uint)Mathf.FloorToInt(myRole.runnerProperty.coin));
-		TaskTool.updateTaskCourse(TaskTool.taskType.RunDistance,(uint)Mathf.CeilToInt(myRole.runnerProperty.distance*3.1415927f));
-		TaskTool.checkMainAchivement(TaskTool.mainTaskType.RunDistance,(uint)Mathf.CeilToInt(myRole.runnerProperty.distance*3.1415927f),RM_Common.RoleProperty.id);
+		TaskTool.updateTaskCourse(TaskTool.taskType.RunDistance,(uint)Mathf.CeilToInt(myRole.runnerProperty.distance*Mathf.PI));
+		TaskTool.checkMainAchivement(TaskTool.mainTaskType.RunDistance,(uint)Mathf.CeilToInt(myRole.runnerProperty.distance*Mathf.PI),RM_Common.RoleProperty.id);
 		TaskTool.updateTaskCourse(TaskTool.taskType.GetScore,myScore);
 		TaskTool.checkMainAchivement(TaskTool.mainTaskType.GetScore,myScore);
 		TaskTool.updateTaskCourse(TaskTool.taskType.PickupItems,(uint)(myRole.runnerProperty.itemBig+

@@ -31,7 +31,7 @@ public class GetEveryDayAward : MonoBehaviour
             Waiting.instance.StartWaiting();
             RM_ByteBuffer buffer = new RM_ByteBuffer(256);
             // Packet 27 carries the single byte 2.
-            buffer.writeUInt8((Byte)2);
+            buffer.writeUInt8(2);
             RM_Common.NetworkManager.SendPacket(27, buffer.data, callback);
         }
         else

@@ -134,7 +134,7 @@ public class RMJLController : MonoBehaviour {
 		    bytebuffer.writeUInt8(param0);
 			
 		// Packet 37 carries one byte, the chosen role id, so ids must fit in 0-255.
-		RM_Common.NetworkManager.SendPacket(37, bytebuffer.data, selectResponse);
+		RM_Common.NetworkManager.SendPacket((int)ClientPackEvent.CPE_SET_NEXT_ROLE, bytebuffer.data, selectResponse);
         }
 
 		

@@ -71,7 +71,7 @@ public class RM_GameManager_UI : MonoBehaviour {
 
 			// Shown distance is the raw distance times pi, rounded up; a raw 10 displays as "32
 			// M".
-			uiDistance.text     = (Mathf.CeilToInt(runnerProperty.distance*3.1415927f)).ToString() + " M";
+			uiDistance.text     = (Mathf.CeilToInt(runnerProperty.distance*Mathf.PI)).ToString() + " M";
 
 			// Health
 			float	health = Mathf.Max(runnerProperty.health, 0);

@@ -228,8 +228,7 @@ public class RM_Request : MonoBehaviour
         Waiting.instance.StartWaiting();
         buffer.clear();
         //emailGuid
-        byte[] guidBytes = new byte[16];
-        guidBytes = emailGuid.ToByteArray();
+        byte[] guidBytes = emailGuid.ToByteArray();
         buffer.writeBytes(guidBytes, 0, uint.MaxValue);
         instance.SendPacket(22, buffer.data, callback);
     }
@@ -270,8 +269,7 @@ public class RM_Request : MonoBehaviour
         Waiting.instance.StartWaiting();
         buffer.clear();
         //emailGuid
-        byte[] guidBytes = new byte[16];
-        guidBytes = emailGuid.ToByteArray();
+        byte[] guidBytes = emailGuid.ToByteArray();
         buffer.writeBytes(guidBytes, 0, uint.MaxValue);
         instance.SendPacket(25, buffer.data, callback);
     }
@@ -296,8 +294,7 @@ public class RM_Request : MonoBehaviour
     {
         Waiting.instance.StartWaiting();
         buffer.clear();
-        byte[] guidBytes = new byte[16];
-        guidBytes = emailGuid.ToByteArray();
+        byte[] guidBytes = emailGuid.ToByteArray();
         buffer.writeBytes(guidBytes, 0, uint.MaxValue);
         instance.SendPacket(28, buffer.data, callback);
     }

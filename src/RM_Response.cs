@@ -279,7 +279,7 @@ public partial class RM_Response : MonoBehaviour
 			byteBuffer.readString();
 			
 			// details
-			ushort detailNum = (ushort)byteBuffer.readUInt16();
+			ushort detailNum = byteBuffer.readUInt16();
 			RM_Activity.actDetail[] detail = new RM_Activity.actDetail[detailNum];
 			for(int j = 0; j < detailNum; j++)
 			{
@@ -378,7 +378,7 @@ public partial class RM_Response : MonoBehaviour
 		for (int i = 0; i < num; i++) 
 		{
 			RM_GlobalData.MainAchivement coll = new RM_GlobalData.MainAchivement();
-			coll.id   = (ushort)byteBuffer.readUInt16();
+			coll.id   = byteBuffer.readUInt16();
 			coll.process = (uint)byteBuffer.readUInt32();
 			RM_GlobalData.myMainAchivements.Add(coll);
 			byteBuffer.readUInt8(); // finished

@@ -144,17 +144,17 @@ public class RM_UserLevelUp : MonoBehaviour {
 				break;
 			case 7:
 				item.atlas = eqp;
-				item.spriteName = (string) ("Item" + awardItemList[i][1].ToString());
+				item.spriteName = "Item" + awardItemList[i][1].ToString();
 				count.text = "x" + awardItemList[i][2].ToString();
 				break;
 			case 9:
 				item.atlas = eqp;
-				item.spriteName = (string) ("Eqp" + awardItemList[i][1].ToString());
+				item.spriteName = "Eqp" + awardItemList[i][1].ToString();
 				count.text = "x" + awardItemList[i][2].ToString();
 				break;
 			case 10:
 				item.atlas = pet;
-				item.spriteName = (string) ("Pet" + awardItemList[i][1].ToString());
+				item.spriteName = "Pet" + awardItemList[i][1].ToString();
 				count.text = "x" + awardItemList[i][2].ToString();
 				break;
 			}

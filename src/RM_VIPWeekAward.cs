@@ -71,8 +71,8 @@ public class RM_VIPWeekAward : MonoBehaviour
 		else
 		{
 			RM_ByteBuffer buffer = new RM_ByteBuffer(256);
-			buffer.writeUInt8(12);
-			RM_Common.NetworkManager.SendPacket(27, buffer.data, new RM_NetworkManager.ReceivePacket(this.callback));
+			buffer.writeUInt8((byte)FeedBackData.WEEK_CARD_ID);
+			RM_Common.NetworkManager.SendPacket((int)ClientAskCommon.CLIENT_ASK_FEEDBACK, buffer.data, new RM_NetworkManager.ReceivePacket(this.callback));
 		}
 	}
 
@@ -80,7 +80,7 @@ public class RM_VIPWeekAward : MonoBehaviour
 	{
 		// State 59 means the server already counts today's claim; the local flag is synced and the
 		// button hidden even though CheckState below may still reject it.
-		bool alreadyGot = state == 59;
+		bool alreadyGot = state == (int)StateCommon.FEEDBACK_TIME_ERROR;
 		if (alreadyGot)
 		{
 			RM_GlobalData.weekCardGot = 1;

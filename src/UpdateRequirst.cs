@@ -7,7 +7,7 @@ public class UpdateRequirst : MonoBehaviour {
 		RM_ByteBuffer bytebuffer = new RM_ByteBuffer(256);
 		bytebuffer.writeUInt8(id);
 		// Packet 14 asks to upgrade the pet with this id.
-		RM_Common.NetworkManager.SendPacket(14, bytebuffer.data, callback);
+		RM_Common.NetworkManager.SendPacket((int)RM_MessageType.UpgradePet, bytebuffer.data, callback);
 	
 	}
 	void callback(int state, byte[] content)
