@@ -173,7 +173,7 @@ public class EqpLottoryRequest : MonoBehaviour {
 				RM_GlobalData.itemCooldowns [112].cooldownTime = tutorialWait + nowTime;
 				RM_GlobalData.itemCooldowns [112].endTime = RM_GlobalData.itemCooldowns [112].cooldownTime;
 			}
-			transform.parent.parent.FindChild ("Box3").FindChild ("BoxBtn3").GetComponent<EqpLottoryRequest> ().tellMeRepeating ();
+			transform.parent.parent.FindChild ("Box3").FindChild ("BoxBtn3").GetComponent<EqpLottoryRequest> ().startCooldownRefresh ();
 		}
 		//解包
 		RM_ByteBuffer buffer = new RM_ByteBuffer (content.Length);
@@ -446,9 +446,9 @@ public class EqpLottoryRequest : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Tells me repeating.
+	/// Refreshes the cooldown label every second.
 	/// </summary>
-	public void tellMeRepeating(){
+	public void startCooldownRefresh(){
 		InvokeRepeating ("refreshCooldownTime",1,1);
 	}
 }

@@ -583,13 +583,13 @@ public class ItemIcoClick : MonoBehaviour {
 		}
 	
 		//为了避免该变量一会儿发生变化，而使变量为空
-		GameObject objI = obj2.transform.GetChild(0).gameObject;
+		GameObject icon = obj2.transform.GetChild(0).gameObject;
 		// The worn icon is cloned into the bag before the original is destroyed, because Destroy
 		// happens at frame end and the clone must copy live data.
-		GameObject objII = Instantiate(objI, cellContainer.transform.position, Quaternion.identity) as GameObject;
-		cellContainer.GetComponent<GridContainer>().AddChild(objII.transform);
+		GameObject iconCopy = Instantiate(icon, cellContainer.transform.position, Quaternion.identity) as GameObject;
+		cellContainer.GetComponent<GridContainer>().AddChild(iconCopy.transform);
 		//必须重新设置父级容器才会生效
-		objII.transform.localScale = Vector3.one;
+		iconCopy.transform.localScale = Vector3.one;
 		//重新排序
 		cellContainer.GetComponent<GridContainer>().Reposition();
 		
@@ -611,14 +611,14 @@ public class ItemIcoClick : MonoBehaviour {
 			
 		// The clone is re-tagged and its collider enabled so later raycasts treat it as a bag icon
 		// and not as a worn slot.
-		objII.GetComponent<Collider>().enabled = true;
-		objII.tag = "ItemIco";
-		objII.GetComponent<ItemParameter>().itemGuid = obj2Id;
+		iconCopy.GetComponent<Collider>().enabled = true;
+		iconCopy.tag = "ItemIco";
+		iconCopy.GetComponent<ItemParameter>().itemGuid = obj2Id;
 						
 		// resetAll clears obj1, so the clone is assigned again right after it.
 		resetAll();
 				
-		obj1 = objII;
+		obj1 = iconCopy;
 		lastSelect[0] = obj1;
 		obj1Id= obj1.GetComponent<ItemParameter>().itemGuid;
 		obj1TempleId = obj1.GetComponent<ItemParameter>().itemId;

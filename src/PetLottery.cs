@@ -299,7 +299,7 @@ public class PetLottery : MonoBehaviour
             }
             // Item 102's cooldown was just started from here, so the sibling "Box2" button must
             // start its own once-a-second refresh to show it.
-            transform.parent.parent.FindChild("Box2").FindChild("Btn").GetComponent<PetLottery>().tellMeRepeating();
+            transform.parent.parent.FindChild("Box2").FindChild("Btn").GetComponent<PetLottery>().startCooldownRefresh();
         }
 
         RM_ByteBuffer buffer = new RM_ByteBuffer(content.Length);
@@ -483,7 +483,7 @@ public class PetLottery : MonoBehaviour
             }
             else if (getType == 2)
             {
-				// A duplicate keeps the existing pet and is turned into penConf.part fragments
+				// A duplicate keeps the existing pet and is turned into petConfig.part fragments
 				// (item 4).
 				ifrepeat = true;
 
@@ -492,20 +492,20 @@ public class PetLottery : MonoBehaviour
                 {
                     TaskTool.checkMainAchivement(TaskTool.mainTaskType.Petup, 1, pet.petId);
                     TaskTool.checkMainAchivement(TaskTool.mainTaskType.PetLevel, 1, pet.petId);
-                    RM_Config.Pet penConf = RM_PetProperty.GetConfigPet(level);
-                    if (penConf != null)
+                    RM_Config.Pet petConfig = RM_PetProperty.GetConfigPet(level);
+                    if (petConfig != null)
                     {
-                        pet.pop = RM_PetProperty.getPetPop(pet.petLevel, penConf.quality);
+                        pet.pop = RM_PetProperty.getPetPop(pet.petLevel, petConfig.quality);
 
                         //修改Dialog的显示效果
-                        _petget.transform.GetChild(2).GetChild(1).GetChild(0).GetComponent<UILabel>().text = penConf.name;//petName
+                        _petget.transform.GetChild(2).GetChild(1).GetChild(0).GetComponent<UILabel>().text = petConfig.name;//petName
                         _petget.transform.GetChild(2).GetChild(2).GetComponent<UISprite>().spriteName = "Pet" + pet.petId;
                         _petget.transform.GetChild(2).GetChild(5).GetComponent<UILabel>().text = RM_StringEnum.text(StringEnum.Popularity) + ": " + pet.pop;
 
                         _petget.transform.GetChild(2).GetChild(3).GetChild(1).GetComponent<UILabel>().text = "Lv." + pet.petLevel;
 
                         byte MaxLevel = 0;
-                        switch (penConf.quality)
+                        switch (petConfig.quality)
                         {
                             case 1:
                                 MaxLevel = RM_Config.maxPetLevels[0].maxLevel1;
@@ -527,17 +527,17 @@ public class PetLottery : MonoBehaviour
                         // The bar shows level over the cap for the pet's quality. Level 5 with a
                         // cap of 20 gives 0.25.
                         _petget.transform.GetChild(2).GetChild(3).GetChild(2).GetComponent<UISlider>().value = ((float)pet.petLevel / (float)MaxLevel);
-						_petget.transform.GetChild(2).GetChild(3).GetChild(0).GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(penConf.specAttr_1,penConf.paramOne_1)+AccessoryMethod.showSpecialData(pet.petLevel,penConf.specAttr_1,penConf.paramOne_1,penConf.paramOnePerLevel_1,penConf.paramTwo_1,penConf.paramTwoPerLevel_1);
+						_petget.transform.GetChild(2).GetChild(3).GetChild(0).GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(petConfig.specAttr_1,petConfig.paramOne_1)+AccessoryMethod.showSpecialData(pet.petLevel,petConfig.specAttr_1,petConfig.paramOne_1,petConfig.paramOnePerLevel_1,petConfig.paramTwo_1,petConfig.paramTwoPerLevel_1);
 						
-						if(penConf.extraAttr != 0){
-							_petget.transform.GetChild(2).GetChild(3).FindChild("Extralabel").GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(penConf.extraAttr,penConf.extraParam1)+AccessoryMethod.showSpecialData(pet.petLevel,penConf.extraAttr,penConf.extraParam1,penConf.extraParamPerLevel1,penConf.extraParam2,penConf.extraParamPerLevel2);
+						if(petConfig.extraAttr != 0){
+							_petget.transform.GetChild(2).GetChild(3).FindChild("Extralabel").GetComponent<UILabel>().text = AccessoryMethod.showSpecialInfo(petConfig.extraAttr,petConfig.extraParam1)+AccessoryMethod.showSpecialData(pet.petLevel,petConfig.extraAttr,petConfig.extraParam1,petConfig.extraParamPerLevel1,petConfig.extraParam2,petConfig.extraParamPerLevel2);
 						}else{
 							_petget.transform.GetChild(2).GetChild(3).FindChild("Extralabel").gameObject.SetActive(false);
 						}
 
                         for (int i = 0; i <= 4; i++)
                         {
-                            if (i >= penConf.quality)
+                            if (i >= petConfig.quality)
                             {
                                 _petget.transform.GetChild(2).GetChild(4).GetChild(0).GetChild(i).gameObject.SetActive(false);
                             }
@@ -547,11 +547,11 @@ public class PetLottery : MonoBehaviour
                             }
                         }
 
-                        _petget.transform.GetChild(2).GetChild(4).GetChild(0).localPosition = new Vector3((86 - 13*(int)penConf.quality), 0, 0);
-                        RM_ItemProperty.addItem(4, penConf.part);
+                        _petget.transform.GetChild(2).GetChild(4).GetChild(0).localPosition = new Vector3((86 - 13*(int)petConfig.quality), 0, 0);
+                        RM_ItemProperty.addItem(4, petConfig.part);
 
                         petpart.text = "" + RM_ItemProperty.GetItem(4).itemCount;
-                        _petget.transform.FindChild("part").GetChild(0).GetComponent<UILabel>().text = "" + penConf.part;
+                        _petget.transform.FindChild("part").GetChild(0).GetComponent<UILabel>().text = "" + petConfig.part;
                     }
                 }
             }
@@ -732,7 +732,7 @@ public class PetLottery : MonoBehaviour
     /// Lets another button start this one's countdown display, after one second and then every
     /// second.
     /// </summary>
-    public void tellMeRepeating()
+    public void startCooldownRefresh()
     {
         InvokeRepeating("refreshCooldownTime", 1f, 1f);
     }

@@ -19,12 +19,12 @@ public class RM_CarManager : MonoBehaviour {
 		}
 	}
 	void Start () {
-		string bnN = "head";
+		string headBoneName = "head";
 		skeletonAnimation = GetComponent<SkeletonAnimation>();
 		// Looks up the bone named head; without it no head is attached.
 		for(int i = 0;i<skeletonAnimation.skeleton.Bones.Count;i++)
 		{
-			if(bnN.Equals(skeletonAnimation.skeleton.Bones[i].ToString()))
+			if(headBoneName.Equals(skeletonAnimation.skeleton.Bones[i].ToString()))
 			{
 				bone = skeletonAnimation.skeleton.Bones[i];
 				break;

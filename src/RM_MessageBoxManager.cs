@@ -56,8 +56,8 @@ public class RM_MessageBoxManager : MonoBehaviour {
 	/// <param name="onCancelCallback">On cancel callback.</param>
 	/// <param name="str">String.</param>
 	public static void showConfirmAndCancelMessageBox(Callback onConfirmCallback, Callback onCancelCallback, string str, int costType = 0) {
-		GameObject recastmanager = instance.initObject(instance.preConfirmAndCancelMB, instance.transform);
-		recastmanager.GetComponent<ConfirmAndCancelDialogController>().setInfomation(onConfirmCallback, onCancelCallback, str, costType);
+		GameObject dialog = instance.initObject(instance.preConfirmAndCancelMB, instance.transform);
+		dialog.GetComponent<ConfirmAndCancelDialogController>().setInfomation(onConfirmCallback, onCancelCallback, str, costType);
 	}
 	
 	//单一ok对话框

@@ -33,12 +33,12 @@ public class RM_SoundPool : MonoBehaviour {
 	}
 	
 	RM_Sound Create() {
-		AudioSource go = Instantiate(prefab) as AudioSource;
-		GameObject goGO = go.gameObject;
-		goGO.SetActive(false);
-		goGO.name = prefab.name;
-		goGO.transform.parent = root;
-		return goGO.GetComponent<RM_Sound>();
+		AudioSource source = Instantiate(prefab) as AudioSource;
+		GameObject go = source.gameObject;
+		go.SetActive(false);
+		go.name = prefab.name;
+		go.transform.parent = root;
+		return go.GetComponent<RM_Sound>();
 	}
 	
 	/// <summary>

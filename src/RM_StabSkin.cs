@@ -15,9 +15,9 @@ public class RM_StabSkin : MonoBehaviour {
 	{
 		if(spriteStab == null)
 		{
-			var trff = transform.FindChild("Effect");
-			spriteBase = trff.GetComponent<SpriteRenderer>();
-			spriteStab = trff.FindChild("Stab").GetComponent<SpriteRenderer>();
+			var effect = transform.FindChild("Effect");
+			spriteBase = effect.GetComponent<SpriteRenderer>();
+			spriteStab = effect.FindChild("Stab").GetComponent<SpriteRenderer>();
 		}
 	}
 	
