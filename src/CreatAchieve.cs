@@ -225,7 +225,6 @@ public class CreatAchieve : MonoBehaviour
         {
             GameObject star = initObject(preStar, transform.FindChild("Panel"));
             star.transform.position = startPos;
-            star.transform.parent = transform.FindChild("Panel");
             star.transform.localScale = new Vector3(0.3f, 0.3f, 0);
 
             int temp = nextStar;

@@ -896,34 +896,24 @@ public class RM_GameManager : MonoBehaviour
 			{
 				ForwardSpeed = stageManager.GetStageSpeed();
 				
-				Physics.gravity = pausedGravity;
 				if (runner.GetComponent<Rigidbody>().isKinematic == false)
 				{
 					runner.GetComponent<Rigidbody>().velocity = pausedVelocity;
 				}
 
 				runner.runnerAnimation.Play();
-				
-                iTween.Resume();
-
-				RM_GameManager_Player gameManagerPlayer = gameObject.GetComponent<RM_GameManager_Player>();
-				RM_NpcRunner tempNpcRunner = gameManagerPlayer.npcRunner;
-				if (tempNpcRunner != null)
-				{
-					tempNpcRunner.IsPause = false;
-				}
 
 				Time.timeScale = pauseTimeScale;
 			}
-			else
+
+			Physics.gravity = pausedGravity;
+            iTween.Resume();
+
+			RM_GameManager_Player gameManagerPlayer = gameObject.GetComponent<RM_GameManager_Player>();
+			RM_NpcRunner tempNpcRunner = gameManagerPlayer.npcRunner;
+			if (tempNpcRunner != null)
 			{
-				Physics.gravity = pausedGravity;
-				iTween.Resume();
-				RM_NpcRunner tempNpcRunner = gameObject.GetComponent<RM_GameManager_Player>().npcRunner;
-				if (tempNpcRunner != null)
-				{
-					tempNpcRunner.IsPause = false;
-				}
+				tempNpcRunner.IsPause = false;
 			}
 			
 			State = pausedState;

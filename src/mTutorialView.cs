@@ -138,9 +138,6 @@ public class mTutorialView : MonoBehaviour {
             
             return ;
         }
-        if (mHandHint == null) {
-            mHandHint = (GameObject)GameObject.Instantiate(handHint);
-        }
         mHandHint.SetActive(true);
         mHandHint.transform.position = target.position;
         mHandHint.transform.parent = this.transform;

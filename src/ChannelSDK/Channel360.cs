@@ -562,29 +562,10 @@ namespace ChannelSDK
                 strB.Append(arrStr[0]); //第一项为\u之前的字符串，无需处理            
                 for (int i = 1; i < arrStr.Length; i++)    //从第二项开始，每项均为一个需要进行转化的编码
                 {
-                    if (arrStr.Length - 1 != i)
+                    if (!tryAppendUnicode(strB, arrStr[i]))
                     {
-                        if (!tryAppendUnicode(strB, arrStr[i]))
-                        {
-                            logger("parse zh word error, already parse word: " + strB.ToString());
-                            return _word;
-                        }
-                    }
-                    else
-                    {
-                        if (arrStr[i].Length >= 4)
-                        {
-                            if (!tryAppendUnicode(strB, arrStr[i]))
-                            {
-                                logger("parse zh word error, already parse word: " + strB.ToString());
-                                return _word;
-                            }
-                        }
-                        else
-                        {
-                            logger("parse zh word error, already parse word: " + strB.ToString());
-                            return _word;
-                        }
+                        logger("parse zh word error, already parse word: " + strB.ToString());
+                        return _word;
                     }
                 }
 
