@@ -337,8 +337,11 @@ public static partial class Scenes
 				for (int quality = 0; quality <= 5; quality++)
 					Child(slot, "Stars/" + quality);
 			}
-		foreach (string toggle in new[] { "role", "equip", "pet", "cloth", "car" })
-			Child(shop, "SwitchBtns/" + toggle, typeof(UIToggle));
+		// Each category tab shows its first pack on a tap (the toggle's onChange would also run as the window opens).
+		string[] tabs = { "role", "equip", "pet", "cloth", "car" };
+		string[] handlers = { "toRole", "toEqp", "toPet", "toCloth", "toCar" };
+		for (int i = 0; i < tabs.Length; i++)
+			Child(shop, "SwitchBtns/" + tabs[i], typeof(UIToggle), typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(gift, handlers[i]));
 		gift.clothDesc = LabelAt(shop, "ClothDesc/clothDesc");
 		LabelAt(shop, "vipProcessLimited/Time");
 		gift.buyBtn = Button(shop, "buyBtn", typeof(UIButton));

@@ -213,6 +213,9 @@ public class TaskTests
 
 		Assert.Contains("BrotherGiftWindow(Clone)/price: 30", Play.Show());
 		Assert.Contains("is not enabled", Play.Do("click UI Root/BrotherGiftWindow(Clone)/buyBtn"));
+		Play.Do("click UI Root/BrotherGiftWindow(Clone)/SwitchBtns/pet", "frames 3");
+		Assert.Contains("TextMessageBox(Clone)/tips: " + RM_StringEnum.text(StringEnum.NoThisTypeGift), Play.Show());
+		Assert.Contains("BrotherGiftWindow(Clone)/price: 30", Play.Show());
 
 		Play.Do("click UI Root/BrotherGiftWindow(Clone)/closeBtn");
 		RM_GlobalData.brotherGift.progress = 0;
