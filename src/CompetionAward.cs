@@ -197,6 +197,11 @@ public class CompetionAward : MonoBehaviour
     {
         Waiting.instance.StopWaiting(true);
 
+        if (RM_NetworkManager.CheckState(state, content) == false)
+        {
+            return;
+        }
+
         // The reward is applied locally with the same group*100 + tier key as showInfo.
         foreach (RM_Config.Award award in RM_Config.awards)
         {

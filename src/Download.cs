@@ -28,7 +28,7 @@ public class Download : MonoBehaviour
         Debug.Log(Application.persistentDataPath);
         WWWForm testWWWForm = new WWWForm();
         testWWWForm.AddField(string.Empty, 0);
-        WWW www = new WWW("http://android.run.telnevia.example/update.php?id=" + packageName, testWWWForm);
+        WWW www = new WWW("https://android.run.telnevia.example/update.php?id=" + packageName, testWWWForm);
         yield return www;
         if (www.bytesDownloaded > 0)
         {

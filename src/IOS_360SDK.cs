@@ -97,11 +97,11 @@ public class IOS_360SDK : MonoBehaviour {
 	}
 
 	void csVideoADPlayVideoADFinished(){
-		Waiting._startWaiting (true);
 		RM_SoundManager.PlayMusic ("ClipMainMenu", true);
 		// The reward request is sent only when the "AdTimes" key exists and is below 3. With no
 		// key, no reward is requested.
 		if (PlayerPrefs.HasKey ("AdTimes") && PlayerPrefs.GetInt ("AdTimes") < 3) {
+			Waiting._startWaiting (true);
 			RM_ByteBuffer byteBuffer = new RM_ByteBuffer (256);
 			RM_Common.NetworkManager.SendPacket (67, byteBuffer.data, callback);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Text;
 using System.Collections;
@@ -92,15 +93,18 @@ public class RM_HttpFileDownloader : MonoBehaviour
 	bool getDownloadInfo(ConditionChecker checkerFunction)
 	{
 		TcpClient client = new TcpClient ();
+		SslStream ns = null;
 		try
 		{
-			client.Connect (host, 80);
+			client.Connect (host, 443);
+			ns = new SslStream (client.GetStream ());
+			ns.AuthenticateAsClient (host);
 		}
-		catch (SocketException)
+		catch (Exception)
 		{
 		}
 		
-		if (!client.Connected) {
+		if (ns == null || !ns.IsAuthenticated) {
 			reason = "Can't connect: " + host;
 			if (OnComplatedEvent != null)
 				OnComplatedEvent (false, reason);
@@ -117,7 +121,6 @@ public class RM_HttpFileDownloader : MonoBehaviour
 		stringBuilder.Append("\r\n\r\n");
 		
 		byte[] requestBytes = Encoding.UTF8.GetBytes(stringBuilder.ToString());
-		NetworkStream ns = client.GetStream();		
 		ns.Write(requestBytes, 0, requestBytes.Length);
 		
 		int receivedBytes = ns.Read (data, 0, data.Length);
@@ -191,15 +194,18 @@ public class RM_HttpFileDownloader : MonoBehaviour
 	IEnumerator downloadFile()
 	{
 		TcpClient client = new TcpClient ();
+		SslStream ns = null;
 		try
 		{
-			client.Connect (host, 80);
+			client.Connect (host, 443);
+			ns = new SslStream (client.GetStream ());
+			ns.AuthenticateAsClient (host);
 		}
-		catch (SocketException)
+		catch (Exception)
 		{
 		}
 
-		if (!client.Connected) {
+		if (ns == null || !ns.IsAuthenticated) {
 			saveFileStream.Close ();
 			saveFileStream = null;
 			client.Close ();
@@ -225,7 +231,6 @@ public class RM_HttpFileDownloader : MonoBehaviour
 		stringBuilder.Append("\r\n\r\n");
 
 		byte[] requestBytes = Encoding.UTF8.GetBytes(stringBuilder.ToString());
-		NetworkStream ns = client.GetStream();		
 		ns.Write(requestBytes, 0, requestBytes.Length);
 
 		int receivedBytes = ns.Read (data, 0, data.Length);

@@ -236,6 +236,7 @@ public class SocialTests
 			Play.Find("UI Root/IOS_360SDK").SendMessage("csVideoADPlayVideoADFinished");
 			Play.Do("frames 10");
 			Assert.Empty(server.packets);
+			Assert.False(Waiting.waitCursor.activeSelf);
 
 			PlayerPrefs.SetInt("AdTimes", 2);
 			Play.Find("UI Root/IOS_360SDK").SendMessage("csVideoADPlayVideoADFinished");

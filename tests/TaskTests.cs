@@ -382,11 +382,15 @@ public class TaskTests
 			Play.Do("frames 5");
 			const string Award = "UI Root/CompetionAward(Clone)/Panel/GetAwardBtn/";
 			Assert.Contains(Award + "coin: x500", Play.Show());
+			uint coin = RM_Common.UserProperty.coin;
 
 			Play.Do("click " + Award.TrimEnd('/'));
 			Play.UntilReceived(server);
 
 			Assert.Equal(5, TaskPlay.Sent(server, 27).readUInt8());
+			// the server refuses: nothing is credited and the ranking stays
+			Assert.Equal(coin, RM_Common.UserProperty.coin);
+			Assert.Equal(5, RM_GlobalData.yesterdayRanking);
 		}
 	}
 
